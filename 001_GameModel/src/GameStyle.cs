@@ -1,0 +1,8 @@
+namespace GameModel
+{
+    public enum GameStyle
+    {
+        None,
+        Gems = 100
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Assets.Scripts.Model
+{
+    public class GameMapModel : MonoBehaviour
+    {
+        public GameLevelModel[] Levels;
+    }
+}

@@ -1,0 +1,168 @@
+using Assets.Scripts.Common;
+using UnityEngine;
+using Music = Assets.Scripts.Common.Persistence;
+
+namespace Assets.Scripts.Runtime
+{
+	public class MainMenuState : GameState
+	{
+		public MainMenuState() {}
+
+		public override void PostInitialize() 
+		{
+			MainModel.Instance.Menu.HideAll();
+			MainModel.Instance.PlayField.SetActive(false);
+			var menu = MainModel.Instance.Menu.MainMenu;
+			menu.Panel.SetActive(true);
+			UIEventListener.Get(menu.ButtonPlay).onClick = OnPlayClicked;
+			UIEventListener.Get(menu.ButtonSound.gameObject).onClick = OnSoundClicked;
+			UIEventListener.Get(menu.ButtonMusic.gameObject).onClick = OnMusicClicked;
+			UIEventListener.Get(menu.ButtonRate).onClick = OnRateClicked;
+			UIEventListener.Get(menu.ButtonHints).onClick = OnHintsClicked;
+			UIEventListener.Get(menu.ButtonAds).onClick = OnAdsClicked;
+
+			if (menu.ButtonTwitter)
+			{
+				UIEventListener.Get(menu.ButtonTwitter).onClick = OnTwitterClicked;
+			}
+
+			UpdateInterface();
+		}
+
+		private static void OnRateClicked(GameObject go)
+		{
+			Music.Database.Player.DisabledVote = true;
+			Music.Database.Player.CastedVote = true;
+			Music.SaveDatabase();
+
+			RateHelper.Rate();
+		}
+
+		private static void UpdateInterface()
+		{
+			var menu = MainModel.Instance.Menu.MainMenu;
+			menu.ButtonSound.spriteName = Music.Database.Player.SoundOn ? "ButtonSound" : "ButtonSoundOff";
+			menu.ButtonMusic.spriteName = Music.Database.Player.MusicOn ? "ButtonMusic" : "ButtonMusicOff";
+			bool hintsOn = Music.Database.Player.HintsOn;
+			menu.LabelHints.gradientTop = hintsOn ? new Color32(255, 190, 0, 255) : new Color32(204, 204, 204, 255);
+			menu.LabelHints.gradientBottom = hintsOn ? new Color32(255, 255, 0, 255) : new Color32(204, 204, 204, 255);
+			MainModel.Instance.Menu.MainMenu.LabelHints.color = hintsOn ? new Color32(255, 210, 0, 255) : new Color32(255, 255, 255, 255);
+			menu.LabelHints.text = Localization.Get(hintsOn ? "Hints On" : "Hints Off");
+			menu.LabelAds.text = Music.Database.InterstitialEnabled ? "ADS [ ]" : "ADS -";
+		}
+
+		public override void Update(float deltaTime)
+		{
+			if (Input.GetKeyDown(KeyCode.JoystickButton7))
+			{
+				OnPlayClicked(null);
+			}
+		}
+
+		public override void Destroy()
+		{
+			var menu = MainModel.Instance.Menu.MainMenu;
+			UIEventListener.Get(menu.ButtonPlay).onClick = null;
+			UIEventListener.Get(menu.ButtonSound.gameObject).onClick = null;
+			UIEventListener.Get(menu.ButtonMusic.gameObject).onClick = null;
+			UIEventListener.Get(menu.ButtonRate).onClick = null;
+			UIEventListener.Get(menu.ButtonHints).onClick = null;
+
+			if (menu.ButtonTwitter)
+			{
+				UIEventListener.Get(menu.ButtonTwitter).onClick = null;
+			}
+		}
+		
+		private void OnPlayClicked(GameObject go)
+		{
+			if (ignoreEvents)
+			{
+				return;
+			}
+
+			if (go != null)
+			{
+				PlayButtonSound();
+			}
+
+			this.ignoreEvents = true;
+			MainModel.Instance.SetState(new SelectChapterState());
+		}
+		
+		private void OnSoundClicked(GameObject go)
+		{
+			if (ignoreEvents)
+			{
+				return;
+			}
+
+			PlayButtonSound();
+			Music.Database.Player.SoundOn = !Music.Database.Player.SoundOn;
+			Music.SaveDatabase();
+			UpdateInterface();
+		}
+
+		private void OnMusicClicked(GameObject go)
+		{
+			if (ignoreEvents)
+			{
+				return;
+			}
+
+			PlayButtonSound();
+			Music.Database.Player.MusicOn = !Music.Database.Player.MusicOn;
+			Music.SaveDatabase();
+			UpdateInterface();
+		}
+
+		private void OnHintsClicked(GameObject go)
+		{
+			if (ignoreEvents)
+			{
+				return;
+			}
+
+			PlayButtonSound();
+			Music.Database.Player.HintsOn = !Music.Database.Player.HintsOn;
+			Music.SaveDatabase();
+			UpdateInterface();
+		}
+
+		private void OnAdsClicked(GameObject go)
+		{
+			if (ignoreEvents)
+			{
+				return;
+			}
+
+			PlayButtonSound();
+			Music.Database.InterstitialEnabled = !Music.Database.InterstitialEnabled;
+			Music.SaveDatabase();
+			UpdateInterface();
+		}
+
+		private void OnTwitterClicked(GameObject go)
+		{
+			if (ignoreEvents)
+			{
+				return;
+			}
+
+			UnityEngine.Analytics.Analytics.CustomEvent("Twitter", new System.Collections.Generic.Dictionary<string, object>());
+			PlayButtonSound();
+			MainModel.Instance.Twitter.SignIn();
+		}
+
+		public override void OnBack()
+		{
+			if (ignoreEvents)
+			{
+				return;
+			}
+
+			this.ignoreEvents = true;
+			Application.Quit();
+		}
+	}
+}
