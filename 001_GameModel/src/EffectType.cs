@@ -10,6 +10,8 @@ namespace GameModel
         Random = 7,
         Vertical,
         BothLines = 10,
-        HyperColor = 100
+        HyperColor = 100,
+        Warden,
+        KnightTower
     }
 }

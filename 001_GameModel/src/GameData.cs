@@ -73,7 +73,7 @@ namespace GameModel
         /// Количество собранных элементов по типам.
         /// </summary>
         [ProtoMember(550)]
-        public readonly Dictionary<int, int> CollectedItems;
+        public Dictionary<int, int> CollectedItems;
 
         /// <summary>
         /// Количество собранных игровых монет.
@@ -86,7 +86,7 @@ namespace GameModel
         /// Словарь собранных эффектов.
         /// </summary>
         [ProtoMember(600)]
-        public readonly Dictionary<EffectType, int> EffectCount;
+        public Dictionary<EffectType, int> EffectCount;
 
         /// <summary>
         /// Данные игровых ячеек в последовательном порядке.

@@ -78,19 +78,19 @@ namespace GameModel
         /// Время для начисления монет.
         /// </summary>
         [ProtoMember(420)]
-        public readonly Dictionary<string, DateTime> CoinCollectionTime;
+        public Dictionary<string, DateTime> CoinCollectionTime;
 
         /// <summary>
         /// Текущее значение бустеров.
         /// </summary>
         [ProtoMember(500)]
-        public readonly Dictionary<BoosterType, int> Boosters;
+        public Dictionary<BoosterType, int> Boosters;
 
         /// <summary>
         /// Текущее значение бустеров в играх.
         /// </summary>
         [ProtoMember(510)]
-        public readonly Dictionary<BoosterType, bool> ActivatedBoosters;
+        public Dictionary<BoosterType, bool> ActivatedBoosters;
 
         /// <summary>
         /// Включены ли всплывающие подсказки.
@@ -138,69 +138,69 @@ namespace GameModel
         /// Словарь завершенных обучалок.
         /// </summary>
         [ProtoMember(1100)]
-        public readonly Dictionary<TutorialType, bool> CompletedTutorials;
+        public Dictionary<TutorialType, bool> CompletedTutorials;
 
         /// <summary>
         /// Статистика по уровням (победы)
         /// </summary>
         [ProtoMember(3000)]
-        public readonly Dictionary<string, int> WinCounter;
+        public Dictionary<string, int> WinCounter;
 
         /// <summary>
         /// Статистика по уровням (проигрыши)
         /// </summary>
-        [ProtoMember(3010)] public readonly Dictionary<string, int> LoseCounter;
+        [ProtoMember(3010)] public Dictionary<string, int> LoseCounter;
 
         /// <summary>
         /// Статистика по уровням (проигрыши таймер)
         /// </summary>
-        [ProtoMember(3011)] public readonly Dictionary<string, int> LoseTimeCounter;
+        [ProtoMember(3011)] public Dictionary<string, int> LoseTimeCounter;
 
         /// <summary>
         /// Статистика по уровням (проигрыши лок)
         /// </summary>
-        [ProtoMember(3012)] public readonly Dictionary<string, int> LoseBlocksCounter;
+        [ProtoMember(3012)] public Dictionary<string, int> LoseBlocksCounter;
 
         /// <summary>
         /// Статистика по уровням (проигрыши мувс)
         /// </summary>
-        [ProtoMember(3013)] public readonly Dictionary<string, int> LoseMovesCounter;
+        [ProtoMember(3013)] public Dictionary<string, int> LoseMovesCounter;
 
         /// <summary>
         /// Статистика по уровням (очки)
         /// </summary>
         [ProtoMember(3020)]
-        public readonly Dictionary<string, int> MoneyCollected;
+        public Dictionary<string, int> MoneyCollected;
 
         /// <summary>
         /// Статистика по уровням (время)
         /// </summary>
         [ProtoMember(3030)]
-        public readonly Dictionary<string, double> TimeRemaining;
+        public Dictionary<string, double> TimeRemaining;
 
         /// <summary>
         /// Статистика по уровням (звезды)
         /// </summary>
         [ProtoMember(3040)]
-        public readonly Dictionary<string, int> StarsCollected;
+        public Dictionary<string, int> StarsCollected;
 
         /// <summary>
         /// Статистика по уровням (мувы использовано)
         /// </summary>
         [ProtoMember(3050)]
-        public readonly Dictionary<string, int> MovesUsed;
+        public Dictionary<string, int> MovesUsed;
 
         /// <summary>
         /// Статистика по уровням (максимум мувс, максимум использовано)
         /// </summary>
         [ProtoMember(3060)]
-        public readonly Dictionary<string, int> MaxMovesUsed;
+        public Dictionary<string, int> MaxMovesUsed;
 
         /// <summary>
         /// Статистика по уровням (оставшихся мувов, минимум использовано)
         /// </summary>
         [ProtoMember(3070)]
-        public readonly Dictionary<string, int> MinMovesUsed;
+        public Dictionary<string, int> MinMovesUsed;
 
 
 

@@ -14,7 +14,7 @@ namespace GameModel
         public int VersionCode;
 
         [ProtoMember(200)]
-        public readonly List<UserName> UserNames;
+        public List<UserName> UserNames;
 
         [ProtoMember(300)]
         public UserName SelectedDatabase;

@@ -82,7 +82,7 @@ public sealed class GameModelSerializer : TypeModel
             int val = obj.VersionCode;
             if (val != 0)
             {
-                ProtoWriter.WriteFieldHeader(100, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(100, WireType.Variant, writer);
                 ProtoWriter.WriteInt32(val, writer);
             }
         }
@@ -111,7 +111,7 @@ public sealed class GameModelSerializer : TypeModel
             int val = obj.GameIdCycle;
             if (val != 0)
             {
-                ProtoWriter.WriteFieldHeader(400, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(400, WireType.Variant, writer);
                 ProtoWriter.WriteInt32(val, writer);
             }
         }
@@ -137,7 +137,7 @@ public sealed class GameModelSerializer : TypeModel
             bool val = obj.FacebookAutoLogin;
             if (val)
             {
-                ProtoWriter.WriteFieldHeader(600, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(600, WireType.Variant, writer);
                 ProtoWriter.WriteBoolean(val, writer);
             }
         }
@@ -148,7 +148,7 @@ public sealed class GameModelSerializer : TypeModel
             int val = obj.Code1;
             if (val != 0)
             {
-                ProtoWriter.WriteFieldHeader(2000, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(2000, WireType.Variant, writer);
                 ProtoWriter.WriteInt32(val, writer);
             }
         }
@@ -156,7 +156,7 @@ public sealed class GameModelSerializer : TypeModel
             int val = obj.Code2;
             if (val != 0)
             {
-                ProtoWriter.WriteFieldHeader(2001, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(2001, WireType.Variant, writer);
                 ProtoWriter.WriteInt32(val, writer);
             }
         }
@@ -164,7 +164,7 @@ public sealed class GameModelSerializer : TypeModel
             int val = obj.Code3;
             if (val != 0)
             {
-                ProtoWriter.WriteFieldHeader(2002, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(2002, WireType.Variant, writer);
                 ProtoWriter.WriteInt32(val, writer);
             }
         }
@@ -174,8 +174,16 @@ public sealed class GameModelSerializer : TypeModel
             int val = obj.InterstitialRotation;
             if (val != 0)
             {
-                ProtoWriter.WriteFieldHeader(2003, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(2003, WireType.Variant, writer);
                 ProtoWriter.WriteInt32(val, writer);
+            }
+        }
+        {
+            bool val = obj.InterstitialEnabled;
+            if (val)
+            {
+                ProtoWriter.WriteFieldHeader(2004, WireType.Variant, writer);
+                ProtoWriter.WriteBoolean(val, writer);
             }
         }
     }
@@ -291,6 +299,14 @@ public sealed class GameModelSerializer : TypeModel
                     obj.InterstitialRotation = val;
                     break;
                 }
+                case 2004:
+                {
+                    if (obj == null)
+                        ProtoReader.NoteObject(obj = new global::GameModel.Database(), reader);
+                    bool val = reader.ReadBoolean();
+                    obj.InterstitialEnabled = val;
+                    break;
+                }
                 // An unknown field number is skipped according to its wire type, so a save that
                 // carries extra fields still loads the fields this reader knows. The object is
                 // still created first, so a record made only of unknown fields returns an empty
@@ -325,7 +341,7 @@ public sealed class GameModelSerializer : TypeModel
             int val = obj.GameVersionCode;
             if (val != 0)
             {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
                 ProtoWriter.WriteInt32(val, writer);
             }
         }
@@ -333,7 +349,7 @@ public sealed class GameModelSerializer : TypeModel
             int val = obj.GameId;
             if (val != 0)
             {
-                ProtoWriter.WriteFieldHeader(100, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(100, WireType.Variant, writer);
                 ProtoWriter.WriteInt32(val, writer);
             }
         }
@@ -349,7 +365,7 @@ public sealed class GameModelSerializer : TypeModel
             int val = obj.FieldIndex;
             if (val != 0)
             {
-                ProtoWriter.WriteFieldHeader(250, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(250, WireType.Variant, writer);
                 ProtoWriter.WriteInt32(val, writer);
             }
         }
@@ -357,7 +373,7 @@ public sealed class GameModelSerializer : TypeModel
             int val = obj.SwapLimit;
             if (val != 0)
             {
-                ProtoWriter.WriteFieldHeader(300, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(300, WireType.Variant, writer);
                 ProtoWriter.WriteInt32(val, writer);
             }
         }
@@ -379,7 +395,7 @@ public sealed class GameModelSerializer : TypeModel
             long val = obj.Score;
             if (val != 0L)
             {
-                ProtoWriter.WriteFieldHeader(500, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(500, WireType.Variant, writer);
                 ProtoWriter.WriteInt64(val, writer);
             }
         }
@@ -389,7 +405,7 @@ public sealed class GameModelSerializer : TypeModel
             int val = obj.ItemsConsumed;
             if (val != 0)
             {
-                ProtoWriter.WriteFieldHeader(525, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(525, WireType.Variant, writer);
                 ProtoWriter.WriteInt32(val, writer);
             }
         }
@@ -397,7 +413,7 @@ public sealed class GameModelSerializer : TypeModel
             int val = obj.GrayMana;
             if (val != 0)
             {
-                ProtoWriter.WriteFieldHeader(530, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(530, WireType.Variant, writer);
                 ProtoWriter.WriteInt32(val, writer);
             }
         }
@@ -405,7 +421,7 @@ public sealed class GameModelSerializer : TypeModel
             int val = obj.BlueMana;
             if (val != 0)
             {
-                ProtoWriter.WriteFieldHeader(540, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(540, WireType.Variant, writer);
                 ProtoWriter.WriteInt32(val, writer);
             }
         }
@@ -435,7 +451,7 @@ public sealed class GameModelSerializer : TypeModel
             int val = obj.Coins;
             if (val != 0)
             {
-                ProtoWriter.WriteFieldHeader(575, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(575, WireType.Variant, writer);
                 ProtoWriter.WriteInt32(val, writer);
             }
         }
@@ -480,7 +496,7 @@ public sealed class GameModelSerializer : TypeModel
             bool val = obj.HyperColorCreated;
             if (val)
             {
-                ProtoWriter.WriteFieldHeader(800, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(800, WireType.Variant, writer);
                 ProtoWriter.WriteBoolean(val, writer);
             }
         }
@@ -755,7 +771,7 @@ public sealed class GameModelSerializer : TypeModel
             int val = obj.ModelVersionCode;
             if (val != 0)
             {
-                ProtoWriter.WriteFieldHeader(100, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(100, WireType.Variant, writer);
                 ProtoWriter.WriteInt32(val, writer);
             }
         }
@@ -765,7 +781,7 @@ public sealed class GameModelSerializer : TypeModel
             int val = obj.GameIdCycle;
             if (val != 0)
             {
-                ProtoWriter.WriteFieldHeader(200, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(200, WireType.Variant, writer);
                 ProtoWriter.WriteInt32(val, writer);
             }
         }
@@ -804,7 +820,7 @@ public sealed class GameModelSerializer : TypeModel
             int val = obj.LevelUnlocked;
             if (val != 0)
             {
-                ProtoWriter.WriteFieldHeader(310, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(310, WireType.Variant, writer);
                 ProtoWriter.WriteInt32(val, writer);
             }
         }
@@ -812,7 +828,7 @@ public sealed class GameModelSerializer : TypeModel
             int val = obj.LevelConsumed;
             if (val != 0)
             {
-                ProtoWriter.WriteFieldHeader(320, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(320, WireType.Variant, writer);
                 ProtoWriter.WriteInt32(val, writer);
             }
         }
@@ -835,7 +851,7 @@ public sealed class GameModelSerializer : TypeModel
             int val = obj.Coins;
             if (val != 0)
             {
-                ProtoWriter.WriteFieldHeader(400, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(400, WireType.Variant, writer);
                 ProtoWriter.WriteInt32(val, writer);
             }
         }
@@ -843,7 +859,7 @@ public sealed class GameModelSerializer : TypeModel
             int val = obj.CoinScore;
             if (val != 0)
             {
-                ProtoWriter.WriteFieldHeader(410, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(410, WireType.Variant, writer);
                 ProtoWriter.WriteInt32(val, writer);
             }
         }
@@ -898,7 +914,7 @@ public sealed class GameModelSerializer : TypeModel
             bool val = obj.HintsOn;
             if (val)
             {
-                ProtoWriter.WriteFieldHeader(600, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(600, WireType.Variant, writer);
                 ProtoWriter.WriteBoolean(val, writer);
             }
         }
@@ -906,7 +922,7 @@ public sealed class GameModelSerializer : TypeModel
             bool val = obj.MusicOn;
             if (val)
             {
-                ProtoWriter.WriteFieldHeader(700, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(700, WireType.Variant, writer);
                 ProtoWriter.WriteBoolean(val, writer);
             }
         }
@@ -914,7 +930,7 @@ public sealed class GameModelSerializer : TypeModel
             bool val = obj.SoundOn;
             if (val)
             {
-                ProtoWriter.WriteFieldHeader(710, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(710, WireType.Variant, writer);
                 ProtoWriter.WriteBoolean(val, writer);
             }
         }
@@ -922,7 +938,7 @@ public sealed class GameModelSerializer : TypeModel
             bool val = obj.DisabledVote;
             if (val)
             {
-                ProtoWriter.WriteFieldHeader(800, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(800, WireType.Variant, writer);
                 ProtoWriter.WriteBoolean(val, writer);
             }
         }
@@ -930,8 +946,16 @@ public sealed class GameModelSerializer : TypeModel
             bool val = obj.CastedVote;
             if (val)
             {
-                ProtoWriter.WriteFieldHeader(810, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(810, WireType.Variant, writer);
                 ProtoWriter.WriteBoolean(val, writer);
+            }
+        }
+        {
+            int val = obj.LevelVote;
+            if (val != 0)
+            {
+                ProtoWriter.WriteFieldHeader(820, WireType.Variant, writer);
+                ProtoWriter.WriteInt32(val, writer);
             }
         }
         {
@@ -1393,6 +1417,14 @@ public sealed class GameModelSerializer : TypeModel
                     obj.CastedVote = val;
                     break;
                 }
+                case 820:
+                {
+                    if (obj == null)
+                        ProtoReader.NoteObject(obj = new global::GameModel.PlayerData(), reader);
+                    int val = reader.ReadInt32();
+                    obj.LevelVote = val;
+                    break;
+                }
                 case 1000:
                 {
                     if (obj == null)
@@ -1822,7 +1854,7 @@ public sealed class GameModelSerializer : TypeModel
                         SubItemToken token = ProtoReader.StartSubItem(reader);
                         // Passing null makes the row reader create each row itself, so no earlier
                         // row object is reused.
-                        global::GameModel.ScoreRow tmpList = Read(null, reader);
+                        global::GameModel.ScoreRow tmpList = Read((global::GameModel.ScoreRow)null, reader);
                         ProtoReader.EndSubItem(token, reader);
                         // Rows are added in stream order. A later run of field 100 appends after
                         // the rows already read.
@@ -1861,7 +1893,7 @@ public sealed class GameModelSerializer : TypeModel
             int val = obj.GameVersionCode;
             if (val != 0)
             {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
                 ProtoWriter.WriteInt32(val, writer);
             }
         }
@@ -1869,7 +1901,7 @@ public sealed class GameModelSerializer : TypeModel
             int val = obj.GameId;
             if (val != 0)
             {
-                ProtoWriter.WriteFieldHeader(100, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(100, WireType.Variant, writer);
                 ProtoWriter.WriteInt32(val, writer);
             }
         }
@@ -1886,7 +1918,7 @@ public sealed class GameModelSerializer : TypeModel
             long val = obj.Score;
             if (val != 0L)
             {
-                ProtoWriter.WriteFieldHeader(300, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(300, WireType.Variant, writer);
                 ProtoWriter.WriteInt64(val, writer);
             }
         }
@@ -1960,7 +1992,7 @@ public sealed class GameModelSerializer : TypeModel
             int val = obj.GroupId;
             if (val != 0)
             {
-                ProtoWriter.WriteFieldHeader(100, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(100, WireType.Variant, writer);
                 ProtoWriter.WriteInt32(val, writer);
             }
         }
@@ -1970,7 +2002,7 @@ public sealed class GameModelSerializer : TypeModel
             // otherwise ThrowEnumException raises an error after the header is already written.
             if (((global::GameModel.EffectType)val) != ((global::GameModel.EffectType)0))
             {
-                ProtoWriter.WriteFieldHeader(200, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(200, WireType.Variant, writer);
                 // The switch maps each listed member to its number and rejects anything else. Zero
                 // never reaches it, because of the check above.
                 switch (val)
@@ -1978,23 +2010,23 @@ public sealed class GameModelSerializer : TypeModel
                     case global::GameModel.EffectType.None:
                         ProtoWriter.WriteInt32((int)global::GameModel.EffectType.None, writer);
                         break;
-                    case global::GameModel.EffectType.Bomba:
-                        ProtoWriter.WriteInt32((int)global::GameModel.EffectType.Bomba, writer);
+                    case global::GameModel.EffectType.NineCells:
+                        ProtoWriter.WriteInt32((int)global::GameModel.EffectType.NineCells, writer);
                         break;
-                    case global::GameModel.EffectType.Magnit:
-                        ProtoWriter.WriteInt32((int)global::GameModel.EffectType.Magnit, writer);
+                    case global::GameModel.EffectType.Horizontal:
+                        ProtoWriter.WriteInt32((int)global::GameModel.EffectType.Horizontal, writer);
                         break;
-                    case global::GameModel.EffectType.BombaT:
-                        ProtoWriter.WriteInt32((int)global::GameModel.EffectType.BombaT, writer);
+                    case global::GameModel.EffectType.Random:
+                        ProtoWriter.WriteInt32((int)global::GameModel.EffectType.Random, writer);
                         break;
-                    case global::GameModel.EffectType.Camen:
-                        ProtoWriter.WriteInt32((int)global::GameModel.EffectType.Camen, writer);
+                    case global::GameModel.EffectType.Vertical:
+                        ProtoWriter.WriteInt32((int)global::GameModel.EffectType.Vertical, writer);
                         break;
-                    case global::GameModel.EffectType.Rocket:
-                        ProtoWriter.WriteInt32((int)global::GameModel.EffectType.Rocket, writer);
+                    case global::GameModel.EffectType.BothLines:
+                        ProtoWriter.WriteInt32((int)global::GameModel.EffectType.BothLines, writer);
                         break;
-                    case global::GameModel.EffectType.Cage:
-                        ProtoWriter.WriteInt32((int)global::GameModel.EffectType.Cage, writer);
+                    case global::GameModel.EffectType.HyperColor:
+                        ProtoWriter.WriteInt32((int)global::GameModel.EffectType.HyperColor, writer);
                         break;
                     default:
                         ProtoWriter.ThrowEnumException(writer, val);
@@ -2007,7 +2039,7 @@ public sealed class GameModelSerializer : TypeModel
             global::GameModel.PropType val = obj.PropType;
             if (val != (global::GameModel.PropType)0)
             {
-                ProtoWriter.WriteFieldHeader(300, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(300, WireType.Variant, writer);
                 ProtoWriter.WriteInt32((int)val, writer);
             }
         }
@@ -2043,23 +2075,23 @@ public sealed class GameModelSerializer : TypeModel
                         case (int)global::GameModel.EffectType.None:
                             val = global::GameModel.EffectType.None;
                             break;
-                        case (int)global::GameModel.EffectType.Bomba:
-                            val = global::GameModel.EffectType.Bomba;
+                        case (int)global::GameModel.EffectType.NineCells:
+                            val = global::GameModel.EffectType.NineCells;
                             break;
-                        case (int)global::GameModel.EffectType.Magnit:
-                            val = global::GameModel.EffectType.Magnit;
+                        case (int)global::GameModel.EffectType.Horizontal:
+                            val = global::GameModel.EffectType.Horizontal;
                             break;
-                        case (int)global::GameModel.EffectType.BombaT:
-                            val = global::GameModel.EffectType.BombaT;
+                        case (int)global::GameModel.EffectType.Random:
+                            val = global::GameModel.EffectType.Random;
                             break;
-                        case (int)global::GameModel.EffectType.Camen:
-                            val = global::GameModel.EffectType.Camen;
+                        case (int)global::GameModel.EffectType.Vertical:
+                            val = global::GameModel.EffectType.Vertical;
                             break;
-                        case (int)global::GameModel.EffectType.Rocket:
-                            val = global::GameModel.EffectType.Rocket;
+                        case (int)global::GameModel.EffectType.BothLines:
+                            val = global::GameModel.EffectType.BothLines;
                             break;
-                        case (int)global::GameModel.EffectType.Cage:
-                            val = global::GameModel.EffectType.Cage;
+                        case (int)global::GameModel.EffectType.HyperColor:
+                            val = global::GameModel.EffectType.HyperColor;
                             break;
                         default:
                             reader.ThrowEnumException(typeof(global::GameModel.EffectType), eValue);
@@ -2098,7 +2130,7 @@ public sealed class GameModelSerializer : TypeModel
             int val = obj.VersionCode;
             if (val != 0)
             {
-                ProtoWriter.WriteFieldHeader(100, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(100, WireType.Variant, writer);
                 ProtoWriter.WriteInt32(val, writer);
             }
         }
@@ -2139,7 +2171,7 @@ public sealed class GameModelSerializer : TypeModel
             int val = obj.Code1;
             if (val != 0)
             {
-                ProtoWriter.WriteFieldHeader(2000, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(2000, WireType.Variant, writer);
                 ProtoWriter.WriteInt32(val, writer);
             }
         }
@@ -2147,7 +2179,7 @@ public sealed class GameModelSerializer : TypeModel
             int val = obj.Code2;
             if (val != 0)
             {
-                ProtoWriter.WriteFieldHeader(2001, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(2001, WireType.Variant, writer);
                 ProtoWriter.WriteInt32(val, writer);
             }
         }
@@ -2155,7 +2187,7 @@ public sealed class GameModelSerializer : TypeModel
             int val = obj.Code3;
             if (val != 0)
             {
-                ProtoWriter.WriteFieldHeader(2002, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(2002, WireType.Variant, writer);
                 ProtoWriter.WriteInt32(val, writer);
             }
         }
@@ -2163,7 +2195,7 @@ public sealed class GameModelSerializer : TypeModel
             int val = obj.InterstitialRotation;
             if (val != 0)
             {
-                ProtoWriter.WriteFieldHeader(2003, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(2003, WireType.Variant, writer);
                 ProtoWriter.WriteInt32(val, writer);
             }
         }
@@ -2206,7 +2238,7 @@ public sealed class GameModelSerializer : TypeModel
                         SubItemToken token = ProtoReader.StartSubItem(reader);
                         // Read is given null, so every list entry becomes a newly created
                         // UserName.
-                        global::GameModel.UserName tmpList = Read(null, reader);
+                        global::GameModel.UserName tmpList = Read((global::GameModel.UserName)null, reader);
                         ProtoReader.EndSubItem(token, reader);
                         userNameList.Add(tmpList);
                     }
@@ -2348,10 +2380,10 @@ public sealed class GameModelSerializer : TypeModel
     private static void Write(KeyValuePair<int, int> obj, ProtoBuf.ProtoWriter writer)
     {
         int keyObj = obj.Key;
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
         ProtoWriter.WriteInt32(keyObj, writer);
         int valObj = obj.Value;
-        ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
         ProtoWriter.WriteInt32(valObj, writer);
     }
     /// <summary>
@@ -2391,29 +2423,29 @@ public sealed class GameModelSerializer : TypeModel
     private static void Write(KeyValuePair<global::GameModel.EffectType, int> obj, ProtoBuf.ProtoWriter writer)
     {
         global::GameModel.EffectType keyObj = obj.Key;
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
         switch (keyObj)
         {
             case global::GameModel.EffectType.None:
                 ProtoWriter.WriteInt32((int)global::GameModel.EffectType.None, writer);
                 break;
-            case global::GameModel.EffectType.Bomba:
-                ProtoWriter.WriteInt32((int)global::GameModel.EffectType.Bomba, writer);
+            case global::GameModel.EffectType.NineCells:
+                ProtoWriter.WriteInt32((int)global::GameModel.EffectType.NineCells, writer);
                 break;
-            case global::GameModel.EffectType.Magnit:
-                ProtoWriter.WriteInt32((int)global::GameModel.EffectType.Magnit, writer);
+            case global::GameModel.EffectType.Horizontal:
+                ProtoWriter.WriteInt32((int)global::GameModel.EffectType.Horizontal, writer);
                 break;
-            case global::GameModel.EffectType.BombaT:
-                ProtoWriter.WriteInt32((int)global::GameModel.EffectType.BombaT, writer);
+            case global::GameModel.EffectType.Random:
+                ProtoWriter.WriteInt32((int)global::GameModel.EffectType.Random, writer);
                 break;
-            case global::GameModel.EffectType.Camen:
-                ProtoWriter.WriteInt32((int)global::GameModel.EffectType.Camen, writer);
+            case global::GameModel.EffectType.Vertical:
+                ProtoWriter.WriteInt32((int)global::GameModel.EffectType.Vertical, writer);
                 break;
-            case global::GameModel.EffectType.Rocket:
-                ProtoWriter.WriteInt32((int)global::GameModel.EffectType.Rocket, writer);
+            case global::GameModel.EffectType.BothLines:
+                ProtoWriter.WriteInt32((int)global::GameModel.EffectType.BothLines, writer);
                 break;
-            case global::GameModel.EffectType.Cage:
-                ProtoWriter.WriteInt32((int)global::GameModel.EffectType.Cage, writer);
+            case global::GameModel.EffectType.HyperColor:
+                ProtoWriter.WriteInt32((int)global::GameModel.EffectType.HyperColor, writer);
                 break;
             default:
                 ProtoWriter.ThrowEnumException(writer, keyObj);
@@ -2421,7 +2453,7 @@ public sealed class GameModelSerializer : TypeModel
         }
         // The count is always written after the key, zero included.
         int valObj = obj.Value;
-        ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
         ProtoWriter.WriteInt32(valObj, writer);
     }
     /// <summary>
@@ -2447,23 +2479,23 @@ public sealed class GameModelSerializer : TypeModel
                         case (int)global::GameModel.EffectType.None:
                             valKey = global::GameModel.EffectType.None;
                             break;
-                        case (int)global::GameModel.EffectType.Bomba:
-                            valKey = global::GameModel.EffectType.Bomba;
+                        case (int)global::GameModel.EffectType.NineCells:
+                            valKey = global::GameModel.EffectType.NineCells;
                             break;
-                        case (int)global::GameModel.EffectType.Magnit:
-                            valKey = global::GameModel.EffectType.Magnit;
+                        case (int)global::GameModel.EffectType.Horizontal:
+                            valKey = global::GameModel.EffectType.Horizontal;
                             break;
-                        case (int)global::GameModel.EffectType.BombaT:
-                            valKey = global::GameModel.EffectType.BombaT;
+                        case (int)global::GameModel.EffectType.Random:
+                            valKey = global::GameModel.EffectType.Random;
                             break;
-                        case (int)global::GameModel.EffectType.Camen:
-                            valKey = global::GameModel.EffectType.Camen;
+                        case (int)global::GameModel.EffectType.Vertical:
+                            valKey = global::GameModel.EffectType.Vertical;
                             break;
-                        case (int)global::GameModel.EffectType.Rocket:
-                            valKey = global::GameModel.EffectType.Rocket;
+                        case (int)global::GameModel.EffectType.BothLines:
+                            valKey = global::GameModel.EffectType.BothLines;
                             break;
-                        case (int)global::GameModel.EffectType.Cage:
-                            valKey = global::GameModel.EffectType.Cage;
+                        case (int)global::GameModel.EffectType.HyperColor:
+                            valKey = global::GameModel.EffectType.HyperColor;
                             break;
                         default:
                             reader.ThrowEnumException(typeof(global::GameModel.EffectType), eValue);
@@ -2566,7 +2598,7 @@ public sealed class GameModelSerializer : TypeModel
         }
         {
             int valObj = obj.Value;
-            ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
             ProtoWriter.WriteInt32(valObj, writer);
         }
     }
@@ -2662,39 +2694,39 @@ public sealed class GameModelSerializer : TypeModel
     private static void Write(KeyValuePair<global::GameModel.BoosterType, int> obj, ProtoBuf.ProtoWriter writer)
     {
         global::GameModel.BoosterType keyObj = obj.Key;
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
         switch (keyObj)
         {
             case global::GameModel.BoosterType.None:
                 ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.None, writer);
                 break;
-            case global::GameModel.BoosterType.Refresh:
-                ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.Refresh, writer);
+            case global::GameModel.BoosterType.Shuffle:
+                ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.Shuffle, writer);
                 break;
-            case global::GameModel.BoosterType.Bomba:
-                ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.Bomba, writer);
+            case global::GameModel.BoosterType.Moves:
+                ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.Moves, writer);
                 break;
-            case global::GameModel.BoosterType.HayperColor:
-                ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.HayperColor, writer);
+            case global::GameModel.BoosterType.RemoveItem:
+                ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.RemoveItem, writer);
                 break;
-            case global::GameModel.BoosterType.Magnet:
-                ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.Magnet, writer);
+            case global::GameModel.BoosterType.Hypercolor:
+                ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.Hypercolor, writer);
                 break;
-            case global::GameModel.BoosterType.Chest:
-                ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.Chest, writer);
+            case global::GameModel.BoosterType.Horizontal:
+                ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.Horizontal, writer);
                 break;
-            case global::GameModel.BoosterType.Rocket:
-                ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.Rocket, writer);
+            case global::GameModel.BoosterType.Vertical:
+                ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.Vertical, writer);
                 break;
-            case global::GameModel.BoosterType.Stuffed:
-                ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.Stuffed, writer);
+            case global::GameModel.BoosterType.BothLines:
+                ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.BothLines, writer);
                 break;
             default:
                 ProtoWriter.ThrowEnumException(writer, keyObj);
                 break;
         }
         int valObj = obj.Value;
-        ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
         ProtoWriter.WriteInt32(valObj, writer);
     }
     /// <summary>
@@ -2719,26 +2751,26 @@ public sealed class GameModelSerializer : TypeModel
                         case (int)global::GameModel.BoosterType.None:
                             valKey = global::GameModel.BoosterType.None;
                             break;
-                        case (int)global::GameModel.BoosterType.Refresh:
-                            valKey = global::GameModel.BoosterType.Refresh;
+                        case (int)global::GameModel.BoosterType.Shuffle:
+                            valKey = global::GameModel.BoosterType.Shuffle;
                             break;
-                        case (int)global::GameModel.BoosterType.Bomba:
-                            valKey = global::GameModel.BoosterType.Bomba;
+                        case (int)global::GameModel.BoosterType.Moves:
+                            valKey = global::GameModel.BoosterType.Moves;
                             break;
-                        case (int)global::GameModel.BoosterType.HayperColor:
-                            valKey = global::GameModel.BoosterType.HayperColor;
+                        case (int)global::GameModel.BoosterType.RemoveItem:
+                            valKey = global::GameModel.BoosterType.RemoveItem;
                             break;
-                        case (int)global::GameModel.BoosterType.Magnet:
-                            valKey = global::GameModel.BoosterType.Magnet;
+                        case (int)global::GameModel.BoosterType.Hypercolor:
+                            valKey = global::GameModel.BoosterType.Hypercolor;
                             break;
-                        case (int)global::GameModel.BoosterType.Chest:
-                            valKey = global::GameModel.BoosterType.Chest;
+                        case (int)global::GameModel.BoosterType.Horizontal:
+                            valKey = global::GameModel.BoosterType.Horizontal;
                             break;
-                        case (int)global::GameModel.BoosterType.Rocket:
-                            valKey = global::GameModel.BoosterType.Rocket;
+                        case (int)global::GameModel.BoosterType.Vertical:
+                            valKey = global::GameModel.BoosterType.Vertical;
                             break;
-                        case (int)global::GameModel.BoosterType.Stuffed:
-                            valKey = global::GameModel.BoosterType.Stuffed;
+                        case (int)global::GameModel.BoosterType.BothLines:
+                            valKey = global::GameModel.BoosterType.BothLines;
                             break;
                         default:
                             reader.ThrowEnumException(typeof(global::GameModel.BoosterType), eValue);
@@ -2765,39 +2797,39 @@ public sealed class GameModelSerializer : TypeModel
     private static void Write(KeyValuePair<global::GameModel.BoosterType, bool> obj, ProtoBuf.ProtoWriter writer)
     {
         global::GameModel.BoosterType keyObj = obj.Key;
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
         switch (keyObj)
         {
             case global::GameModel.BoosterType.None:
                 ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.None, writer);
                 break;
-            case global::GameModel.BoosterType.Refresh:
-                ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.Refresh, writer);
+            case global::GameModel.BoosterType.Shuffle:
+                ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.Shuffle, writer);
                 break;
-            case global::GameModel.BoosterType.Bomba:
-                ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.Bomba, writer);
+            case global::GameModel.BoosterType.Moves:
+                ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.Moves, writer);
                 break;
-            case global::GameModel.BoosterType.HayperColor:
-                ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.HayperColor, writer);
+            case global::GameModel.BoosterType.RemoveItem:
+                ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.RemoveItem, writer);
                 break;
-            case global::GameModel.BoosterType.Magnet:
-                ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.Magnet, writer);
+            case global::GameModel.BoosterType.Hypercolor:
+                ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.Hypercolor, writer);
                 break;
-            case global::GameModel.BoosterType.Chest:
-                ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.Chest, writer);
+            case global::GameModel.BoosterType.Horizontal:
+                ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.Horizontal, writer);
                 break;
-            case global::GameModel.BoosterType.Rocket:
-                ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.Rocket, writer);
+            case global::GameModel.BoosterType.Vertical:
+                ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.Vertical, writer);
                 break;
-            case global::GameModel.BoosterType.Stuffed:
-                ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.Stuffed, writer);
+            case global::GameModel.BoosterType.BothLines:
+                ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.BothLines, writer);
                 break;
             default:
                 ProtoWriter.ThrowEnumException(writer, keyObj);
                 break;
         }
         bool valObj = obj.Value;
-        ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
         ProtoWriter.WriteBoolean(valObj, writer);
     }
     /// <summary>
@@ -2822,26 +2854,26 @@ public sealed class GameModelSerializer : TypeModel
                         case (int)global::GameModel.BoosterType.None:
                             valKey = global::GameModel.BoosterType.None;
                             break;
-                        case (int)global::GameModel.BoosterType.Refresh:
-                            valKey = global::GameModel.BoosterType.Refresh;
+                        case (int)global::GameModel.BoosterType.Shuffle:
+                            valKey = global::GameModel.BoosterType.Shuffle;
                             break;
-                        case (int)global::GameModel.BoosterType.Bomba:
-                            valKey = global::GameModel.BoosterType.Bomba;
+                        case (int)global::GameModel.BoosterType.Moves:
+                            valKey = global::GameModel.BoosterType.Moves;
                             break;
-                        case (int)global::GameModel.BoosterType.HayperColor:
-                            valKey = global::GameModel.BoosterType.HayperColor;
+                        case (int)global::GameModel.BoosterType.RemoveItem:
+                            valKey = global::GameModel.BoosterType.RemoveItem;
                             break;
-                        case (int)global::GameModel.BoosterType.Magnet:
-                            valKey = global::GameModel.BoosterType.Magnet;
+                        case (int)global::GameModel.BoosterType.Hypercolor:
+                            valKey = global::GameModel.BoosterType.Hypercolor;
                             break;
-                        case (int)global::GameModel.BoosterType.Chest:
-                            valKey = global::GameModel.BoosterType.Chest;
+                        case (int)global::GameModel.BoosterType.Horizontal:
+                            valKey = global::GameModel.BoosterType.Horizontal;
                             break;
-                        case (int)global::GameModel.BoosterType.Rocket:
-                            valKey = global::GameModel.BoosterType.Rocket;
+                        case (int)global::GameModel.BoosterType.Vertical:
+                            valKey = global::GameModel.BoosterType.Vertical;
                             break;
-                        case (int)global::GameModel.BoosterType.Stuffed:
-                            valKey = global::GameModel.BoosterType.Stuffed;
+                        case (int)global::GameModel.BoosterType.BothLines:
+                            valKey = global::GameModel.BoosterType.BothLines;
                             break;
                         default:
                             reader.ThrowEnumException(typeof(global::GameModel.BoosterType), eValue);
@@ -2869,81 +2901,81 @@ public sealed class GameModelSerializer : TypeModel
     private static void Write(KeyValuePair<global::GameModel.TutorialType, bool> obj, ProtoBuf.ProtoWriter writer)
     {
         global::GameModel.TutorialType keyObj = obj.Key;
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
         switch (keyObj)
         {
             case global::GameModel.TutorialType.None:
                 ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.None, writer);
                 break;
-            case global::GameModel.TutorialType.Rules:
-                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Rules, writer);
+            case global::GameModel.TutorialType.Swap:
+                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Swap, writer);
                 break;
-            case global::GameModel.TutorialType.Match3:
-                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Match3, writer);
+            case global::GameModel.TutorialType.PowerUp:
+                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.PowerUp, writer);
                 break;
-            case global::GameModel.TutorialType.UseBomb:
-                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.UseBomb, writer);
+            case global::GameModel.TutorialType.Hyperstar:
+                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Hyperstar, writer);
                 break;
-            case global::GameModel.TutorialType.ItemCorn:
-                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.ItemCorn, writer);
+            case global::GameModel.TutorialType.BoosterRemove:
+                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.BoosterRemove, writer);
                 break;
-            case global::GameModel.TutorialType.ItemExplosive:
-                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.ItemExplosive, writer);
+            case global::GameModel.TutorialType.BoosterShuffle:
+                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.BoosterShuffle, writer);
                 break;
-            case global::GameModel.TutorialType.Rocket:
-                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Rocket, writer);
-                break;
-            case global::GameModel.TutorialType.Hypercolor:
-                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Hypercolor, writer);
+            case global::GameModel.TutorialType.BoosterMoves:
+                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.BoosterMoves, writer);
                 break;
             case global::GameModel.TutorialType.Shop:
                 ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Shop, writer);
                 break;
-            case global::GameModel.TutorialType.ItemYam:
-                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.ItemYam, writer);
+            case global::GameModel.TutorialType.Block:
+                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Block, writer);
                 break;
-            case global::GameModel.TutorialType.Magnet:
-                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Magnet, writer);
+            case global::GameModel.TutorialType.Collect:
+                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Collect, writer);
                 break;
-            case global::GameModel.TutorialType.Bears:
-                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Bears, writer);
+            case global::GameModel.TutorialType.PreGameBoosters:
+                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.PreGameBoosters, writer);
                 break;
-            case global::GameModel.TutorialType.Chest:
-                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Chest, writer);
+            case global::GameModel.TutorialType.Welcome:
+                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Welcome, writer);
                 break;
-            case global::GameModel.TutorialType.Vote:
-                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Vote, writer);
+            case global::GameModel.TutorialType.Lock:
+                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Lock, writer);
                 break;
-            case global::GameModel.TutorialType.GameOver:
-                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.GameOver, writer);
+            case global::GameModel.TutorialType.LockVictory:
+                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.LockVictory, writer);
                 break;
-            case global::GameModel.TutorialType.Compynt:
-                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Compynt, writer);
+            case global::GameModel.TutorialType.Skull:
+                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Skull, writer);
                 break;
-            case global::GameModel.TutorialType.Candywall:
-                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Candywall, writer);
+            case global::GameModel.TutorialType.SkullVictory:
+                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.SkullVictory, writer);
                 break;
-            case global::GameModel.TutorialType.Lollypop:
-                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Lollypop, writer);
+            case global::GameModel.TutorialType.Time:
+                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Time, writer);
                 break;
-            case global::GameModel.TutorialType.Caramel:
-                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Caramel, writer);
+            case global::GameModel.TutorialType.Spider:
+                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Spider, writer);
                 break;
-            case global::GameModel.TutorialType.Marmalade:
-                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Marmalade, writer);
+            case global::GameModel.TutorialType.SpiderVictory:
+                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.SpiderVictory, writer);
                 break;
-            case global::GameModel.TutorialType.Chocolate:
-                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Chocolate, writer);
+            case global::GameModel.TutorialType.GrayGolem:
+                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.GrayGolem, writer);
                 break;
-            case global::GameModel.TutorialType.Jelly:
-                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Jelly, writer);
+            case global::GameModel.TutorialType.BlueGolem:
+                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.BlueGolem, writer);
+                break;
+            case global::GameModel.TutorialType.Moves:
+                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Moves, writer);
                 break;
             default:
                 ProtoWriter.ThrowEnumException(writer, keyObj);
                 break;
         }
         bool valObj = obj.Value;
-        ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
         ProtoWriter.WriteBoolean(valObj, writer);
     }
     /// <summary>
@@ -2968,68 +3000,68 @@ public sealed class GameModelSerializer : TypeModel
                         case (int)global::GameModel.TutorialType.None:
                             valKey = global::GameModel.TutorialType.None;
                             break;
-                        case (int)global::GameModel.TutorialType.Rules:
-                            valKey = global::GameModel.TutorialType.Rules;
+                        case (int)global::GameModel.TutorialType.Swap:
+                            valKey = global::GameModel.TutorialType.Swap;
                             break;
-                        case (int)global::GameModel.TutorialType.Match3:
-                            valKey = global::GameModel.TutorialType.Match3;
+                        case (int)global::GameModel.TutorialType.PowerUp:
+                            valKey = global::GameModel.TutorialType.PowerUp;
                             break;
-                        case (int)global::GameModel.TutorialType.UseBomb:
-                            valKey = global::GameModel.TutorialType.UseBomb;
+                        case (int)global::GameModel.TutorialType.Hyperstar:
+                            valKey = global::GameModel.TutorialType.Hyperstar;
                             break;
-                        case (int)global::GameModel.TutorialType.ItemCorn:
-                            valKey = global::GameModel.TutorialType.ItemCorn;
+                        case (int)global::GameModel.TutorialType.BoosterRemove:
+                            valKey = global::GameModel.TutorialType.BoosterRemove;
                             break;
-                        case (int)global::GameModel.TutorialType.ItemExplosive:
-                            valKey = global::GameModel.TutorialType.ItemExplosive;
+                        case (int)global::GameModel.TutorialType.BoosterShuffle:
+                            valKey = global::GameModel.TutorialType.BoosterShuffle;
                             break;
-                        case (int)global::GameModel.TutorialType.Rocket:
-                            valKey = global::GameModel.TutorialType.Rocket;
-                            break;
-                        case (int)global::GameModel.TutorialType.Hypercolor:
-                            valKey = global::GameModel.TutorialType.Hypercolor;
+                        case (int)global::GameModel.TutorialType.BoosterMoves:
+                            valKey = global::GameModel.TutorialType.BoosterMoves;
                             break;
                         case (int)global::GameModel.TutorialType.Shop:
                             valKey = global::GameModel.TutorialType.Shop;
                             break;
-                        case (int)global::GameModel.TutorialType.ItemYam:
-                            valKey = global::GameModel.TutorialType.ItemYam;
+                        case (int)global::GameModel.TutorialType.Block:
+                            valKey = global::GameModel.TutorialType.Block;
                             break;
-                        case (int)global::GameModel.TutorialType.Magnet:
-                            valKey = global::GameModel.TutorialType.Magnet;
+                        case (int)global::GameModel.TutorialType.Collect:
+                            valKey = global::GameModel.TutorialType.Collect;
                             break;
-                        case (int)global::GameModel.TutorialType.Bears:
-                            valKey = global::GameModel.TutorialType.Bears;
+                        case (int)global::GameModel.TutorialType.PreGameBoosters:
+                            valKey = global::GameModel.TutorialType.PreGameBoosters;
                             break;
-                        case (int)global::GameModel.TutorialType.Chest:
-                            valKey = global::GameModel.TutorialType.Chest;
+                        case (int)global::GameModel.TutorialType.Welcome:
+                            valKey = global::GameModel.TutorialType.Welcome;
                             break;
-                        case (int)global::GameModel.TutorialType.Vote:
-                            valKey = global::GameModel.TutorialType.Vote;
+                        case (int)global::GameModel.TutorialType.Lock:
+                            valKey = global::GameModel.TutorialType.Lock;
                             break;
-                        case (int)global::GameModel.TutorialType.GameOver:
-                            valKey = global::GameModel.TutorialType.GameOver;
+                        case (int)global::GameModel.TutorialType.LockVictory:
+                            valKey = global::GameModel.TutorialType.LockVictory;
                             break;
-                        case (int)global::GameModel.TutorialType.Compynt:
-                            valKey = global::GameModel.TutorialType.Compynt;
+                        case (int)global::GameModel.TutorialType.Skull:
+                            valKey = global::GameModel.TutorialType.Skull;
                             break;
-                        case (int)global::GameModel.TutorialType.Candywall:
-                            valKey = global::GameModel.TutorialType.Candywall;
+                        case (int)global::GameModel.TutorialType.SkullVictory:
+                            valKey = global::GameModel.TutorialType.SkullVictory;
                             break;
-                        case (int)global::GameModel.TutorialType.Lollypop:
-                            valKey = global::GameModel.TutorialType.Lollypop;
+                        case (int)global::GameModel.TutorialType.Time:
+                            valKey = global::GameModel.TutorialType.Time;
                             break;
-                        case (int)global::GameModel.TutorialType.Caramel:
-                            valKey = global::GameModel.TutorialType.Caramel;
+                        case (int)global::GameModel.TutorialType.Spider:
+                            valKey = global::GameModel.TutorialType.Spider;
                             break;
-                        case (int)global::GameModel.TutorialType.Marmalade:
-                            valKey = global::GameModel.TutorialType.Marmalade;
+                        case (int)global::GameModel.TutorialType.SpiderVictory:
+                            valKey = global::GameModel.TutorialType.SpiderVictory;
                             break;
-                        case (int)global::GameModel.TutorialType.Chocolate:
-                            valKey = global::GameModel.TutorialType.Chocolate;
+                        case (int)global::GameModel.TutorialType.GrayGolem:
+                            valKey = global::GameModel.TutorialType.GrayGolem;
                             break;
-                        case (int)global::GameModel.TutorialType.Jelly:
-                            valKey = global::GameModel.TutorialType.Jelly;
+                        case (int)global::GameModel.TutorialType.BlueGolem:
+                            valKey = global::GameModel.TutorialType.BlueGolem;
+                            break;
+                        case (int)global::GameModel.TutorialType.Moves:
+                            valKey = global::GameModel.TutorialType.Moves;
                             break;
                         default:
                             reader.ThrowEnumException(typeof(global::GameModel.TutorialType), eValue);
@@ -3105,29 +3137,29 @@ public sealed class GameModelSerializer : TypeModel
     /// </summary>
     private static void Write(global::GameModel.EffectType obj, ProtoBuf.ProtoWriter writer)
     {
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
         switch (obj)
         {
             case global::GameModel.EffectType.None:
                 ProtoWriter.WriteInt32((int)global::GameModel.EffectType.None, writer);
                 break;
-            case global::GameModel.EffectType.Bomba:
-                ProtoWriter.WriteInt32((int)global::GameModel.EffectType.Bomba, writer);
+            case global::GameModel.EffectType.NineCells:
+                ProtoWriter.WriteInt32((int)global::GameModel.EffectType.NineCells, writer);
                 break;
-            case global::GameModel.EffectType.Magnit:
-                ProtoWriter.WriteInt32((int)global::GameModel.EffectType.Magnit, writer);
+            case global::GameModel.EffectType.Horizontal:
+                ProtoWriter.WriteInt32((int)global::GameModel.EffectType.Horizontal, writer);
                 break;
-            case global::GameModel.EffectType.BombaT:
-                ProtoWriter.WriteInt32((int)global::GameModel.EffectType.BombaT, writer);
+            case global::GameModel.EffectType.Random:
+                ProtoWriter.WriteInt32((int)global::GameModel.EffectType.Random, writer);
                 break;
-            case global::GameModel.EffectType.Camen:
-                ProtoWriter.WriteInt32((int)global::GameModel.EffectType.Camen, writer);
+            case global::GameModel.EffectType.Vertical:
+                ProtoWriter.WriteInt32((int)global::GameModel.EffectType.Vertical, writer);
                 break;
-            case global::GameModel.EffectType.Rocket:
-                ProtoWriter.WriteInt32((int)global::GameModel.EffectType.Rocket, writer);
+            case global::GameModel.EffectType.BothLines:
+                ProtoWriter.WriteInt32((int)global::GameModel.EffectType.BothLines, writer);
                 break;
-            case global::GameModel.EffectType.Cage:
-                ProtoWriter.WriteInt32((int)global::GameModel.EffectType.Cage, writer);
+            case global::GameModel.EffectType.HyperColor:
+                ProtoWriter.WriteInt32((int)global::GameModel.EffectType.HyperColor, writer);
                 break;
             default:
                 ProtoWriter.ThrowEnumException(writer, obj);
@@ -3145,18 +3177,18 @@ public sealed class GameModelSerializer : TypeModel
         {
             case (int)global::GameModel.EffectType.None:
                 return global::GameModel.EffectType.None;
-            case (int)global::GameModel.EffectType.Bomba:
-                return global::GameModel.EffectType.Bomba;
-            case (int)global::GameModel.EffectType.Magnit:
-                return global::GameModel.EffectType.Magnit;
-            case (int)global::GameModel.EffectType.BombaT:
-                return global::GameModel.EffectType.BombaT;
-            case (int)global::GameModel.EffectType.Camen:
-                return global::GameModel.EffectType.Camen;
-            case (int)global::GameModel.EffectType.Rocket:
-                return global::GameModel.EffectType.Rocket;
-            case (int)global::GameModel.EffectType.Cage:
-                return global::GameModel.EffectType.Cage;
+            case (int)global::GameModel.EffectType.NineCells:
+                return global::GameModel.EffectType.NineCells;
+            case (int)global::GameModel.EffectType.Horizontal:
+                return global::GameModel.EffectType.Horizontal;
+            case (int)global::GameModel.EffectType.Random:
+                return global::GameModel.EffectType.Random;
+            case (int)global::GameModel.EffectType.Vertical:
+                return global::GameModel.EffectType.Vertical;
+            case (int)global::GameModel.EffectType.BothLines:
+                return global::GameModel.EffectType.BothLines;
+            case (int)global::GameModel.EffectType.HyperColor:
+                return global::GameModel.EffectType.HyperColor;
             default:
                 reader.ThrowEnumException(typeof(global::GameModel.EffectType), eValue);
                 return default(global::GameModel.EffectType);
@@ -3167,7 +3199,7 @@ public sealed class GameModelSerializer : TypeModel
     /// </summary>
     private static void Write(global::GameModel.PropType obj, ProtoBuf.ProtoWriter writer)
     {
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
         ProtoWriter.WriteInt32((int)obj, writer);
     }
     /// <summary>
@@ -3183,32 +3215,32 @@ public sealed class GameModelSerializer : TypeModel
     /// </summary>
     private static void Write(global::GameModel.BoosterType obj, ProtoBuf.ProtoWriter writer)
     {
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
         switch (obj)
         {
             case global::GameModel.BoosterType.None:
                 ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.None, writer);
                 break;
-            case global::GameModel.BoosterType.Refresh:
-                ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.Refresh, writer);
+            case global::GameModel.BoosterType.Shuffle:
+                ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.Shuffle, writer);
                 break;
-            case global::GameModel.BoosterType.Bomba:
-                ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.Bomba, writer);
+            case global::GameModel.BoosterType.Moves:
+                ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.Moves, writer);
                 break;
-            case global::GameModel.BoosterType.HayperColor:
-                ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.HayperColor, writer);
+            case global::GameModel.BoosterType.RemoveItem:
+                ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.RemoveItem, writer);
                 break;
-            case global::GameModel.BoosterType.Magnet:
-                ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.Magnet, writer);
+            case global::GameModel.BoosterType.Hypercolor:
+                ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.Hypercolor, writer);
                 break;
-            case global::GameModel.BoosterType.Chest:
-                ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.Chest, writer);
+            case global::GameModel.BoosterType.Horizontal:
+                ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.Horizontal, writer);
                 break;
-            case global::GameModel.BoosterType.Rocket:
-                ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.Rocket, writer);
+            case global::GameModel.BoosterType.Vertical:
+                ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.Vertical, writer);
                 break;
-            case global::GameModel.BoosterType.Stuffed:
-                ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.Stuffed, writer);
+            case global::GameModel.BoosterType.BothLines:
+                ProtoWriter.WriteInt32((int)global::GameModel.BoosterType.BothLines, writer);
                 break;
             default:
                 ProtoWriter.ThrowEnumException(writer, obj);
@@ -3226,20 +3258,20 @@ public sealed class GameModelSerializer : TypeModel
         {
             case (int)global::GameModel.BoosterType.None:
                 return global::GameModel.BoosterType.None;
-            case (int)global::GameModel.BoosterType.Refresh:
-                return global::GameModel.BoosterType.Refresh;
-            case (int)global::GameModel.BoosterType.Bomba:
-                return global::GameModel.BoosterType.Bomba;
-            case (int)global::GameModel.BoosterType.HayperColor:
-                return global::GameModel.BoosterType.HayperColor;
-            case (int)global::GameModel.BoosterType.Magnet:
-                return global::GameModel.BoosterType.Magnet;
-            case (int)global::GameModel.BoosterType.Chest:
-                return global::GameModel.BoosterType.Chest;
-            case (int)global::GameModel.BoosterType.Rocket:
-                return global::GameModel.BoosterType.Rocket;
-            case (int)global::GameModel.BoosterType.Stuffed:
-                return global::GameModel.BoosterType.Stuffed;
+            case (int)global::GameModel.BoosterType.Shuffle:
+                return global::GameModel.BoosterType.Shuffle;
+            case (int)global::GameModel.BoosterType.Moves:
+                return global::GameModel.BoosterType.Moves;
+            case (int)global::GameModel.BoosterType.RemoveItem:
+                return global::GameModel.BoosterType.RemoveItem;
+            case (int)global::GameModel.BoosterType.Hypercolor:
+                return global::GameModel.BoosterType.Hypercolor;
+            case (int)global::GameModel.BoosterType.Horizontal:
+                return global::GameModel.BoosterType.Horizontal;
+            case (int)global::GameModel.BoosterType.Vertical:
+                return global::GameModel.BoosterType.Vertical;
+            case (int)global::GameModel.BoosterType.BothLines:
+                return global::GameModel.BoosterType.BothLines;
             default:
                 reader.ThrowEnumException(typeof(global::GameModel.BoosterType), eValue);
                 return default(global::GameModel.BoosterType);
@@ -3251,74 +3283,74 @@ public sealed class GameModelSerializer : TypeModel
     /// </summary>
     private static void Write(global::GameModel.TutorialType obj, ProtoBuf.ProtoWriter writer)
     {
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
         switch (obj)
         {
             case global::GameModel.TutorialType.None:
                 ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.None, writer);
                 break;
-            case global::GameModel.TutorialType.Rules:
-                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Rules, writer);
+            case global::GameModel.TutorialType.Swap:
+                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Swap, writer);
                 break;
-            case global::GameModel.TutorialType.Match3:
-                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Match3, writer);
+            case global::GameModel.TutorialType.PowerUp:
+                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.PowerUp, writer);
                 break;
-            case global::GameModel.TutorialType.UseBomb:
-                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.UseBomb, writer);
+            case global::GameModel.TutorialType.Hyperstar:
+                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Hyperstar, writer);
                 break;
-            case global::GameModel.TutorialType.ItemCorn:
-                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.ItemCorn, writer);
+            case global::GameModel.TutorialType.BoosterRemove:
+                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.BoosterRemove, writer);
                 break;
-            case global::GameModel.TutorialType.ItemExplosive:
-                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.ItemExplosive, writer);
+            case global::GameModel.TutorialType.BoosterShuffle:
+                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.BoosterShuffle, writer);
                 break;
-            case global::GameModel.TutorialType.Rocket:
-                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Rocket, writer);
-                break;
-            case global::GameModel.TutorialType.Hypercolor:
-                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Hypercolor, writer);
+            case global::GameModel.TutorialType.BoosterMoves:
+                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.BoosterMoves, writer);
                 break;
             case global::GameModel.TutorialType.Shop:
                 ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Shop, writer);
                 break;
-            case global::GameModel.TutorialType.ItemYam:
-                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.ItemYam, writer);
+            case global::GameModel.TutorialType.Block:
+                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Block, writer);
                 break;
-            case global::GameModel.TutorialType.Magnet:
-                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Magnet, writer);
+            case global::GameModel.TutorialType.Collect:
+                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Collect, writer);
                 break;
-            case global::GameModel.TutorialType.Bears:
-                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Bears, writer);
+            case global::GameModel.TutorialType.PreGameBoosters:
+                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.PreGameBoosters, writer);
                 break;
-            case global::GameModel.TutorialType.Chest:
-                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Chest, writer);
+            case global::GameModel.TutorialType.Welcome:
+                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Welcome, writer);
                 break;
-            case global::GameModel.TutorialType.Vote:
-                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Vote, writer);
+            case global::GameModel.TutorialType.Lock:
+                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Lock, writer);
                 break;
-            case global::GameModel.TutorialType.GameOver:
-                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.GameOver, writer);
+            case global::GameModel.TutorialType.LockVictory:
+                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.LockVictory, writer);
                 break;
-            case global::GameModel.TutorialType.Compynt:
-                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Compynt, writer);
+            case global::GameModel.TutorialType.Skull:
+                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Skull, writer);
                 break;
-            case global::GameModel.TutorialType.Candywall:
-                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Candywall, writer);
+            case global::GameModel.TutorialType.SkullVictory:
+                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.SkullVictory, writer);
                 break;
-            case global::GameModel.TutorialType.Lollypop:
-                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Lollypop, writer);
+            case global::GameModel.TutorialType.Time:
+                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Time, writer);
                 break;
-            case global::GameModel.TutorialType.Caramel:
-                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Caramel, writer);
+            case global::GameModel.TutorialType.Spider:
+                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Spider, writer);
                 break;
-            case global::GameModel.TutorialType.Marmalade:
-                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Marmalade, writer);
+            case global::GameModel.TutorialType.SpiderVictory:
+                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.SpiderVictory, writer);
                 break;
-            case global::GameModel.TutorialType.Chocolate:
-                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Chocolate, writer);
+            case global::GameModel.TutorialType.GrayGolem:
+                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.GrayGolem, writer);
                 break;
-            case global::GameModel.TutorialType.Jelly:
-                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Jelly, writer);
+            case global::GameModel.TutorialType.BlueGolem:
+                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.BlueGolem, writer);
+                break;
+            case global::GameModel.TutorialType.Moves:
+                ProtoWriter.WriteInt32((int)global::GameModel.TutorialType.Moves, writer);
                 break;
             default:
                 ProtoWriter.ThrowEnumException(writer, obj);
@@ -3336,48 +3368,48 @@ public sealed class GameModelSerializer : TypeModel
         {
             case (int)global::GameModel.TutorialType.None:
                 return global::GameModel.TutorialType.None;
-            case (int)global::GameModel.TutorialType.Rules:
-                return global::GameModel.TutorialType.Rules;
-            case (int)global::GameModel.TutorialType.Match3:
-                return global::GameModel.TutorialType.Match3;
-            case (int)global::GameModel.TutorialType.UseBomb:
-                return global::GameModel.TutorialType.UseBomb;
-            case (int)global::GameModel.TutorialType.ItemCorn:
-                return global::GameModel.TutorialType.ItemCorn;
-            case (int)global::GameModel.TutorialType.ItemExplosive:
-                return global::GameModel.TutorialType.ItemExplosive;
-            case (int)global::GameModel.TutorialType.Rocket:
-                return global::GameModel.TutorialType.Rocket;
-            case (int)global::GameModel.TutorialType.Hypercolor:
-                return global::GameModel.TutorialType.Hypercolor;
+            case (int)global::GameModel.TutorialType.Swap:
+                return global::GameModel.TutorialType.Swap;
+            case (int)global::GameModel.TutorialType.PowerUp:
+                return global::GameModel.TutorialType.PowerUp;
+            case (int)global::GameModel.TutorialType.Hyperstar:
+                return global::GameModel.TutorialType.Hyperstar;
+            case (int)global::GameModel.TutorialType.BoosterRemove:
+                return global::GameModel.TutorialType.BoosterRemove;
+            case (int)global::GameModel.TutorialType.BoosterShuffle:
+                return global::GameModel.TutorialType.BoosterShuffle;
+            case (int)global::GameModel.TutorialType.BoosterMoves:
+                return global::GameModel.TutorialType.BoosterMoves;
             case (int)global::GameModel.TutorialType.Shop:
                 return global::GameModel.TutorialType.Shop;
-            case (int)global::GameModel.TutorialType.ItemYam:
-                return global::GameModel.TutorialType.ItemYam;
-            case (int)global::GameModel.TutorialType.Magnet:
-                return global::GameModel.TutorialType.Magnet;
-            case (int)global::GameModel.TutorialType.Bears:
-                return global::GameModel.TutorialType.Bears;
-            case (int)global::GameModel.TutorialType.Chest:
-                return global::GameModel.TutorialType.Chest;
-            case (int)global::GameModel.TutorialType.Vote:
-                return global::GameModel.TutorialType.Vote;
-            case (int)global::GameModel.TutorialType.GameOver:
-                return global::GameModel.TutorialType.GameOver;
-            case (int)global::GameModel.TutorialType.Compynt:
-                return global::GameModel.TutorialType.Compynt;
-            case (int)global::GameModel.TutorialType.Candywall:
-                return global::GameModel.TutorialType.Candywall;
-            case (int)global::GameModel.TutorialType.Lollypop:
-                return global::GameModel.TutorialType.Lollypop;
-            case (int)global::GameModel.TutorialType.Caramel:
-                return global::GameModel.TutorialType.Caramel;
-            case (int)global::GameModel.TutorialType.Marmalade:
-                return global::GameModel.TutorialType.Marmalade;
-            case (int)global::GameModel.TutorialType.Chocolate:
-                return global::GameModel.TutorialType.Chocolate;
-            case (int)global::GameModel.TutorialType.Jelly:
-                return global::GameModel.TutorialType.Jelly;
+            case (int)global::GameModel.TutorialType.Block:
+                return global::GameModel.TutorialType.Block;
+            case (int)global::GameModel.TutorialType.Collect:
+                return global::GameModel.TutorialType.Collect;
+            case (int)global::GameModel.TutorialType.PreGameBoosters:
+                return global::GameModel.TutorialType.PreGameBoosters;
+            case (int)global::GameModel.TutorialType.Welcome:
+                return global::GameModel.TutorialType.Welcome;
+            case (int)global::GameModel.TutorialType.Lock:
+                return global::GameModel.TutorialType.Lock;
+            case (int)global::GameModel.TutorialType.LockVictory:
+                return global::GameModel.TutorialType.LockVictory;
+            case (int)global::GameModel.TutorialType.Skull:
+                return global::GameModel.TutorialType.Skull;
+            case (int)global::GameModel.TutorialType.SkullVictory:
+                return global::GameModel.TutorialType.SkullVictory;
+            case (int)global::GameModel.TutorialType.Time:
+                return global::GameModel.TutorialType.Time;
+            case (int)global::GameModel.TutorialType.Spider:
+                return global::GameModel.TutorialType.Spider;
+            case (int)global::GameModel.TutorialType.SpiderVictory:
+                return global::GameModel.TutorialType.SpiderVictory;
+            case (int)global::GameModel.TutorialType.GrayGolem:
+                return global::GameModel.TutorialType.GrayGolem;
+            case (int)global::GameModel.TutorialType.BlueGolem:
+                return global::GameModel.TutorialType.BlueGolem;
+            case (int)global::GameModel.TutorialType.Moves:
+                return global::GameModel.TutorialType.Moves;
             default:
                 reader.ThrowEnumException(typeof(global::GameModel.TutorialType), eValue);
                 return default(global::GameModel.TutorialType);
@@ -3401,7 +3433,7 @@ public sealed class GameModelSerializer : TypeModel
     /// pair or enum back requires the boxed value to have that exact type. A key outside 0 to 20
     /// matches no case and writes nothing.
     /// </summary>
-    protected internal override void Serialize(int key, object value, ProtoBuf.ProtoWriter writer)
+    protected override void Serialize(int key, object value, ProtoBuf.ProtoWriter writer)
     {
         switch (key)
         {
@@ -3475,7 +3507,7 @@ public sealed class GameModelSerializer : TypeModel
     /// the cast and the reader then creates the object. Value types go through the helpers below,
     /// which supply a default when value is null. Unknown keys return null.
     /// </summary>
-    protected internal override object Deserialize(int key, object value, ProtoBuf.ProtoReader reader)
+    protected override object Deserialize(int key, object value, ProtoBuf.ProtoReader reader)
     {
         switch (key)
         {
