@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Assets.Scripts.Common;
 using Assets.Scripts.Runtime;
 using GameModel;
-using GameSerializer;
 using UnityEngine;
 
 namespace Assets.Scripts.Model
@@ -129,7 +128,7 @@ namespace Assets.Scripts.Model
             {
                 attempt++;
                 this.PrepareCells();
-            } while (this.movementDetector.CountMoves(checkGoldiens: false) < 9);
+            } while (this.movementDetector.CountMoves(update: false) < 9);
             this.RestoreEffects(effectCount);
             for (int i = 0; i < this.Grid.Items.Length; i++)
                 this.Grid.Items[i].SetState(new ItemInitializeState(this.Grid.Items[i]));
@@ -165,8 +164,8 @@ namespace Assets.Scripts.Model
                 {
                     PropType props = 0;
                     if ((field.BlockedCells[y] & (1 << x)) != 0) props |= PropType.Block;
-                    if ((field.LockCells[y] & (1 << x)) != 0) props |= PropType.SingleLock;
-                    if ((field.SkullCells[y] & (1 << x)) != 0) props |= PropType.SingleSkull;
+                    if ((field.LockCells[y] & (1 << x)) != 0) props |= PropType.Lock;
+                    if ((field.SkullCells[y] & (1 << x)) != 0) props |= PropType.Skull;
                     if ((field.SpiderCells[y] & (1 << x)) != 0) props |= PropType.Spider;
                     if (props != 0) totalProps++;
                     this.CreateProps(y * Constants.GridWidth + x, props);
@@ -179,10 +178,10 @@ namespace Assets.Scripts.Model
             int y = (i - x) / Constants.GridWidth;
             if ((type & PropType.Block) != 0)
                 this.Grid.BackProps[i] = new StaticPropController(x, y, PropType.Block, this);
-            if ((type & PropType.SingleLock) != 0)
-                this.Grid.FrontProps[i] = new StaticPropController(x, y, PropType.SingleLock, this);
-            else if ((type & PropType.SingleSkull) != 0)
-                this.Grid.FrontProps[i] = new StaticPropController(x, y, PropType.SingleSkull, this);
+            if ((type & PropType.Lock) != 0)
+                this.Grid.FrontProps[i] = new StaticPropController(x, y, PropType.Lock, this);
+            else if ((type & PropType.Skull) != 0)
+                this.Grid.FrontProps[i] = new StaticPropController(x, y, PropType.Skull, this);
             if ((type & PropType.Spider) != 0)
                 this.Grid.DynamicProps[i] = new DynamicPropController(x, y, PropType.Spider, this);
         }
@@ -207,7 +206,7 @@ namespace Assets.Scripts.Model
                 for (int x = 0; x < Constants.GridWidth; x++)
                 {
                     ItemController item = this.CreateRandomItem(x, y);
-                    while (this.Grid.CheckNeighbors(x, y, item.GroupId, special: false))
+                    while (this.Grid.CheckNeighbors(x, y, item.GroupId, checkBusy: false))
                         item.GroupId = this.groupIds[Rnd.Range(0, this.groupIds.Count)];
                 }
         }

@@ -15,7 +15,7 @@ namespace Assets.Scripts.Model
 		private bool MatchItem(int x, int y, int groupId, bool checkBusy, bool checkHyper)
 		{
 			ItemController itemController = this.Items[y * 8 + x];
-			return itemController != null && itemController.GroupId == groupId && (!checkBusy || !itemController.IsBusy) && (!checkHyper || itemController.Effect != EffectType.Hyper);
+			return itemController != null && itemController.GroupId == groupId && (!checkBusy || !itemController.IsBusy) && (!checkHyper || itemController.Effect != EffectType.HyperColor);
 		}
 
 		public bool CheckNeighbors(int x, int y, int groupId, bool checkBusy)
@@ -207,7 +207,7 @@ namespace Assets.Scripts.Model
 		public static Point GridPos(Vector2 world)
 		{
 			world = (world - new Vector2(0.3f, -0.3f)) * 1f / 0.6f;
-			return new Point(world.x + 4f, 4f - world.y);
+			return new Point(world.x + 4.5f, 4.5f - world.y);
 		}
 
 		public bool IsRowReady(int y)

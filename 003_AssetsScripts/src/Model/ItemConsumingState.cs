@@ -101,14 +101,14 @@ namespace Assets.Scripts.Model
 		{
 			int num = y * 8 + x;
 			StaticPropController staticPropController = context.Grid.BackProps[num];
-			if (staticPropController != null && staticPropController.PropType == PropType.Ice)
+			if (staticPropController != null && staticPropController.PropType == PropType.Block)
 			{
-				MainModel.Instance.MapPropPools[PropType.Ice].SafeActivate(MainModel.Instance.PlayField.transform.TransformPoint(GridModel.WorldPos(staticPropController.X, staticPropController.Y)), Color.white);
+				MainModel.Instance.MapPropPools[PropType.Block].SafeActivate(MainModel.Instance.PlayField.transform.TransformPoint(GridModel.WorldPos(staticPropController.X, staticPropController.Y)), Color.white);
 				Sounds.PlaySound("Ice Wipe");
 				staticPropController.Cleanup();
 			}
 			DynamicPropController dynamicPropController = context.Grid.DynamicProps[num];
-			if (dynamicPropController != null && dynamicPropController.PropType == PropType.Bomb)
+			if (dynamicPropController != null && dynamicPropController.PropType == PropType.Spider)
 			{
 				dynamicPropController.Explode();
 			}

@@ -18,16 +18,16 @@ namespace Assets.Scripts.Model
 			this.DestroyedCount = 1;
 			switch (this.controller.Effect)
 			{
-			case EffectType.Bomb:
+			case EffectType.NineCells:
 				this.DestroyedCount += ItemDestroySelectionState.NineCellsMagicEffect(this.controller.Context, this.controller.X, this.controller.Y, this.mana, true);
 				break;
-			case EffectType.RowRocket:
+			case EffectType.Horizontal:
 				this.DestroyedCount += ItemDestroySelectionState.HorizontalMagicEffect(this.controller.Context, this.controller.Y, this.mana, true);
 				break;
-			case EffectType.ColumnRocket:
+			case EffectType.Vertical:
 				this.DestroyedCount += ItemDestroySelectionState.VerticalMagicEffect(this.controller.Context, this.controller.X, this.mana, true);
 				break;
-			case EffectType.Rocket:
+			case EffectType.BothLines:
 				this.DestroyedCount += ItemDestroySelectionState.CrossMagicEffect(this.controller.Context, this.controller.X, this.controller.Y, this.mana);
 				break;
 			}
@@ -50,7 +50,7 @@ namespace Assets.Scripts.Model
 		{
 			float x2 = GridModel.WorldPos(x, 0).x;
 			GameObject playField = MainModel.Instance.PlayField;
-			MainModel.Instance.MapMagicPools[EffectType.ColumnRocket].SafeActivate(playField.transform.TransformPoint(new Vector3(x2, 0f)), Color.white);
+			MainModel.Instance.MapMagicPools[EffectType.Vertical].SafeActivate(playField.transform.TransformPoint(new Vector3(x2, 0f)), Color.white);
 			if (sound)
 			{
 				Sounds.PlaySound(context.GameStyle.VerticalEffectSound);
@@ -73,7 +73,7 @@ namespace Assets.Scripts.Model
 		{
 			float y2 = GridModel.WorldPos(0, y).y;
 			GameObject playField = MainModel.Instance.PlayField;
-			MainModel.Instance.MapMagicPools[EffectType.RowRocket].SafeActivate(playField.transform.TransformPoint(new Vector3(0f, y2)), Color.white);
+			MainModel.Instance.MapMagicPools[EffectType.Horizontal].SafeActivate(playField.transform.TransformPoint(new Vector3(0f, y2)), Color.white);
 			if (sound)
 			{
 				Sounds.PlaySound(context.GameStyle.HorizontalEffectSound);
@@ -95,7 +95,7 @@ namespace Assets.Scripts.Model
 		public static int NineCellsMagicEffect(GameContext context, int x, int y, bool mana, bool sound)
 		{
 			GameObject playField = MainModel.Instance.PlayField;
-			MainModel.Instance.MapMagicPools[EffectType.Bomb].SafeActivate(playField.transform.TransformPoint(GridModel.WorldPos(x, y)), Color.white);
+			MainModel.Instance.MapMagicPools[EffectType.NineCells].SafeActivate(playField.transform.TransformPoint(GridModel.WorldPos(x, y)), Color.white);
 			if (sound)
 			{
 				Sounds.PlaySound(context.GameStyle.NineCellsEffectSound);

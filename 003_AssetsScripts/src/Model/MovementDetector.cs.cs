@@ -97,7 +97,7 @@ namespace Assets.Scripts.Model
 					if (itemController != null && !grid.IsMoveLocked(j, i))
 					{
 						int groupId = itemController.GroupId;
-						if (itemController.Effect == EffectType.Multicolor)
+						if (itemController.Effect == EffectType.HyperColor)
 						{
 							if (num2 == -1 && num3 == -1)
 							{
@@ -186,7 +186,7 @@ namespace Assets.Scripts.Model
 				return -1;
 			}
 			ItemController itemController = grid[x, y];
-			if (itemController == null || itemController.Effect == EffectType.Multicolor)
+			if (itemController == null || itemController.Effect == EffectType.HyperColor)
 			{
 				return -1;
 			}

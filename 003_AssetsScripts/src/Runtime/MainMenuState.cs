@@ -151,7 +151,8 @@ namespace Assets.Scripts.Runtime
 
 			UnityEngine.Analytics.Analytics.CustomEvent("Twitter", new System.Collections.Generic.Dictionary<string, object>());
 			PlayButtonSound();
-			MainModel.Instance.Twitter.SignIn();
+			this.ignoreEvents = true;
+			MainModel.Instance.SetState(new TweetState());
 		}
 
 		public override void OnBack()

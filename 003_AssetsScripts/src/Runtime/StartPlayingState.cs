@@ -38,7 +38,7 @@ namespace Assets.Scripts.Runtime
             model.Hint.gameObject.SetActive(false);
 
             var level = model.Map.Levels[levelIndex];
-            context = new Ctx(GameStyle.GemCrush, level, levelIndex);
+            context = new Ctx(GameStyle.Gems, level, levelIndex);
 
             UpdateStarsPlacement(context);
 
@@ -50,10 +50,10 @@ namespace Assets.Scripts.Runtime
             }
             else
             {
-                context.Player.CurrentGame = context.Player.NewGame(level.LevelId, level.SwapLimit);
+                context.Player.CurrentGame = context.Player.NewGame(level.LevelId, level.SwapLimit, 0f);
                 context.Player.SavedGames[level.LevelId] = context.Player.CurrentGame;
                 TutorialController.OnStart(context);
-                context.GenerateProps();
+                context.GenerateProps(context.Player.CurrentGame.FieldIndex);
                 context.GenerateItems(EmptyEffects);
                 context.SaveGame();
 

@@ -10,21 +10,21 @@ namespace Assets.Scripts.Runtime
             var levelIndex = context.LevelIndex;
             var player = context.Player;
             var tutorials = player.CompletedTutorials;
-            if (levelIndex == 0 && !tutorials.ContainsKey(GameModel.TutorialType.Level1Home))
+            if (levelIndex == 0 && !tutorials.ContainsKey(GameModel.TutorialType.Swap))
             {
-                Rnd.SetupTutorialSeed(GameModel.TutorialType.Level1Home);
+                Rnd.SetupTutorialSeed(GameModel.TutorialType.Swap);
             }
-            else if (levelIndex == 1 && !tutorials.ContainsKey(GameModel.TutorialType.Level2Lock))
+            else if (levelIndex == 1 && !tutorials.ContainsKey(GameModel.TutorialType.Lock))
             {
-                Rnd.SetupTutorialSeed(GameModel.TutorialType.Level2Lock);
+                Rnd.SetupTutorialSeed(GameModel.TutorialType.Lock);
             }
-            else if (levelIndex == 2 && !tutorials.ContainsKey(GameModel.TutorialType.Level3Spider))
+            else if (levelIndex == 2 && !tutorials.ContainsKey(GameModel.TutorialType.Spider))
             {
-                Rnd.SetupTutorialSeed(GameModel.TutorialType.Level3Spider);
+                Rnd.SetupTutorialSeed(GameModel.TutorialType.Spider);
             }
-            else if (levelIndex == 3 && !tutorials.ContainsKey(GameModel.TutorialType.Level4Magic))
+            else if (levelIndex == 3 && !tutorials.ContainsKey(GameModel.TutorialType.PowerUp))
             {
-                Rnd.SetupTutorialSeed(GameModel.TutorialType.Level4Magic);
+                Rnd.SetupTutorialSeed(GameModel.TutorialType.PowerUp);
             }
             else
             {
@@ -47,42 +47,42 @@ namespace Assets.Scripts.Runtime
             menu.TutorialMenu.GrayGolemTutorial.SetActive(false);
             menu.TutorialMenu.BlueGolemTutorial.SetActive(false);
 
-            if (levelIndex == 0 && !tutorials.ContainsKey(GameModel.TutorialType.Level1Home))
+            if (levelIndex == 0 && !tutorials.ContainsKey(GameModel.TutorialType.Swap))
             {
                 ActivateTutorial(3, 3, "Tutorial Move");
                 RestoreSelection(context);
             }
-            else if (levelIndex == 0 && !tutorials.ContainsKey(GameModel.TutorialType.Level1Block))
+            else if (levelIndex == 0 && !tutorials.ContainsKey(GameModel.TutorialType.Block))
             {
                 ActivateTutorial(5, 2, "Tutorial Block");
                 ShowSelection(context, 5, 2);
             }
-            else if (levelIndex == 1 && !tutorials.ContainsKey(GameModel.TutorialType.Level2Lock))
+            else if (levelIndex == 1 && !tutorials.ContainsKey(GameModel.TutorialType.Lock))
             {
                 ActivateTutorial(3, 3, "Tutorial Lock");
                 RestoreSelection(context);
             }
-            else if (levelIndex == 1 && !tutorials.ContainsKey(GameModel.TutorialType.Level2LockVictory))
+            else if (levelIndex == 1 && !tutorials.ContainsKey(GameModel.TutorialType.LockVictory))
             {
                 ActivateTutorial(5, 2, "Tutorial Lock Victory");
                 ShowSelection(context, 5, 2);
             }
-            else if (levelIndex == 2 && !tutorials.ContainsKey(GameModel.TutorialType.Level3Spider))
+            else if (levelIndex == 2 && !tutorials.ContainsKey(GameModel.TutorialType.Spider))
             {
                 ActivateTutorial(2, 2, "Tutorial Spider");
                 ShowSelection(context, 2, 2);
             }
-            else if (levelIndex == 2 && !tutorials.ContainsKey(GameModel.TutorialType.Level3SpiderVictory))
+            else if (levelIndex == 2 && !tutorials.ContainsKey(GameModel.TutorialType.SpiderVictory))
             {
                 ActivateTutorial(5, 2, "Tutorial Spider Victory");
                 ShowSelection(context, 5, 2);
             }
-            else if (levelIndex == 3 && !tutorials.ContainsKey(GameModel.TutorialType.Level4Magic))
+            else if (levelIndex == 3 && !tutorials.ContainsKey(GameModel.TutorialType.PowerUp))
             {
                 ActivateTutorial(3, 4, "Tutorial Power");
                 RestoreSelection(context);
             }
-            else if (levelIndex == 3 && !tutorials.ContainsKey(GameModel.TutorialType.Level4Turn))
+            else if (levelIndex == 3 && !tutorials.ContainsKey(GameModel.TutorialType.Skull))
             {
                 ActivateTutorial(5, 2, "Tutorial Skull");
                 RestoreSelection(context);
@@ -130,19 +130,19 @@ namespace Assets.Scripts.Runtime
             var levelIndex = context.LevelIndex;
             var tutorials = context.Player.CompletedTutorials;
 
-            if (levelIndex == 0 && !tutorials.ContainsKey(GameModel.TutorialType.Level1Home))
+            if (levelIndex == 0 && !tutorials.ContainsKey(GameModel.TutorialType.Swap))
             {
                 return
                     (x1 == 3 && y1 == 3 && x2 == 2 && y2 == 3) ||
                     (x1 == 2 && y1 == 3 && x2 == 3 && y2 == 3);
             }
-            if (levelIndex == 1 && !tutorials.ContainsKey(GameModel.TutorialType.Level2Lock))
+            if (levelIndex == 1 && !tutorials.ContainsKey(GameModel.TutorialType.Lock))
             {
                 return
                     (x1 == 3 && y1 == 3 && x2 == 2 && y2 == 3) ||
                     (x1 == 2 && y1 == 3 && x2 == 3 && y2 == 3);
             }
-            if (levelIndex == 3 && !tutorials.ContainsKey(GameModel.TutorialType.Level4Magic))
+            if (levelIndex == 3 && !tutorials.ContainsKey(GameModel.TutorialType.PowerUp))
             {
                 return
                     (x1 == 3 && y1 == 4 && x2 == 3 && y2 == 3) ||
@@ -165,9 +165,9 @@ namespace Assets.Scripts.Runtime
             var levelIndex = context.LevelIndex;
             var tutorials = context.Player.CompletedTutorials;
 
-            if ((levelIndex == 0 && !tutorials.ContainsKey(GameModel.TutorialType.Level1Home)) ||
-                (levelIndex == 1 && !tutorials.ContainsKey(GameModel.TutorialType.Level2Lock)) ||
-                (levelIndex == 3 && !tutorials.ContainsKey(GameModel.TutorialType.Level4Magic)))
+            if ((levelIndex == 0 && !tutorials.ContainsKey(GameModel.TutorialType.Swap)) ||
+                (levelIndex == 1 && !tutorials.ContainsKey(GameModel.TutorialType.Lock)) ||
+                (levelIndex == 3 && !tutorials.ContainsKey(GameModel.TutorialType.PowerUp)))
             {
                 return false;
             }
@@ -189,15 +189,15 @@ namespace Assets.Scripts.Runtime
             var levelIndex = context.LevelIndex;
             var tutorials = context.Player.CompletedTutorials;
 
-            if (levelIndex == 0 && !tutorials.ContainsKey(GameModel.TutorialType.Level1Home))
+            if (levelIndex == 0 && !tutorials.ContainsKey(GameModel.TutorialType.Swap))
             {
                 ShowSelection(context, 3, 3);
             }
-            if (levelIndex == 1 && !tutorials.ContainsKey(GameModel.TutorialType.Level2Lock))
+            if (levelIndex == 1 && !tutorials.ContainsKey(GameModel.TutorialType.Lock))
             {
                 ShowSelection(context, 3, 3);
             }
-            if (levelIndex == 3 && !tutorials.ContainsKey(GameModel.TutorialType.Level4Magic))
+            if (levelIndex == 3 && !tutorials.ContainsKey(GameModel.TutorialType.PowerUp))
             {
                 ShowSelection(context, 3, 4);
             }
@@ -216,44 +216,44 @@ namespace Assets.Scripts.Runtime
             var levelIndex = context.LevelIndex;
             var tutorials = context.Player.CompletedTutorials;
 
-            if (levelIndex == 0 && !tutorials.ContainsKey(GameModel.TutorialType.Level1Home))
+            if (levelIndex == 0 && !tutorials.ContainsKey(GameModel.TutorialType.Swap))
             {
-                tutorials.Add(GameModel.TutorialType.Level1Home, true);
+                tutorials.Add(GameModel.TutorialType.Swap, true);
                 OnContinue(context);
             }
-            else if (levelIndex == 0 && !tutorials.ContainsKey(GameModel.TutorialType.Level1Block))
+            else if (levelIndex == 0 && !tutorials.ContainsKey(GameModel.TutorialType.Block))
             {
-                tutorials.Add(GameModel.TutorialType.Level1Block, true);
+                tutorials.Add(GameModel.TutorialType.Block, true);
                 OnContinue(context);
             }
-            else if (levelIndex == 1 && !tutorials.ContainsKey(GameModel.TutorialType.Level2Lock))
+            else if (levelIndex == 1 && !tutorials.ContainsKey(GameModel.TutorialType.Lock))
             {
-                tutorials.Add(GameModel.TutorialType.Level2Lock, true);
+                tutorials.Add(GameModel.TutorialType.Lock, true);
                 OnContinue(context);
             }
-            else if (levelIndex == 1 && !tutorials.ContainsKey(GameModel.TutorialType.Level2LockVictory))
+            else if (levelIndex == 1 && !tutorials.ContainsKey(GameModel.TutorialType.LockVictory))
             {
-                tutorials.Add(GameModel.TutorialType.Level2LockVictory, true);
+                tutorials.Add(GameModel.TutorialType.LockVictory, true);
                 OnContinue(context);
             }
-            else if (levelIndex == 2 && !tutorials.ContainsKey(GameModel.TutorialType.Level3Spider))
+            else if (levelIndex == 2 && !tutorials.ContainsKey(GameModel.TutorialType.Spider))
             {
-                tutorials.Add(GameModel.TutorialType.Level3Spider, true);
+                tutorials.Add(GameModel.TutorialType.Spider, true);
                 OnContinue(context);
             }
-            else if (levelIndex == 2 && !tutorials.ContainsKey(GameModel.TutorialType.Level3SpiderVictory))
+            else if (levelIndex == 2 && !tutorials.ContainsKey(GameModel.TutorialType.SpiderVictory))
             {
-                tutorials.Add(GameModel.TutorialType.Level3SpiderVictory, true);
+                tutorials.Add(GameModel.TutorialType.SpiderVictory, true);
                 OnContinue(context);
             }
-            else if (levelIndex == 3 && !tutorials.ContainsKey(GameModel.TutorialType.Level4Magic))
+            else if (levelIndex == 3 && !tutorials.ContainsKey(GameModel.TutorialType.PowerUp))
             {
-                tutorials.Add(GameModel.TutorialType.Level4Magic, true);
+                tutorials.Add(GameModel.TutorialType.PowerUp, true);
                 OnContinue(context);
             }
-            else if (levelIndex == 3 && !tutorials.ContainsKey(GameModel.TutorialType.Level4Turn))
+            else if (levelIndex == 3 && !tutorials.ContainsKey(GameModel.TutorialType.Skull))
             {
-                tutorials.Add(GameModel.TutorialType.Level4Turn, true);
+                tutorials.Add(GameModel.TutorialType.Skull, true);
                 OnContinue(context);
             }
         }

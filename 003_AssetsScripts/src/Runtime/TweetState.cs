@@ -7,8 +7,7 @@
 using UnityEngine;
 using Assets.Scripts.Model;
 using Assets.Scripts.Common;
-using Assets.Scripts.Common.Persistence;
-using Assets.Scripts.Resource;
+using static Assets.Scripts.Common.Persistence;
 
 namespace Assets.Scripts.Runtime
 {
@@ -52,6 +51,15 @@ namespace Assets.Scripts.Runtime
 
 		void OnTweet(GameObject go)
 		{
+			if (ignoreEvents)
+			{
+				return;
+			}
+
+			ignoreEvents = true;
+
+			MainModel.Instance.Twitter.Tweet(MainModel.Instance.Menu.MainMenu.InputTweet.value);
+			MainModel.Instance.SetState(new MainMenuState());
 		}
 
 		void OnCancel(GameObject go)

@@ -10,9 +10,8 @@ using UnityEngine;
 using UnityEngine.Analytics;
 using System.Collections;
 using Assets.Scripts.Model;
-using Assets.Scripts.Resource;
 using System.Collections.Generic;
-using Assets.Scripts.Common.Persistence;
+using static Assets.Scripts.Common.Persistence;
 
 namespace Assets.Scripts.Runtime
 {
