@@ -103,6 +103,42 @@ namespace Tests
             return game;
         }
 
+        /// <summary>
+        /// A board with many moves and no match on it: pairs of gems, R G B Y P W shifted by one each
+        /// row (gem x/2 + y mod 6), but for
+        /// the cells given as "x,y=cell", and a block in the bottom-right corner that keeps the level going.
+        /// </summary>
+        public static string[] Rows(params string[] changes)
+        {
+            var cells = new string[8, 8];
+            for (int y = 0; y < 8; y++)
+                for (int x = 0; x < 8; x++)
+                    cells[x, y] = "RGBYPW"[(x / 2 + y) % 6].ToString();
+            cells[7, 7] = "b" + cells[7, 7];
+            foreach (string change in changes)
+            {
+                string[] parts = change.Split(',', '=');
+                cells[int.Parse(parts[0]), int.Parse(parts[1])] = parts[2];
+            }
+            var rows = new string[8];
+            for (int y = 0; y < 8; y++)
+            {
+                var row = new string[8];
+                for (int x = 0; x < 8; x++) row[x] = cells[x, y];
+                rows[y] = string.Join(" ", row);
+            }
+            return rows;
+        }
+
+        /// <summary>
+        /// The cell in column x, row y of the last board the output shows: prop, gem and effect marks.
+        /// </summary>
+        public static string Cell(string output, int x, int y)
+        {
+            string[] lines = output.Substring(output.LastIndexOf("board:\n")).Split('\n');
+            return lines[2 + y].PadRight(36).Substring(4 + x * 4, 3);
+        }
+
         public void Dispose()
         {
             Directory.Delete(this.SaveFolder, true);
