@@ -16,13 +16,14 @@ namespace Tests
 
         private static readonly string[] Levels = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Resources", "Levels.txt"));
 
-        private static string Play(GameRun game, string[] rows, string script, int swapsLeft = -1, int levelUnlocked = 10)
+        private static string Play(GameRun game, string[] rows, string script, int swapsLeft = -1, int levelUnlocked = 10, int level = 8)
         {
             Database database = GameRun.Player(levelUnlocked);
-            int swapLimit = int.Parse(Levels.First(l => l.StartsWith("level L008 ")).Split(' ')[3]);
-            GameRun.Board(database, "L008", swapsLeft < 0 ? swapLimit : swapsLeft, rows);
+            string levelId = "L" + level.ToString("000");
+            int swapLimit = int.Parse(Levels.First(l => l.StartsWith("level " + levelId + " ")).Split(' ')[3]);
+            GameRun.Board(database, levelId, swapsLeft < 0 ? swapLimit : swapsLeft, rows);
             game.Save(database);
-            return game.Play(Resume + script);
+            return game.Play(Resume.Replace("Chapter 1", "Chapter " + ((level - 1) / 30 + 1)).Replace("click 8", "click " + level) + script);
         }
 
         private static string After(string output, string command)
@@ -170,6 +171,88 @@ namespace Tests
                 Assert.Contains("hint ", After(on, "wait 7"));
                 Assert.Contains("LabelHints \"HINTS OFF\"", game.Play("wait 1; show"));
                 Assert.DoesNotContain("hint ", off);
+            }
+        }
+
+        [Fact]
+        public void ClearingEveryPropWinsWithStarsAndTheNextLevel()
+        {
+            using (var game = new GameRun())
+            {
+                string[] rows = GameRun.Rows("7,7=P", "0,1=bG");
+                string win = Play(game, rows, "tap 2 0; tap 2 1; wait 1; show; wait 3; show; click ButtonWinContinue; wait 1", levelUnlocked: 7);
+                string map = game.Play("wait 1; click ButtonPlay; click ButtonSelectChapter 1; show");
+                string restart = Play(game, rows, "tap 2 0; tap 2 1; wait 3; click ButtonWinRestart; wait 1");
+                string quit = Play(game, rows, "tap 2 0; tap 2 1; wait 3; click ButtonWinQuit; wait 1; show");
+                string rate = Play(game, rows, "tap 2 0; tap 2 1; wait 3; click ButtonWinContinue; wait 1; show", levelUnlocked: 200, level: 201);
+
+                Assert.Contains("LabelOverlayVictory", After(win, "wait 1"));
+                Assert.Contains("PanelWin", After(win, "wait 3"));
+                Assert.Contains("[sound] Win Star", win);
+                Assert.Contains("[android] InterstitialAd.show()", win);
+                Assert.Contains("[analytics] Start Level=L009", win);
+                Assert.Contains("ButtonLevel \"8\" (star 1) (star 2) (star 3)\n      ButtonLevel \"9\"\n      ButtonLevel \"10\" (lock)", map);
+                Assert.Contains("[analytics] Start Level=L008", After(restart, "click ButtonWinRestart"));
+                Assert.Contains("MainMenu\n  Panel\n", After(quit, "show"));
+                Assert.Contains("PanelBegRate", After(rate, "show"));
+            }
+        }
+
+        [Fact]
+        public void OutOfMovesLosesWithItsReasonAndCountsIt()
+        {
+            using (var game = new GameRun())
+            {
+                string lose = Play(game, GameRun.Rows(), "tap 2 0; tap 2 1; wait 3; show", swapsLeft: 1);
+                int losses = game.Load().Player.LoseCounter["L008"];
+                string restart = Play(game, GameRun.Rows(), "tap 2 0; tap 2 1; wait 3; click ButtonLoseRestart; wait 1", swapsLeft: 1);
+                string quit = Play(game, GameRun.Rows(), "tap 2 0; tap 2 1; wait 3; click ButtonLoseQuit; wait 1; show", swapsLeft: 1);
+
+                Assert.Contains("PanelLose\n    LabelLoseReason \"Out of moves!\"", lose);
+                Assert.Contains("[analytics] Lose Level=L008", lose);
+                Assert.Equal(1, losses);
+                Assert.Contains("[analytics] Start Level=L008", After(restart, "click ButtonLoseRestart"));
+                Assert.Contains("MainMenu\n  Panel\n", After(quit, "show"));
+            }
+        }
+
+        [Fact]
+        public void GameSavesAndResumesAndRestartsAfterConfirming()
+        {
+            using (var game = new GameRun())
+            {
+                string first = Play(game, GameRun.Rows(), "tap 2 0; tap 2 1; wait 16; show; quit");
+                int swapsSaved = game.Load().Player.SavedGames["L008"].SwapLimit;
+                string second = game.Play(Resume + "show; click ButtonPause; show; click ButtonPauseResume; show; click ButtonPause; click ButtonPauseRestart; show; " +
+                    "click ButtonRestartNo; show; click ButtonPauseRestart; click ButtonRestartYes; wait 2; show");
+
+                Assert.Equal(21, swapsSaved);
+                string board = first.Substring(first.LastIndexOf("board:"), 300);
+                Assert.Equal(board, second.Substring(second.IndexOf("board:"), 300));
+                Assert.Contains("PanelPause", After(second, "click ButtonPause"));
+                Assert.Contains("PanelGame", After(second, "click ButtonPauseResume"));
+                Assert.Contains("PanelRestart", After(second, "click ButtonPauseRestart"));
+                Assert.Contains("PanelPause", After(second, "click ButtonRestartNo"));
+                Assert.Contains("[analytics] Start Level=L008", After(second, "click ButtonRestartYes"));
+                Assert.Contains("ProgressBarMoves bar 1.00", After(second, "click ButtonRestartYes"));
+            }
+        }
+
+        [Fact]
+        public void BackKeyDoesWhatEachScreenSays()
+        {
+            using (var game = new GameRun())
+            {
+                string play = Play(game, GameRun.Rows(), "key escape; show; click ButtonPauseRestart; key escape; show; key escape; wait 0.1; show");
+                string win = Play(game, GameRun.Rows("7,7=P", "0,1=bG"), "tap 2 0; tap 2 1; wait 3; key escape; wait 0.1; show");
+                string lose = Play(game, GameRun.Rows(), "tap 2 0; tap 2 1; wait 3; key escape; wait 0.1; show", swapsLeft: 1);
+
+                string[] screens = play.Split("== screen");
+                Assert.Contains("PanelPause", screens[1]);
+                Assert.Contains("PanelPause", screens[2]);
+                Assert.Contains("MainMenu\n  Panel\n", screens[3]);
+                Assert.Contains("MainMenu\n  Panel\n", After(win, "key escape"));
+                Assert.Contains("MainMenu\n  Panel\n", After(lose, "key escape"));
             }
         }
     }
