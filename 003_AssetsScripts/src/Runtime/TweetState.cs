@@ -56,6 +56,11 @@ namespace Assets.Scripts.Runtime
 				return;
 			}
 
+			if (go != null)
+			{
+				PlayButtonSound();
+			}
+
 			ignoreEvents = true;
 
 			MainModel.Instance.Twitter.Tweet(MainModel.Instance.Menu.MainMenu.InputTweet.value);
