@@ -342,16 +342,6 @@ namespace UnityEngine
             get { return new Color(1f, 1f, 1f, 1f); }
         }
 
-        public static Color black
-        {
-            get { return new Color(0f, 0f, 0f, 1f); }
-        }
-
-        public static Color clear
-        {
-            get { return new Color(0f, 0f, 0f, 0f); }
-        }
-
         public static Color Lerp(Color a, Color b, float t)
         {
             t = Mathf.Clamp(t, 0f, 1f);
@@ -436,9 +426,7 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public const float PI = MathF.PI;
         public const float Rad2Deg = 180f / MathF.PI;
-        public const float Deg2Rad = MathF.PI / 180f;
 
         public static int Min(int a, int b) => a < b ? a : b;
 
@@ -454,7 +442,6 @@ namespace UnityEngine
 
         public static float Abs(float f) => Math.Abs(f);
 
-        public static int Abs(int value) => Math.Abs(value);
 
         public static float PingPong(float t, float length)
         {
@@ -475,9 +462,5 @@ namespace UnityEngine
         }
 
         public static float Atan2(float y, float x) => MathF.Atan2(y, x);
-
-        public static float Sqrt(float f) => MathF.Sqrt(f);
-
-        public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp(t, 0f, 1f);
     }
 }
