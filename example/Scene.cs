@@ -71,8 +71,8 @@ namespace Example
             main.PlayField = Child(root, "PlayField");
             main.Selection = Sprite(Child(main.PlayField, "Selection"), "Selection");
             main.Hint = Sprite(Child(main.PlayField, "Hint"), "Hint").transform;
-            main.GrayGolem = Animator(Child(root, "GrayGolem"), "Gray Golem Attack", 1f);
-            main.BlueGolem = Animator(Child(root, "BlueGolem"), "Blue Golem Attack", 1f);
+            main.GrayGolem = Animator(Child(root, "GrayGolem"), 1f);
+            main.BlueGolem = Animator(Child(root, "BlueGolem"), 1f);
 
             main.ItemSetup = BuildItemSetup(root);
             main.Sounds = BuildSounds(root);
@@ -142,7 +142,7 @@ namespace Example
             Sprite(Child(setup.StaticPropPrefab, "Back"), null);
             setup.DynamicPropPrefab = Prefab("DynamicProp");
             Sprite(setup.DynamicPropPrefab, "Spider");
-            Animator(setup.DynamicPropPrefab, null, 1f);
+            Animator(setup.DynamicPropPrefab, 1f);
             return setup;
         }
 
@@ -336,7 +336,7 @@ namespace Example
             pool.Size = size;
             pool.Prefab = Prefab(name + "Animation");
             Sprite(pool.Prefab, name);
-            Animator(pool.Prefab, name, 0.5f);
+            Animator(pool.Prefab, 0.5f);
             return pool;
         }
 
@@ -373,10 +373,9 @@ namespace Example
             return sprite;
         }
 
-        private static tk2dSpriteAnimator Animator(GameObject go, string clip, float length)
+        private static tk2dSpriteAnimator Animator(GameObject go, float length)
         {
             tk2dSpriteAnimator animator = go.AddComponent<tk2dSpriteAnimator>();
-            animator.DefaultClip = clip;
             animator.ClipLength = length;
             return animator;
         }

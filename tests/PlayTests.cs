@@ -105,6 +105,8 @@ namespace Tests
                 string plain = Play(game, GameRun.Rows("0,1=bsG", "1,1=lG", "2,1=xB"), "tap 2 0; tap 2 1; wait 4; show");
                 // The same match with a row effect on (0,1) blasts the whole row, skull and all.
                 string blast = Play(game, GameRun.Rows("0,1=G-", "6,1=sP"), "tap 2 0; tap 2 1; wait 2; show");
+                // With both lines on (0,1), its column goes too.
+                string cross = Play(game, GameRun.Rows("0,1=G+", "0,6=sR"), "tap 2 0; tap 2 1; wait 2; show");
 
                 Assert.Contains("[sound] Ice Wipe", plain);
                 Assert.Contains("[sound] Lock Wipe", plain);
@@ -115,6 +117,8 @@ namespace Tests
                 Assert.Contains("[sound] Line", blast);
                 Assert.Contains("[sound] Skull Wipe", blast);
                 Assert.Equal(' ', GameRun.Cell(blast, 6, 1)[0]);
+                Assert.Equal(2, After(cross, "tap 2 1").Split("[sound] Line").Length - 1);
+                Assert.Equal(' ', GameRun.Cell(cross, 0, 6)[0]);
             }
         }
 

@@ -1,5 +1,5 @@
 // Stand-in for 2D Toolkit: a sprite that remembers its sprite name, scale and colour, and an
-// animator that counts a clip as playing for ClipLength seconds of game time.
+// animator that counts any clip as playing for ClipLength seconds of game time.
 using UnityEngine;
 
 public class tk2dSprite : MonoBehaviour
@@ -19,12 +19,9 @@ public class tk2dSprite : MonoBehaviour
 
 public class tk2dSpriteAnimator : MonoBehaviour
 {
-    public string DefaultClip;
     public float ClipLength = 1f;
 
     private float playStartTime = float.NegativeInfinity;
-
-    public string CurrentClip { get; private set; }
 
     public bool Playing
     {
@@ -33,12 +30,11 @@ public class tk2dSpriteAnimator : MonoBehaviour
 
     public void Play()
     {
-        this.Play(this.DefaultClip);
+        this.playStartTime = Time.time;
     }
 
     public void Play(string clipName)
     {
-        this.CurrentClip = clipName;
-        this.playStartTime = Time.time;
+        this.Play();
     }
 }
