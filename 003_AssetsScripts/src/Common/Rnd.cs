@@ -29,7 +29,8 @@ namespace Assets.Scripts.Common
                     random = new Random(3);
                     break;
                 case TutorialType.PowerUp:
-                    random = new Random(4);
+                    // The smallest seed whose (3,4)-(3,3) swap lines up exactly four.
+                    random = new Random(44);
                     break;
                 default:
                     random = new Random(Environment.TickCount);

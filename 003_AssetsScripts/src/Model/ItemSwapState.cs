@@ -19,6 +19,7 @@ namespace Assets.Scripts.Model
 			GameContext context = item1.Context;
 			if (!TutorialController.IsSwapAllowed(context, item1.X, item1.Y, item2.X, item2.Y))
 			{
+				context.ResetSelection(item1.X, item1.Y);
 				item1.SetState(new ItemDragReturnState(item1));
 				return;
 			}
