@@ -154,10 +154,10 @@ namespace Example
             {
                 // Gem wipes and falls come many at a time: one is heard per group delay.
                 bool many = id == "Gem" || id == "Fall";
-                bindings.Add(new SoundBinding { Id = id, Group = id, Clip = new AudioClip { name = id }, Delay = many ? 0.1f : 0f });
+                bindings.Add(new SoundBinding { Id = id, Group = id, Clip = new AudioClip(id), Delay = many ? 0.1f : 0f });
             }
             sounds.SoundBinding = bindings.ToArray();
-            sounds.Music = new AudioClip { name = "Music" };
+            sounds.Music = new AudioClip("Music");
             return sounds;
         }
 

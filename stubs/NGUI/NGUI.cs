@@ -1,9 +1,8 @@
 // Stand-in for NGUI: widgets that only hold their values, an input field the host types into,
-// click and submit listeners the host reaches with SendMessage, and localization from a CSV file.
+// click and submit listeners the host reaches with SendMessage, and localization from a comma-separated file.
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Text;
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
@@ -128,7 +127,8 @@ public static class Localization
 
     public static string language { get; set; } = "English";
 
-    // Reads Resources/Localization.txt once: a header "KEY,English,..." and then "key,value,..." lines.
+    // Reads Resources/Localization.txt once: a header "KEY,English,..." and then "key,value,..." lines,
+    // the values without commas.
     public static string Get(string key)
     {
         if (rows == null)
@@ -167,7 +167,7 @@ public static class Localization
                 continue;
             }
 
-            List<string> cells = SplitCsvLine(line);
+            List<string> cells = new List<string>(line.Split(','));
             if (languages.Count == 0)
             {
                 languages = cells;
@@ -177,49 +177,5 @@ public static class Localization
                 rows[cells[0]] = cells;
             }
         }
-    }
-
-    // Cells may be double-quoted to hold commas; "" inside quotes is one quote.
-    private static List<string> SplitCsvLine(string line)
-    {
-        List<string> cells = new List<string>();
-        StringBuilder cell = new StringBuilder();
-        bool quoted = false;
-        for (int i = 0; i < line.Length; i++)
-        {
-            char c = line[i];
-            if (quoted)
-            {
-                if (c == '"' && i + 1 < line.Length && line[i + 1] == '"')
-                {
-                    cell.Append('"');
-                    i++;
-                }
-                else if (c == '"')
-                {
-                    quoted = false;
-                }
-                else
-                {
-                    cell.Append(c);
-                }
-            }
-            else if (c == '"')
-            {
-                quoted = true;
-            }
-            else if (c == ',')
-            {
-                cells.Add(cell.ToString());
-                cell.Clear();
-            }
-            else
-            {
-                cell.Append(c);
-            }
-        }
-
-        cells.Add(cell.ToString());
-        return cells;
     }
 }
