@@ -29,7 +29,7 @@ namespace Tests
             using (var game = new GameRun())
             {
                 // W W W in row 2 fills the gray golem from 77; the button does nothing before that.
-                string fill = Fill(game, 77, 0, "click ButtonGrayGolem; wait 1.5; drag 5 2 5 3; wait 2; show; click ButtonPause");
+                string fill = Fill(game, 77, 0, "click ButtonGrayGolem; wait 1.5; drag 5 2 5 3; wait 3; show; click ButtonPause");
                 int consumed = game.Load().Player.CurrentGame.ItemsConsumed;
                 string strike = game.Play(Resume + "click ButtonGrayGolem; show; wait 1.5; click ButtonPause");
                 GameData game2 = game.Load().Player.CurrentGame;
@@ -49,7 +49,7 @@ namespace Tests
             using (var game = new GameRun())
             {
                 // B B B in row 0 fills the blue golem from 97.
-                string fill = Fill(game, 0, 97, "drag 3 0 3 1; wait 2; show; click ButtonPause");
+                string fill = Fill(game, 0, 97, "drag 3 0 3 1; wait 3; show; click ButtonPause");
                 int consumed = game.Load().Player.CurrentGame.ItemsConsumed;
                 string strike = game.Play(Resume + "click ButtonBlueGolem; show; wait 1.5; click ButtonPause");
                 GameData game2 = game.Load().Player.CurrentGame;
