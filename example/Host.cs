@@ -10,7 +10,6 @@
 //   show                      print the active panels, labels and buttons, and the board
 //   quit                      quit
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Text;

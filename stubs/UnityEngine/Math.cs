@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine's math types: vectors, quaternions, colours, rectangles and Mathf.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -20,11 +19,6 @@ namespace UnityEngine
             get { return new Vector2(0f, 0f); }
         }
 
-        public static Vector2 one
-        {
-            get { return new Vector2(1f, 1f); }
-        }
-
         public float magnitude
         {
             get { return MathF.Sqrt(this.sqrMagnitude); }
@@ -35,24 +29,11 @@ namespace UnityEngine
             get { return this.x * this.x + this.y * this.y; }
         }
 
-        public Vector2 normalized
-        {
-            get
-            {
-                float length = this.magnitude;
-                return length > 1e-5f ? this / length : zero;
-            }
-        }
-
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
 
         public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
 
-        public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
-
         public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-
-        public static Vector2 operator *(float d, Vector2 a) => new Vector2(a.x * d, a.y * d);
 
         public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
 
@@ -90,11 +71,6 @@ namespace UnityEngine
         {
             return HashCode.Combine(this.x, this.y);
         }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2})", this.x, this.y);
-        }
     }
 
     public struct Vector3
@@ -115,11 +91,6 @@ namespace UnityEngine
             this.x = x;
             this.y = y;
             this.z = z;
-        }
-
-        public static Vector3 zero
-        {
-            get { return new Vector3(0f, 0f, 0f); }
         }
 
         public static Vector3 one
@@ -152,7 +123,7 @@ namespace UnityEngine
             get
             {
                 float length = this.magnitude;
-                return length > 1e-5f ? this / length : zero;
+                return length > 1e-5f ? this / length : new Vector3(0f, 0f, 0f);
             }
         }
 
@@ -164,18 +135,11 @@ namespace UnityEngine
 
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
 
-        public static Vector3 operator *(float d, Vector3 a) => new Vector3(a.x * d, a.y * d, a.z * d);
-
         public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
 
         public static bool operator ==(Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 9.99999944E-11f;
 
         public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
-
-        public static float Distance(Vector3 a, Vector3 b)
-        {
-            return (a - b).magnitude;
-        }
 
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
         {
@@ -196,11 +160,6 @@ namespace UnityEngine
         public override int GetHashCode()
         {
             return HashCode.Combine(this.x, this.y, this.z);
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", this.x, this.y, this.z);
         }
     }
 
@@ -348,24 +307,6 @@ namespace UnityEngine
             return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
         }
 
-        public static bool operator ==(Color x, Color y) => x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a;
-
-        public static bool operator !=(Color x, Color y) => !(x == y);
-
-        public override bool Equals(object other)
-        {
-            return other is Color c && this == c;
-        }
-
-        public override int GetHashCode()
-        {
-            return HashCode.Combine(this.r, this.g, this.b, this.a);
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", this.r, this.g, this.b, this.a);
-        }
     }
 
     public struct Color32
@@ -416,11 +357,6 @@ namespace UnityEngine
         public override int GetHashCode()
         {
             return HashCode.Combine(this.x, this.y, this.width, this.height);
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", this.x, this.y, this.width, this.height);
         }
     }
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Assets.Scripts.Common;
 using Assets.Scripts.Runtime;
 using GameModel;
-using UnityEngine;
 
 namespace Assets.Scripts.Model
 {
