@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using GameModel;
 using Xunit;
@@ -40,27 +41,35 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData(1, "2 4 2 5", "Swap two neighbouring gems to line up three of a kind.", "A match on a block breaks it. Break every block to win.", TutorialType.Swap)]
-        [InlineData(2, "3 4 3 5", "A locked gem can't move. Match it to open the lock.", "Open every lock to win the level.", TutorialType.Lock)]
-        public void OnlyTheShownSwapIsTakenWithoutHintsThenTheNextShowsAndItStaysDone(int level, string other, string text, string next, TutorialType done)
+        [InlineData(1, "2 4 2 5", "Swap two neighbouring gems to line up three of a kind.", "A match on a block breaks it. Break every block to win.", true, TutorialType.Swap)]
+        [InlineData(2, "3 4 3 5", "A locked gem can't move. Match it to open the lock.", "Open every lock to win the level.", false, TutorialType.Lock)]
+        public void OnlyTheShownSwapIsTakenWithoutHintsThenTheNextShowsAndItStaysDone(int level, string other, string text, string next, bool nextMarked, TutorialType done)
         {
             using (var game = new GameRun())
             {
                 // The other swap is refused, matching or not; on level 2 it starts next to the shown one.
-                string output = Play(game, level, "wait 3; show; drag " + other + "; wait 12; show; drag 3 3 2 3; wait 2; show; click ButtonPause");
+                // The shown cell stays marked, so a tap on its neighbour makes the shown swap.
+                string output = Play(game, level, "wait 3; show; drag " + other + "; wait 12; show; tap 2 3; wait 2; show; click ButtonPause");
                 string again = game.Play(Start + "wait 2; show");
 
-                string[] parts = output.Split("> drag ");
+                string[] parts = output.Split(new[] { "> drag ", "> tap " }, StringSplitOptions.None);
                 int[] cells = other.Split(' ').Select(int.Parse).ToArray();
                 Assert.Equal(GameRun.Cell(parts[0], cells[0], cells[1]), GameRun.Cell(parts[1], cells[0], cells[1]));
                 Assert.Equal(GameRun.Cell(parts[0], cells[2], cells[3]), GameRun.Cell(parts[1], cells[2], cells[3]));
                 Assert.DoesNotContain("[sound] Swap", parts[1]);
                 Assert.Contains("bar 1.00", parts[1]);
                 Assert.Contains(Label(text), parts[1]);
+                Assert.Contains("selection 3,3", parts[0]);
+                Assert.Contains("selection 3,3", parts[1]);
                 Assert.DoesNotContain("hint ", parts[1]);
                 Assert.Contains("[sound] Gem", parts[2]);
                 Assert.Contains("bar 0.95", parts[2]);
                 Assert.Contains(Label(next), parts[2]);
+                if (nextMarked)
+                {
+                    // On level 2 the swap's match drops the lock's gem, and its mark with it.
+                    Assert.Contains("selection 5,2", parts[2]);
+                }
                 Assert.True(game.Load().Player.CompletedTutorials.ContainsKey(done));
                 Assert.Contains(Label(next), again);
                 Assert.DoesNotContain(text, again);
@@ -85,11 +94,12 @@ namespace Tests
         {
             using (var game = new GameRun())
             {
-                string output = Play(game, 4, "wait 3; show; drag 3 4 3 3; wait 1; show");
+                string output = Play(game, 4, "wait 3; show; tap 3 3; wait 1; show");
 
-                Assert.Contains(Label("Line up four gems to make a power gem."), output.Split("> drag ")[0]);
+                Assert.Contains(Label("Line up four gems to make a power gem."), output.Split("> tap ")[0]);
+                Assert.Contains("selection 3,4", output.Split("> tap ")[0]);
                 Assert.Equal(" P-", GameRun.Cell(output, 3, 3));
-                Assert.Contains(Label("Only power gems and golems break skulls."), output.Split("> drag ")[1]);
+                Assert.Contains(Label("Only power gems and golems break skulls."), output.Split("> tap ")[1]);
             }
         }
 

@@ -21,6 +21,7 @@ namespace Assets.Scripts.Model
 			{
 				context.ResetSelection(item1.X, item1.Y);
 				item1.SetState(new ItemDragReturnState(item1));
+				TutorialController.RestoreSelection(context);
 				return;
 			}
 			context.SetMatchActionsProgress();

@@ -11,7 +11,8 @@ namespace Assets.Scripts.Model
     /// </summary>
     public class MatchThreeController
     {
-        public bool ActionsInProgress;
+        // The items falling in at the start count as actions in progress.
+        public bool ActionsInProgress = true;
 
         private readonly GridModel grid;
         private readonly GameContext context;
@@ -31,7 +32,12 @@ namespace Assets.Scripts.Model
                     matched |= this.ResolveMatch(x, y);
             bool holes = this.FillHoles();
             if (matched || holes) this.ActionsInProgress = true;
-            else if (this.grid.IsReady) this.ActionsInProgress = false;
+            else if (this.grid.IsReady && this.ActionsInProgress)
+            {
+                // The board is at rest: a falling item has dropped the selection, so mark the tutorial's cell again.
+                this.ActionsInProgress = false;
+                TutorialController.RestoreSelection(this.context);
+            }
         }
 
         private bool ResolveMatch(int x, int y)

@@ -205,6 +205,14 @@ namespace Assets.Scripts.Runtime
 
         static void ShowSelection(GameContext context, int x, int y)
         {
+            var pos = new Point(x, y);
+            context.SetSelection(pos);
+            var selection = MainModel.Instance.Selection;
+            selection.transform.localPosition = GridModel.WorldPos(pos);
+            var color = context.MapItemStyles[context.Grid[pos].GroupId].Color;
+            color.a = 1f;
+            selection.color = color;
+            selection.gameObject.SetActive(true);
         }
 
         public static void OnSwapBegin(GameContext context)
