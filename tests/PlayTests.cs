@@ -184,14 +184,14 @@ namespace Tests
             using (var game = new GameRun())
             {
                 string[] rows = GameRun.Rows("7,7=P", "0,1=bG");
-                string win = Play(game, rows, "tap 2 0; tap 2 1; wait 1; show; wait 3; show; click ButtonWinContinue; wait 1", levelUnlocked: 7);
+                string win = Play(game, rows, "tap 2 0; tap 2 1; wait 1; show; wait 4; show; click ButtonWinContinue; wait 1", levelUnlocked: 7);
                 string map = game.Play("wait 1; click ButtonPlay; click ButtonSelectChapter 1; show");
-                string restart = Play(game, rows, "tap 2 0; tap 2 1; wait 3; click ButtonWinRestart; wait 1");
-                string quit = Play(game, rows, "tap 2 0; tap 2 1; wait 3; click ButtonWinQuit; wait 1; show");
-                string rate = Play(game, rows, "tap 2 0; tap 2 1; wait 3; click ButtonWinContinue; wait 1; show", levelUnlocked: 200, level: 201);
+                string restart = Play(game, rows, "tap 2 0; tap 2 1; wait 5; click ButtonWinRestart; wait 1");
+                string quit = Play(game, rows, "tap 2 0; tap 2 1; wait 5; click ButtonWinQuit; wait 1; show");
+                string rate = Play(game, rows, "tap 2 0; tap 2 1; wait 5; click ButtonWinContinue; wait 1; show", levelUnlocked: 200, level: 201);
 
                 Assert.Contains("LabelOverlayVictory", After(win, "wait 1"));
-                Assert.Contains("PanelWin", After(win, "wait 3"));
+                Assert.Contains("PanelWin", After(win, "wait 4"));
                 Assert.Contains("[sound] Win Star", win);
                 Assert.Contains("[android] InterstitialAd.show()", win);
                 Assert.Contains("[analytics] Start Level=L009", win);
@@ -248,7 +248,7 @@ namespace Tests
             using (var game = new GameRun())
             {
                 string play = Play(game, GameRun.Rows(), "key escape; show; click ButtonPauseRestart; key escape; show; key escape; wait 0.1; show");
-                string win = Play(game, GameRun.Rows("7,7=P", "0,1=bG"), "tap 2 0; tap 2 1; wait 3; key escape; wait 0.1; show");
+                string win = Play(game, GameRun.Rows("7,7=P", "0,1=bG"), "tap 2 0; tap 2 1; wait 5; key escape; wait 0.1; show");
                 string lose = Play(game, GameRun.Rows(), "tap 2 0; tap 2 1; wait 3; key escape; wait 0.1; show", swapsLeft: 1);
 
                 string[] screens = play.Split("== screen");
