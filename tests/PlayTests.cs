@@ -16,12 +16,17 @@ namespace Tests
 
         private static readonly string[] Levels = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Resources", "Levels.txt"));
 
-        private static string Play(GameRun game, string[] rows, string script, int swapsLeft = -1, int levelUnlocked = 10, int level = 8)
+        private static string Play(GameRun game, string[] rows, string script, int swapsLeft = -1, int levelUnlocked = 10, int level = 8, bool nextSaved = false)
         {
             Database database = GameRun.Player(levelUnlocked);
             string levelId = "L" + level.ToString("000");
             int swapLimit = int.Parse(Levels.First(l => l.StartsWith("level " + levelId + " ")).Split(' ')[3]);
             GameRun.Board(database, levelId, swapsLeft < 0 ? swapLimit : swapsLeft, rows);
+            if (nextSaved)
+            {
+                // The next level resumes the same board, so starting it saves nothing.
+                GameRun.Board(database, "L" + (level + 1).ToString("000"), swapLimit, rows);
+            }
             game.Save(database);
             return game.Play(Resume.Replace("Chapter 1", "Chapter " + ((level - 1) / 30 + 1)).Replace("click 8", "click " + level) + script);
         }
@@ -188,7 +193,8 @@ namespace Tests
                 string map = game.Play("wait 1; click ButtonPlay; click ButtonSelectChapter 1; show");
                 string restart = Play(game, rows, "tap 2 0; tap 2 1; wait 5; click ButtonWinRestart; wait 1");
                 string quit = Play(game, rows, "tap 2 0; tap 2 1; wait 5; click ButtonWinQuit; wait 1; show");
-                string rate = Play(game, rows, "tap 2 0; tap 2 1; wait 5; click ButtonWinContinue; wait 1; show", levelUnlocked: 200, level: 201);
+                string rate = Play(game, rows, "tap 2 0; tap 2 1; wait 5; click ButtonWinContinue; wait 1; show; click ButtonBegRateDisable; quit", levelUnlocked: 200, level: 201, nextSaved: true);
+                PlayerData voted = game.Load().Player;
 
                 Assert.Contains("LabelOverlayVictory", After(win, "wait 1"));
                 Assert.Contains("PanelWin", After(win, "wait 4"));
@@ -199,6 +205,9 @@ namespace Tests
                 Assert.Contains("[analytics] Start Level=L008", After(restart, "click ButtonWinRestart"));
                 Assert.Contains("MainMenu\n  Panel\n", After(quit, "show"));
                 Assert.Contains("PanelBegRate", After(rate, "show"));
+                Assert.True(voted.DisabledVote);
+                Assert.False(voted.CastedVote);
+                Assert.Equal(201, voted.LevelVote);
             }
         }
 

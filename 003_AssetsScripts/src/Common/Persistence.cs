@@ -46,9 +46,16 @@ namespace Assets.Scripts.Common
             Save(Database.FileName, Database);
         }
 
+        /// <summary>
+        /// Saves the user list and, once it is loaded, the selected user's database with its player.
+        /// </summary>
         public static void SaveUser()
         {
             Save(UserFileName, User);
+            if (Database != null)
+            {
+                SaveDatabase();
+            }
         }
 
         public static T Clone<T>(T value)
