@@ -21,6 +21,8 @@ namespace Assets.Scripts.Common
 
         public void SignIn()
         {
+            // Submit and the message stay off until the redirect reports a sign-in.
+            this.callback.SetSubmitStatus(false);
             Application.OpenURL(AuthorizeUrl);
         }
 
