@@ -10,10 +10,14 @@ namespace Tests
     public class StartAndMenuTests
     {
         [Theory]
-        [InlineData("ru_RU.UTF-8", "Russian")]
-        [InlineData("de", "German")]
-        [InlineData("xx", "English")]
-        public void StartsThroughLoadingToTheMainMenuInTheDeviceLanguage(string language, string expected)
+        [InlineData("ru_RU.UTF-8", "Russian", "ПОДСКАЗКИ ВКЛ")]
+        [InlineData("es_ES.UTF-8", "Spanish", "PISTAS SÍ")]
+        [InlineData("pt_BR.UTF-8", "Portuguese", "DICAS SIM")]
+        [InlineData("it_IT.UTF-8", "Italian", "SUGGERIMENTI SÌ")]
+        [InlineData("de", "German", "TIPPS AN")]
+        [InlineData("fr_FR.UTF-8", "French", "INDICES OUI")]
+        [InlineData("xx", "English", "HINTS ON")]
+        public void StartsThroughLoadingToTheMainMenuInTheDeviceLanguage(string language, string expected, string hints)
         {
             using (var game = new GameRun())
             {
@@ -21,6 +25,7 @@ namespace Tests
 
                 Assert.Contains("PanelLoading", output);
                 Assert.Contains("== screen (" + expected + ") ==\nMainMenu\n  Panel\n    ButtonPlay", output);
+                Assert.Contains("LabelHints \"" + hints + "\"", output);
             }
         }
 
