@@ -189,15 +189,15 @@ namespace Tests
             using (var game = new GameRun())
             {
                 string[] rows = GameRun.Rows("7,7=P", "0,1=bG");
-                string win = Play(game, rows, "tap 2 0; tap 2 1; wait 1; show; wait 4; show; click ButtonWinContinue; wait 1", levelUnlocked: 7);
+                string win = Play(game, rows, "tap 2 0; tap 2 1; wait 2; show; wait 3; show; click ButtonWinContinue; wait 1", levelUnlocked: 7);
                 string map = game.Play("wait 1; click ButtonPlay; click ButtonSelectChapter 1; show");
                 string restart = Play(game, rows, "tap 2 0; tap 2 1; wait 5; click ButtonWinRestart; wait 1");
                 string quit = Play(game, rows, "tap 2 0; tap 2 1; wait 5; click ButtonWinQuit; wait 1; show");
                 string rate = Play(game, rows, "tap 2 0; tap 2 1; wait 5; click ButtonWinContinue; wait 1; show; click ButtonBegRateDisable; quit", levelUnlocked: 200, level: 201, nextSaved: true);
                 PlayerData voted = game.Load().Player;
 
-                Assert.Contains("LabelOverlayVictory", After(win, "wait 1"));
-                Assert.Contains("PanelWin", After(win, "wait 4"));
+                Assert.Contains("LabelOverlayVictory", After(win, "wait 2"));
+                Assert.Contains("PanelWin", After(win, "wait 3"));
                 Assert.Contains("[sound] Win Star", win);
                 Assert.Contains("[android] InterstitialAd.show()", win);
                 Assert.Contains("[analytics] Start Level=L009", win);
