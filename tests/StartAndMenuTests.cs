@@ -90,6 +90,8 @@ namespace Tests
 
                 Assert.Contains("[android] InterstitialAd.loadAd(", output);
                 Assert.Contains("[android] AdView.loadAd(", output);
+                // Both loads release every Java handle they take: the builder, its four answers and the request.
+                Assert.Equal(12, Regex.Matches(output, "\\] (AdRequest\\$Builder|addTestDevice\\(\\)|build\\(\\))\\.Dispose\\(\\)").Count);
             }
         }
     }

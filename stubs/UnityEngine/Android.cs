@@ -70,9 +70,10 @@ namespace UnityEngine
             return Answer<T>(fieldName);
         }
 
-        // Nothing is held on the Java side.
+        // Releases the Java reference, which is printed like every other call.
         public void Dispose()
         {
+            this.Print("Dispose()");
         }
 
         private protected static string LastSegment(string className)

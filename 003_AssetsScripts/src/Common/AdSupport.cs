@@ -121,16 +121,17 @@ namespace Assets.Scripts.Common
 
         void LoadBannerAndroid () {
             using (var builder = new AndroidJavaObject("com.google.android.gms.ads.AdRequest$Builder")) {
-                builder.Call<AndroidJavaObject> ("addTestDevice", "TEST_DEVICE_ID_1");  // Nexus 7
-                builder.Call<AndroidJavaObject> ("addTestDevice", "TEST_DEVICE_ID_2");  // Moto G
-                builder.Call<AndroidJavaObject> ("addTestDevice", "TEST_DEVICE_ID_3");  // Nexus 5
-                builder.Call<AndroidJavaObject> ("addTestDevice", "TEST_DEVICE_ID_4");  // Sony Z3
+                builder.Call<AndroidJavaObject> ("addTestDevice", "TEST_DEVICE_ID_1").Dispose();  // Nexus 7
+                builder.Call<AndroidJavaObject> ("addTestDevice", "TEST_DEVICE_ID_2").Dispose();  // Moto G
+                builder.Call<AndroidJavaObject> ("addTestDevice", "TEST_DEVICE_ID_3").Dispose();  // Nexus 5
+                builder.Call<AndroidJavaObject> ("addTestDevice", "TEST_DEVICE_ID_4").Dispose();  // Sony Z3
 
                 // Builds an ad request. Use Builder.addKeyword() to add a keyword string. 
                 var adRequest = builder.Call<AndroidJavaObject> ("build"); 
 
                 // Loads an ad with the ad request. 
                 adView.Call("loadAd", adRequest);
+                adRequest.Dispose();
             }
         }
 
@@ -159,16 +160,18 @@ namespace Assets.Scripts.Common
                 DoCreateInterstitialAndroid();
 
                 var builder = new AndroidJavaObject("com.google.android.gms.ads.AdRequest$Builder");
-                builder.Call<AndroidJavaObject> ("addTestDevice", "TEST_DEVICE_ID_1");  // Nexus 7
-                builder.Call<AndroidJavaObject> ("addTestDevice", "TEST_DEVICE_ID_2");  // Moto G
-                builder.Call<AndroidJavaObject> ("addTestDevice", "TEST_DEVICE_ID_3");  // Nexus 5
-                builder.Call<AndroidJavaObject> ("addTestDevice", "TEST_DEVICE_ID_4");  // Sony Z3
+                builder.Call<AndroidJavaObject> ("addTestDevice", "TEST_DEVICE_ID_1").Dispose();  // Nexus 7
+                builder.Call<AndroidJavaObject> ("addTestDevice", "TEST_DEVICE_ID_2").Dispose();  // Moto G
+                builder.Call<AndroidJavaObject> ("addTestDevice", "TEST_DEVICE_ID_3").Dispose();  // Nexus 5
+                builder.Call<AndroidJavaObject> ("addTestDevice", "TEST_DEVICE_ID_4").Dispose();  // Sony Z3
 
                 // Builds an ad request. Use Builder.addKeyword() to add a keyword string. 
                 var adRequest = builder.Call<AndroidJavaObject> ("build"); 
 
                 // Loads an ad with the ad request. 
                 interstitial.Call ("loadAd", adRequest);
+                adRequest.Dispose();
+                builder.Dispose();
             } catch (System.Exception e) {
                 Debug.LogError ("Failed to enable interstitials: " + e);
                 Application.Quit();

@@ -67,6 +67,7 @@ namespace Assets.Scripts.Runtime
 			UIEventListener.Get(menu.ButtonMusic.gameObject).onClick = null;
 			UIEventListener.Get(menu.ButtonRate).onClick = null;
 			UIEventListener.Get(menu.ButtonHints).onClick = null;
+			UIEventListener.Get(menu.ButtonAds).onClick = null;
 
 			if (menu.ButtonTwitter)
 			{
