@@ -70,7 +70,7 @@ namespace UnityEngine
             return Answer<T>(fieldName);
         }
 
-        // Releases the Java reference, which is printed like every other call.
+        // Nothing is held on the Java side; the release is printed like every other call.
         public void Dispose()
         {
             this.Print("Dispose()");
