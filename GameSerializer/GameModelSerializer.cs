@@ -74,7 +74,7 @@ public sealed class GameModelSerializer : TypeModel
         // Only the exact Database type is accepted. A subclass could carry fields this writer does
         // not know, so ThrowUnexpectedSubtype raises an exception before any byte of the record is
         // written.
-        if (((object)obj).GetType() != typeof(global::GameModel.Database)) TypeModel.ThrowUnexpectedSubtype(typeof(global::GameModel.Database), ((object)obj).GetType());
+        if (obj.GetType() != typeof(global::GameModel.Database)) TypeModel.ThrowUnexpectedSubtype(typeof(global::GameModel.Database), obj.GetType());
         {
             // A zero version code is left out entirely, so on load the property keeps whatever a
             // new Database starts with. For a value that is written, field 100 as a varint gives
@@ -243,15 +243,15 @@ public sealed class GameModelSerializer : TypeModel
                 {
                     if (obj == null)
                         ProtoReader.NoteObject(obj = new global::GameModel.Database(), reader);
-                    // object1 holds the Player already attached, so a player block merges into
+                    // existing holds the Player already attached, so a player block merges into
                     // that object rather than replacing it. With no existing player, the nested
                     // reader creates one.
-                    global::GameModel.PlayerData object1 = obj.Player, val;
+                    global::GameModel.PlayerData existing = obj.Player, val;
                     // The token limits the nested Read to the block's declared length. Its header
                     // loop therefore stops at the block end instead of running on into the
                     // Database's later fields.
                     SubItemToken token = ProtoReader.StartSubItem(reader);
-                    val = Read(object1, reader);
+                    val = Read(existing, reader);
                     ProtoReader.EndSubItem(token, reader);
                     global::GameModel.PlayerData tmp = val;
                     // The nested reader always returns an object, even for an empty block, so
@@ -334,7 +334,7 @@ public sealed class GameModelSerializer : TypeModel
     {
         // The exact-type check runs for every GameData written: the current game, each saved game
         // inside its pair block, and top-level writes.
-        if (((object)obj).GetType() != typeof(global::GameModel.GameData)) TypeModel.ThrowUnexpectedSubtype(typeof(global::GameModel.GameData), ((object)obj).GetType());
+        if (obj.GetType() != typeof(global::GameModel.GameData)) TypeModel.ThrowUnexpectedSubtype(typeof(global::GameModel.GameData), obj.GetType());
         {
             // Field 1 is the only one-byte tag in this record: (1 << 3) | 0 = 8, which is below
             // 128. Field 100 already needs two bytes.
@@ -473,20 +473,20 @@ public sealed class GameModelSerializer : TypeModel
         }
         // Cells are written as repeated field 700 in array order. The reader rebuilds the array in
         // the same order, so a cell's index survives a save and load. A null array writes nothing.
-        global::GameModel.SerializedCell[] arr0 = obj.Cells;
-        if (arr0 != null) // optional array
+        global::GameModel.SerializedCell[] cells = obj.Cells;
+        if (cells != null) // optional array
         {
             int i;
-            for (i = 0; i < arr0.Length; i++)
+            for (i = 0; i < cells.Length; i++)
             {
                 // The cell is read from the array and handed to its writer with a null block
                 // owner, so cells are handled as values with no identity of their own.
-                global::GameModel.SerializedCell obj0 = arr0[i];
+                global::GameModel.SerializedCell cell = cells[i];
                 // Each cell repeats its header: for field 700, length-delimited, the tag is (700
                 // << 3) | 2 = 5602, which is two bytes per cell before the length prefix.
                 ProtoWriter.WriteFieldHeader(700, WireType.String, writer);
                 SubItemToken token = ProtoWriter.StartSubItem(null, writer);
-                Write(obj0, writer);
+                Write(cell, writer);
                 ProtoWriter.EndSubItem(token, writer);
             }
         }
@@ -628,12 +628,11 @@ public sealed class GameModelSerializer : TypeModel
                         // Each entry starts from a default pair, so a block without a key or value
                         // field yields zero for that part rather than the previous entry's value.
                         KeyValuePair<int, int> dictItem = new KeyValuePair<int, int>();
-                        KeyValuePair<int, int> dictItem0 = dictItem;
                         // The token confines the pair reader to one entry's block. EndSubItem then
                         // checks that the block was fully consumed before the next header is
                         // tried.
                         SubItemToken token = ProtoReader.StartSubItem(reader);
-                        KeyValuePair<int, int> tmp = Read(dictItem0, reader);
+                        KeyValuePair<int, int> tmp = Read(dictItem, reader);
                         ProtoReader.EndSubItem(token, reader);
                         // Add throws ArgumentException if a key repeats, whether within this run,
                         // in a later run of field 550, or against a key the dictionary already
@@ -675,9 +674,8 @@ public sealed class GameModelSerializer : TypeModel
                     do
                     {
                         KeyValuePair<global::GameModel.EffectType, int> dictItem = new KeyValuePair<global::GameModel.EffectType, int>();
-                        KeyValuePair<global::GameModel.EffectType, int> dictItem0 = dictItem;
                         SubItemToken token = ProtoReader.StartSubItem(reader);
-                        KeyValuePair<global::GameModel.EffectType, int> tmp = Read(dictItem0, reader);
+                        KeyValuePair<global::GameModel.EffectType, int> tmp = Read(dictItem, reader);
                         ProtoReader.EndSubItem(token, reader);
                         dictObj.Add(tmp.Key, tmp.Value);
                     }
@@ -703,27 +701,25 @@ public sealed class GameModelSerializer : TypeModel
                     {
                         // A new cell is created for every entry and handed to the cell reader,
                         // which fills it and returns it for the list.
-                        global::GameModel.SerializedCell arrayItem = new global::GameModel.SerializedCell(), tmpArray = arrayItem;
+                        global::GameModel.SerializedCell cell = new global::GameModel.SerializedCell();
                         SubItemToken token = ProtoReader.StartSubItem(reader);
-                        tmpArray = Read(tmpArray, reader);
+                        cell = Read(cell, reader);
                         ProtoReader.EndSubItem(token, reader);
-                        list.Add(tmpArray);
+                        list.Add(cell);
                     }
                     while (reader.TryReadFieldHeader(readerFieldNumber));
                     // The array grows by appending. With an existing 2-cell array and 3 cells
                     // read, oldLength is 2 and newBuffer has 5 slots: the old cells go to 0–1 and
                     // the new ones to 2–4.
                     int oldLength = (oldBuffer == null ? 0 : oldBuffer.Length);
-                    // From here on, readerFieldNumber holds the old length, not a field number.
-                    readerFieldNumber = oldLength;
                     newBuffer = new global::GameModel.SerializedCell[oldLength + list.Count];
                     // The copy of old cells is skipped when there are none, so a null oldBuffer is
                     // never used.
-                    if (readerFieldNumber != 0)
+                    if (oldLength != 0)
                         oldBuffer.CopyTo(newBuffer, 0);
                     // The new cells start right after the old ones. With no old cells they start
                     // at index 0 and fill the whole array.
-                    list.CopyTo(newBuffer, readerFieldNumber);
+                    list.CopyTo(newBuffer, oldLength);
                     // newBuffer is always non-null here, so Cells is always replaced by the
                     // combined array, even when it is no longer than before.
                     if (newBuffer != null)
@@ -766,7 +762,7 @@ public sealed class GameModelSerializer : TypeModel
     {
         // The exact-type check also protects the nested write from Database, since the player
         // always passes through here.
-        if (((object)obj).GetType() != typeof(global::GameModel.PlayerData)) TypeModel.ThrowUnexpectedSubtype(typeof(global::GameModel.PlayerData), ((object)obj).GetType());
+        if (obj.GetType() != typeof(global::GameModel.PlayerData)) TypeModel.ThrowUnexpectedSubtype(typeof(global::GameModel.PlayerData), obj.GetType());
         {
             int val = obj.ModelVersionCode;
             if (val != 0)
@@ -1177,9 +1173,9 @@ public sealed class GameModelSerializer : TypeModel
                         ProtoReader.NoteObject(obj = new global::GameModel.PlayerData(), reader);
                     // The existing current game is passed down, so its dictionaries receive the
                     // entries and its cell array is extended rather than replaced.
-                    global::GameModel.GameData object1 = obj.CurrentGame, val;
+                    global::GameModel.GameData existing = obj.CurrentGame, val;
                     SubItemToken token = ProtoReader.StartSubItem(reader);
-                    val = Read(object1, reader);
+                    val = Read(existing, reader);
                     ProtoReader.EndSubItem(token, reader);
                     global::GameModel.GameData tmp = val;
                     // The nested reader returns a non-null game, so CurrentGame is always set
@@ -1204,11 +1200,10 @@ public sealed class GameModelSerializer : TypeModel
                     do
                     {
                         KeyValuePair<string, global::GameModel.GameData> dictItem = new KeyValuePair<string, global::GameModel.GameData>();
-                        KeyValuePair<string, global::GameModel.GameData> dictItem0 = dictItem;
                         SubItemToken token = ProtoReader.StartSubItem(reader);
                         // The pair reader returns a new pair holding the key and the GameData read
                         // from field 2, or a null value if that field was missing.
-                        KeyValuePair<string, global::GameModel.GameData> tmp = Read(dictItem0, reader);
+                        KeyValuePair<string, global::GameModel.GameData> tmp = Read(dictItem, reader);
                         ProtoReader.EndSubItem(token, reader);
                         // A saved-game key already present, whether in the existing dictionary or
                         // earlier in the stream, makes Add throw and stops the load.
@@ -1254,9 +1249,8 @@ public sealed class GameModelSerializer : TypeModel
                     do
                     {
                         KeyValuePair<string, int> dictItem = new KeyValuePair<string, int>();
-                        KeyValuePair<string, int> dictItem0 = dictItem;
                         SubItemToken token = ProtoReader.StartSubItem(reader);
-                        KeyValuePair<string, int> tmp = Read(dictItem0, reader);
+                        KeyValuePair<string, int> tmp = Read(dictItem, reader);
                         ProtoReader.EndSubItem(token, reader);
                         dictObj.Add(tmp.Key, tmp.Value);
                     }
@@ -1302,9 +1296,8 @@ public sealed class GameModelSerializer : TypeModel
                     do
                     {
                         KeyValuePair<string, global::System.DateTime> dictItem = new KeyValuePair<string, global::System.DateTime>();
-                        KeyValuePair<string, global::System.DateTime> dictItem0 = dictItem;
                         SubItemToken token = ProtoReader.StartSubItem(reader);
-                        KeyValuePair<string, global::System.DateTime> tmp = Read(dictItem0, reader);
+                        KeyValuePair<string, global::System.DateTime> tmp = Read(dictItem, reader);
                         ProtoReader.EndSubItem(token, reader);
                         dictObj.Add(tmp.Key, tmp.Value);
                     }
@@ -1332,9 +1325,8 @@ public sealed class GameModelSerializer : TypeModel
                     do
                     {
                         KeyValuePair<global::GameModel.BoosterType, int> dictItem = new KeyValuePair<global::GameModel.BoosterType, int>();
-                        KeyValuePair<global::GameModel.BoosterType, int> dictItem0 = dictItem;
                         SubItemToken token = ProtoReader.StartSubItem(reader);
-                        KeyValuePair<global::GameModel.BoosterType, int> tmp = Read(dictItem0, reader);
+                        KeyValuePair<global::GameModel.BoosterType, int> tmp = Read(dictItem, reader);
                         ProtoReader.EndSubItem(token, reader);
                         dictObj.Add(tmp.Key, tmp.Value);
                     }
@@ -1362,9 +1354,8 @@ public sealed class GameModelSerializer : TypeModel
                     do
                     {
                         KeyValuePair<global::GameModel.BoosterType, bool> dictItem = new KeyValuePair<global::GameModel.BoosterType, bool>();
-                        KeyValuePair<global::GameModel.BoosterType, bool> dictItem0 = dictItem;
                         SubItemToken token = ProtoReader.StartSubItem(reader);
-                        KeyValuePair<global::GameModel.BoosterType, bool> tmp = Read(dictItem0, reader);
+                        KeyValuePair<global::GameModel.BoosterType, bool> tmp = Read(dictItem, reader);
                         ProtoReader.EndSubItem(token, reader);
                         dictObj.Add(tmp.Key, tmp.Value);
                     }
@@ -1452,9 +1443,8 @@ public sealed class GameModelSerializer : TypeModel
                     do
                     {
                         KeyValuePair<global::GameModel.TutorialType, bool> dictItem = new KeyValuePair<global::GameModel.TutorialType, bool>();
-                        KeyValuePair<global::GameModel.TutorialType, bool> dictItem0 = dictItem;
                         SubItemToken token = ProtoReader.StartSubItem(reader);
-                        KeyValuePair<global::GameModel.TutorialType, bool> tmp = Read(dictItem0, reader);
+                        KeyValuePair<global::GameModel.TutorialType, bool> tmp = Read(dictItem, reader);
                         ProtoReader.EndSubItem(token, reader);
                         dictObj.Add(tmp.Key, tmp.Value);
                     }
@@ -1483,9 +1473,8 @@ public sealed class GameModelSerializer : TypeModel
                     do
                     {
                         KeyValuePair<string, int> dictItem = new KeyValuePair<string, int>();
-                        KeyValuePair<string, int> dictItem0 = dictItem;
                         SubItemToken token = ProtoReader.StartSubItem(reader);
-                        KeyValuePair<string, int> tmp = Read(dictItem0, reader);
+                        KeyValuePair<string, int> tmp = Read(dictItem, reader);
                         ProtoReader.EndSubItem(token, reader);
                         dictObj.Add(tmp.Key, tmp.Value);
                     }
@@ -1513,9 +1502,8 @@ public sealed class GameModelSerializer : TypeModel
                     do
                     {
                         KeyValuePair<string, int> dictItem = new KeyValuePair<string, int>();
-                        KeyValuePair<string, int> dictItem0 = dictItem;
                         SubItemToken token = ProtoReader.StartSubItem(reader);
-                        KeyValuePair<string, int> tmp = Read(dictItem0, reader);
+                        KeyValuePair<string, int> tmp = Read(dictItem, reader);
                         ProtoReader.EndSubItem(token, reader);
                         dictObj.Add(tmp.Key, tmp.Value);
                     }
@@ -1541,9 +1529,8 @@ public sealed class GameModelSerializer : TypeModel
                     do
                     {
                         KeyValuePair<string, int> dictItem = new KeyValuePair<string, int>();
-                        KeyValuePair<string, int> dictItem0 = dictItem;
                         SubItemToken token = ProtoReader.StartSubItem(reader);
-                        KeyValuePair<string, int> tmp = Read(dictItem0, reader);
+                        KeyValuePair<string, int> tmp = Read(dictItem, reader);
                         ProtoReader.EndSubItem(token, reader);
                         dictObj.Add(tmp.Key, tmp.Value);
                     }
@@ -1569,9 +1556,8 @@ public sealed class GameModelSerializer : TypeModel
                     do
                     {
                         KeyValuePair<string, int> dictItem = new KeyValuePair<string, int>();
-                        KeyValuePair<string, int> dictItem0 = dictItem;
                         SubItemToken token = ProtoReader.StartSubItem(reader);
-                        KeyValuePair<string, int> tmp = Read(dictItem0, reader);
+                        KeyValuePair<string, int> tmp = Read(dictItem, reader);
                         ProtoReader.EndSubItem(token, reader);
                         dictObj.Add(tmp.Key, tmp.Value);
                     }
@@ -1597,9 +1583,8 @@ public sealed class GameModelSerializer : TypeModel
                     do
                     {
                         KeyValuePair<string, int> dictItem = new KeyValuePair<string, int>();
-                        KeyValuePair<string, int> dictItem0 = dictItem;
                         SubItemToken token = ProtoReader.StartSubItem(reader);
-                        KeyValuePair<string, int> tmp = Read(dictItem0, reader);
+                        KeyValuePair<string, int> tmp = Read(dictItem, reader);
                         ProtoReader.EndSubItem(token, reader);
                         dictObj.Add(tmp.Key, tmp.Value);
                     }
@@ -1625,9 +1610,8 @@ public sealed class GameModelSerializer : TypeModel
                     do
                     {
                         KeyValuePair<string, int> dictItem = new KeyValuePair<string, int>();
-                        KeyValuePair<string, int> dictItem0 = dictItem;
                         SubItemToken token = ProtoReader.StartSubItem(reader);
-                        KeyValuePair<string, int> tmp = Read(dictItem0, reader);
+                        KeyValuePair<string, int> tmp = Read(dictItem, reader);
                         ProtoReader.EndSubItem(token, reader);
                         dictObj.Add(tmp.Key, tmp.Value);
                     }
@@ -1655,9 +1639,8 @@ public sealed class GameModelSerializer : TypeModel
                     do
                     {
                         KeyValuePair<string, double> dictItem = new KeyValuePair<string, double>();
-                        KeyValuePair<string, double> dictItem0 = dictItem;
                         SubItemToken token = ProtoReader.StartSubItem(reader);
-                        KeyValuePair<string, double> tmp = Read(dictItem0, reader);
+                        KeyValuePair<string, double> tmp = Read(dictItem, reader);
                         ProtoReader.EndSubItem(token, reader);
                         dictObj.Add(tmp.Key, tmp.Value);
                     }
@@ -1685,9 +1668,8 @@ public sealed class GameModelSerializer : TypeModel
                     do
                     {
                         KeyValuePair<string, int> dictItem = new KeyValuePair<string, int>();
-                        KeyValuePair<string, int> dictItem0 = dictItem;
                         SubItemToken token = ProtoReader.StartSubItem(reader);
-                        KeyValuePair<string, int> tmp = Read(dictItem0, reader);
+                        KeyValuePair<string, int> tmp = Read(dictItem, reader);
                         ProtoReader.EndSubItem(token, reader);
                         dictObj.Add(tmp.Key, tmp.Value);
                     }
@@ -1713,9 +1695,8 @@ public sealed class GameModelSerializer : TypeModel
                     do
                     {
                         KeyValuePair<string, int> dictItem = new KeyValuePair<string, int>();
-                        KeyValuePair<string, int> dictItem0 = dictItem;
                         SubItemToken token = ProtoReader.StartSubItem(reader);
-                        KeyValuePair<string, int> tmp = Read(dictItem0, reader);
+                        KeyValuePair<string, int> tmp = Read(dictItem, reader);
                         ProtoReader.EndSubItem(token, reader);
                         dictObj.Add(tmp.Key, tmp.Value);
                     }
@@ -1741,9 +1722,8 @@ public sealed class GameModelSerializer : TypeModel
                     do
                     {
                         KeyValuePair<string, int> dictItem = new KeyValuePair<string, int>();
-                        KeyValuePair<string, int> dictItem0 = dictItem;
                         SubItemToken token = ProtoReader.StartSubItem(reader);
-                        KeyValuePair<string, int> tmp = Read(dictItem0, reader);
+                        KeyValuePair<string, int> tmp = Read(dictItem, reader);
                         ProtoReader.EndSubItem(token, reader);
                         dictObj.Add(tmp.Key, tmp.Value);
                     }
@@ -1769,9 +1749,8 @@ public sealed class GameModelSerializer : TypeModel
                     do
                     {
                         KeyValuePair<string, int> dictItem = new KeyValuePair<string, int>();
-                        KeyValuePair<string, int> dictItem0 = dictItem;
                         SubItemToken token = ProtoReader.StartSubItem(reader);
-                        KeyValuePair<string, int> tmp = Read(dictItem0, reader);
+                        KeyValuePair<string, int> tmp = Read(dictItem, reader);
                         ProtoReader.EndSubItem(token, reader);
                         dictObj.Add(tmp.Key, tmp.Value);
                     }
@@ -1805,7 +1784,7 @@ public sealed class GameModelSerializer : TypeModel
     /// </summary>
     private static void Write(global::GameModel.ScoreData obj, ProtoBuf.ProtoWriter writer)
     {
-        if (((object)obj).GetType() != typeof(global::GameModel.ScoreData)) TypeModel.ThrowUnexpectedSubtype(typeof(global::GameModel.ScoreData), ((object)obj).GetType());
+        if (obj.GetType() != typeof(global::GameModel.ScoreData)) TypeModel.ThrowUnexpectedSubtype(typeof(global::GameModel.ScoreData), obj.GetType());
         {
             // Rows are written in list order, so the reader gets them back in the same order.
             List<global::GameModel.ScoreRow> list = obj.Rows;
@@ -1815,12 +1794,12 @@ public sealed class GameModelSerializer : TypeModel
                 count = list.Count;
                 for (i = 0; i < count; ++i)
                 {
-                    global::GameModel.ScoreRow obj0 = list[i];
+                    global::GameModel.ScoreRow row = list[i];
                     // The per-row header is (100 << 3) | 2 = 802, two bytes, followed by the row's
                     // length prefix.
                     ProtoWriter.WriteFieldHeader(100, WireType.String, writer);
-                    SubItemToken token = ProtoWriter.StartSubItem(obj0, writer);
-                    Write(obj0, writer);
+                    SubItemToken token = ProtoWriter.StartSubItem(row, writer);
+                    Write(row, writer);
                     ProtoWriter.EndSubItem(token, writer);
                 }
             }
@@ -1848,19 +1827,19 @@ public sealed class GameModelSerializer : TypeModel
                         list = new List<global::GameModel.ScoreRow>();
                         isOwned = true;
                     }
-                    int fieldNumber1 = reader.FieldNumber;
+                    int readerFieldNumber = reader.FieldNumber;
                     do
                     {
                         SubItemToken token = ProtoReader.StartSubItem(reader);
                         // Passing null makes the row reader create each row itself, so no earlier
                         // row object is reused.
-                        global::GameModel.ScoreRow tmpList = Read((global::GameModel.ScoreRow)null, reader);
+                        global::GameModel.ScoreRow row = Read((global::GameModel.ScoreRow)null, reader);
                         ProtoReader.EndSubItem(token, reader);
                         // Rows are added in stream order. A later run of field 100 appends after
                         // the rows already read.
-                        list.Add(tmpList);
+                        list.Add(row);
                     }
-                    while (reader.TryReadFieldHeader(fieldNumber1));
+                    while (reader.TryReadFieldHeader(readerFieldNumber));
                     if (isOwned && list != null)
                     {
                         obj.Rows = list;
@@ -1887,7 +1866,7 @@ public sealed class GameModelSerializer : TypeModel
     {
         // Only the exact ScoreRow type passes. A derived row would throw before its version code
         // is written.
-        if (((object)obj).GetType() != typeof(global::GameModel.ScoreRow)) TypeModel.ThrowUnexpectedSubtype(typeof(global::GameModel.ScoreRow), ((object)obj).GetType());
+        if (obj.GetType() != typeof(global::GameModel.ScoreRow)) TypeModel.ThrowUnexpectedSubtype(typeof(global::GameModel.ScoreRow), obj.GetType());
         {
             // Version code and game id are skipped at zero, like the ints of the other records.
             int val = obj.GameVersionCode;
@@ -2000,7 +1979,7 @@ public sealed class GameModelSerializer : TypeModel
             global::GameModel.EffectType val = obj.EffectType;
             // A zero effect is skipped. Any other effect must be one of the listed members;
             // otherwise ThrowEnumException raises an error after the header is already written.
-            if (((global::GameModel.EffectType)val) != ((global::GameModel.EffectType)0))
+            if (val != (global::GameModel.EffectType)0)
             {
                 ProtoWriter.WriteFieldHeader(200, WireType.Variant, writer);
                 // The switch maps each listed member to its number and rejects anything else. Zero
@@ -2125,7 +2104,7 @@ public sealed class GameModelSerializer : TypeModel
     /// </summary>
     private static void Write(global::GameModel.UserModel obj, ProtoBuf.ProtoWriter writer)
     {
-        if (((object)obj).GetType() != typeof(global::GameModel.UserModel)) TypeModel.ThrowUnexpectedSubtype(typeof(global::GameModel.UserModel), ((object)obj).GetType());
+        if (obj.GetType() != typeof(global::GameModel.UserModel)) TypeModel.ThrowUnexpectedSubtype(typeof(global::GameModel.UserModel), obj.GetType());
         {
             int val = obj.VersionCode;
             if (val != 0)
@@ -2144,12 +2123,12 @@ public sealed class GameModelSerializer : TypeModel
                 count = list.Count;
                 for (i = 0; i < count; ++i)
                 {
-                    global::GameModel.UserName obj0 = list[i];
+                    global::GameModel.UserName userName = list[i];
                     ProtoWriter.WriteFieldHeader(200, WireType.String, writer);
                     // Each entry is framed as its own block, with the entry itself given as the
                     // block owner.
-                    SubItemToken token = ProtoWriter.StartSubItem(obj0, writer);
-                    Write(obj0, writer);
+                    SubItemToken token = ProtoWriter.StartSubItem(userName, writer);
+                    Write(userName, writer);
                     ProtoWriter.EndSubItem(token, writer);
                 }
             }
@@ -2238,9 +2217,9 @@ public sealed class GameModelSerializer : TypeModel
                         SubItemToken token = ProtoReader.StartSubItem(reader);
                         // Read is given null, so every list entry becomes a newly created
                         // UserName.
-                        global::GameModel.UserName tmpList = Read((global::GameModel.UserName)null, reader);
+                        global::GameModel.UserName userName = Read((global::GameModel.UserName)null, reader);
                         ProtoReader.EndSubItem(token, reader);
-                        userNameList.Add(tmpList);
+                        userNameList.Add(userName);
                     }
                     while (reader.TryReadFieldHeader(readerFieldNumber));
                     if (isOwned && userNameList != null)
@@ -2255,9 +2234,9 @@ public sealed class GameModelSerializer : TypeModel
                         ProtoReader.NoteObject(obj = new global::GameModel.UserModel(), reader);
                     // An existing selected entry is filled in place, so its FileName and Name are
                     // overwritten only by fields present in the block.
-                    global::GameModel.UserName object1 = obj.SelectedDatabase, val;
+                    global::GameModel.UserName existing = obj.SelectedDatabase, val;
                     SubItemToken token = ProtoReader.StartSubItem(reader);
-                    val = Read(object1, reader);
+                    val = Read(existing, reader);
                     ProtoReader.EndSubItem(token, reader);
                     global::GameModel.UserName tmp = val;
                     // The nested reader never returns null, so SelectedDatabase is set whenever
@@ -2316,7 +2295,7 @@ public sealed class GameModelSerializer : TypeModel
     private static void Write(global::GameModel.UserName obj, ProtoBuf.ProtoWriter writer)
     {
         // The exact-type check runs for every list entry and for the selected entry alike.
-        if (((object)obj).GetType() != typeof(global::GameModel.UserName)) TypeModel.ThrowUnexpectedSubtype(typeof(global::GameModel.UserName), ((object)obj).GetType());
+        if (obj.GetType() != typeof(global::GameModel.UserName)) TypeModel.ThrowUnexpectedSubtype(typeof(global::GameModel.UserName), obj.GetType());
         {
             string val = obj.FileName;
             if (val != null) // optional
@@ -2565,9 +2544,9 @@ public sealed class GameModelSerializer : TypeModel
                 {
                     // When the passed-in pair already carries a GameData it is filled in place;
                     // for the default pair, the nested reader creates a new one.
-                    global::GameModel.GameData object1 = valObj, tmp;
+                    global::GameModel.GameData existing = valObj, tmp;
                     SubItemToken token = ProtoReader.StartSubItem(reader);
-                    tmp = Read(object1, reader);
+                    tmp = Read(existing, reader);
                     ProtoReader.EndSubItem(token, reader);
                     // The nested reader never returns null, so valObj holds the GameData from
                     // field 2 whenever that field exists.
@@ -3522,37 +3501,37 @@ public sealed class GameModelSerializer : TypeModel
             case 4:
                 return Read((global::GameModel.ScoreRow)value, reader);
             case 5:
-                return _5(value, reader);
+                return ReadBoxedSerializedCell(value, reader);
             case 6:
                 return Read((global::GameModel.UserModel)value, reader);
             case 7:
                 return Read((global::GameModel.UserName)value, reader);
             case 8:
-                return _8(value, reader);
+                return ReadBoxedIntIntPair(value, reader);
             case 9:
-                return _9(value, reader);
+                return ReadBoxedEffectTypeIntPair(value, reader);
             case 10:
-                return _10(value, reader);
+                return ReadBoxedStringGameDataPair(value, reader);
             case 11:
-                return _11(value, reader);
+                return ReadBoxedStringIntPair(value, reader);
             case 12:
-                return _12(value, reader);
+                return ReadBoxedStringDateTimePair(value, reader);
             case 13:
-                return _13(value, reader);
+                return ReadBoxedBoosterTypeIntPair(value, reader);
             case 14:
-                return _14(value, reader);
+                return ReadBoxedBoosterTypeBoolPair(value, reader);
             case 15:
-                return _15(value, reader);
+                return ReadBoxedTutorialTypeBoolPair(value, reader);
             case 16:
-                return _16(value, reader);
+                return ReadBoxedStringDoublePair(value, reader);
             case 17:
-                return _17(value, reader);
+                return ReadBoxedEffectType(value, reader);
             case 18:
-                return _18(value, reader);
+                return ReadBoxedPropType(value, reader);
             case 19:
-                return _19(value, reader);
+                return ReadBoxedBoosterType(value, reader);
             case 20:
-                return _20(value, reader);
+                return ReadBoxedTutorialType(value, reader);
             default:
                 return null;
         }
@@ -3560,7 +3539,7 @@ public sealed class GameModelSerializer : TypeModel
     /// <summary>
     /// Hands an existing cell to the cell reader, or the default cell value when value is null.
     /// </summary>
-    internal static object _5(object value, ProtoBuf.ProtoReader reader)
+    internal static object ReadBoxedSerializedCell(object value, ProtoBuf.ProtoReader reader)
     {
         if (value != null)
         {
@@ -3575,7 +3554,7 @@ public sealed class GameModelSerializer : TypeModel
     /// Unboxing null into a KeyValuePair would throw, so a null value is replaced with the default
     /// pair before reading, and the pair reader then starts from key 0 and value 0.
     /// </summary>
-    internal static object _8(object value, ProtoBuf.ProtoReader reader)
+    internal static object ReadBoxedIntIntPair(object value, ProtoBuf.ProtoReader reader)
     {
         if (value != null)
         {
@@ -3590,7 +3569,7 @@ public sealed class GameModelSerializer : TypeModel
     /// Same null handling for effect-count pairs. The default pair starts with the EffectType
     /// default key and a zero count.
     /// </summary>
-    internal static object _9(object value, ProtoBuf.ProtoReader reader)
+    internal static object ReadBoxedEffectTypeIntPair(object value, ProtoBuf.ProtoReader reader)
     {
         if (value != null)
         {
@@ -3605,7 +3584,7 @@ public sealed class GameModelSerializer : TypeModel
     /// Same null handling for saved-game pairs. The default pair has a null key and a null
     /// GameData, so field 2 creates a new game.
     /// </summary>
-    internal static object _10(object value, ProtoBuf.ProtoReader reader)
+    internal static object ReadBoxedStringGameDataPair(object value, ProtoBuf.ProtoReader reader)
     {
         if (value != null)
         {
@@ -3619,7 +3598,7 @@ public sealed class GameModelSerializer : TypeModel
     /// <summary>
     /// Same null handling for string-to-int pairs. The default starts with a null key and value 0.
     /// </summary>
-    internal static object _11(object value, ProtoBuf.ProtoReader reader)
+    internal static object ReadBoxedStringIntPair(object value, ProtoBuf.ProtoReader reader)
     {
         if (value != null)
         {
@@ -3634,7 +3613,7 @@ public sealed class GameModelSerializer : TypeModel
     /// Same null handling for collection-time pairs. The default starts with a null key and default
     /// DateTime.
     /// </summary>
-    internal static object _12(object value, ProtoBuf.ProtoReader reader)
+    internal static object ReadBoxedStringDateTimePair(object value, ProtoBuf.ProtoReader reader)
     {
         if (value != null)
         {
@@ -3649,7 +3628,7 @@ public sealed class GameModelSerializer : TypeModel
     /// Same null handling for booster-count pairs. A boxed pair passed in is unboxed and used as
     /// the starting key and count.
     /// </summary>
-    internal static object _13(object value, ProtoBuf.ProtoReader reader)
+    internal static object ReadBoxedBoosterTypeIntPair(object value, ProtoBuf.ProtoReader reader)
     {
         if (value != null)
         {
@@ -3664,7 +3643,7 @@ public sealed class GameModelSerializer : TypeModel
     /// Same null handling for booster activation pairs. The default starts with the BoosterType
     /// default key and false.
     /// </summary>
-    internal static object _14(object value, ProtoBuf.ProtoReader reader)
+    internal static object ReadBoxedBoosterTypeBoolPair(object value, ProtoBuf.ProtoReader reader)
     {
         if (value != null)
         {
@@ -3679,7 +3658,7 @@ public sealed class GameModelSerializer : TypeModel
     /// Same null handling for tutorial pairs. The default starts with the TutorialType default key
     /// and false.
     /// </summary>
-    internal static object _15(object value, ProtoBuf.ProtoReader reader)
+    internal static object ReadBoxedTutorialTypeBoolPair(object value, ProtoBuf.ProtoReader reader)
     {
         if (value != null)
         {
@@ -3693,7 +3672,7 @@ public sealed class GameModelSerializer : TypeModel
     /// <summary>
     /// Same null handling for time-remaining pairs. The default starts with a null key and 0.0.
     /// </summary>
-    internal static object _16(object value, ProtoBuf.ProtoReader reader)
+    internal static object ReadBoxedStringDoublePair(object value, ProtoBuf.ProtoReader reader)
     {
         if (value != null)
         {
@@ -3708,7 +3687,7 @@ public sealed class GameModelSerializer : TypeModel
     /// Unboxes a given EffectType or uses the default. The value does not affect the result,
     /// because the enum reader ignores it.
     /// </summary>
-    internal static object _17(object value, ProtoBuf.ProtoReader reader)
+    internal static object ReadBoxedEffectType(object value, ProtoBuf.ProtoReader reader)
     {
         if (value != null)
         {
@@ -3723,7 +3702,7 @@ public sealed class GameModelSerializer : TypeModel
     /// Unboxes a given PropType or uses the default. The reader ignores it and casts whatever
     /// integer comes next.
     /// </summary>
-    internal static object _18(object value, ProtoBuf.ProtoReader reader)
+    internal static object ReadBoxedPropType(object value, ProtoBuf.ProtoReader reader)
     {
         if (value != null)
         {
@@ -3738,7 +3717,7 @@ public sealed class GameModelSerializer : TypeModel
     /// Unboxes a given BoosterType or uses the default. The reader ignores it and maps the next
     /// varint to a listed member.
     /// </summary>
-    internal static object _19(object value, ProtoBuf.ProtoReader reader)
+    internal static object ReadBoxedBoosterType(object value, ProtoBuf.ProtoReader reader)
     {
         if (value != null)
         {
@@ -3753,7 +3732,7 @@ public sealed class GameModelSerializer : TypeModel
     /// Unboxes a given TutorialType or uses the default. The reader ignores it and throws on a
     /// number its switch does not list.
     /// </summary>
-    internal static object _20(object value, ProtoBuf.ProtoReader reader)
+    internal static object ReadBoxedTutorialType(object value, ProtoBuf.ProtoReader reader)
     {
         if (value != null)
         {
