@@ -159,8 +159,8 @@ namespace Assets.Scripts.Model
         {
             GameFieldModel field = this.levelModel.Fields[index].Field;
             int totalProps = 0;
-            for (int y = 0; y < Constants.GridWidth; y++)
-                for (int x = 0; x < Constants.GridHeight; x++)
+            for (int y = 0; y < Constants.GridHeight; y++)
+                for (int x = 0; x < Constants.GridWidth; x++)
                 {
                     PropType props = 0;
                     if ((field.BlockedCells[y] & (1 << x)) != 0) props |= PropType.Block;

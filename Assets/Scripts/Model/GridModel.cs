@@ -14,7 +14,7 @@ namespace Assets.Scripts.Model
 
 		private bool MatchItem(int x, int y, int groupId, bool checkBusy, bool checkHyper)
 		{
-			ItemController itemController = this.Items[y * 8 + x];
+			ItemController itemController = this.Items[y * Constants.GridWidth + x];
 			return itemController != null && itemController.GroupId == groupId && (!checkBusy || !itemController.IsBusy) && (!checkHyper || itemController.Effect != EffectType.HyperColor);
 		}
 
@@ -26,13 +26,13 @@ namespace Assets.Scripts.Model
 		private CountResult CountAdjHorizontal(int direction, int x, int y, int groupId, bool checkBusy)
 		{
 			CountResult countResult = new CountResult(0);
-			while (x >= 0 && x < 8)
+			while (x >= 0 && x < Constants.GridWidth)
 			{
 				if (!this.MatchItem(x, y, groupId, checkBusy, true))
 				{
 					break;
 				}
-				ItemController itemController = this.Items[y * 8 + x];
+				ItemController itemController = this.Items[y * Constants.GridWidth + x];
 				countResult.HasSpecial |= (itemController.Effect != EffectType.None);
 				countResult.Count++;
 				if (countResult.MaxIndex < x || countResult.MaxIndex == -1)
@@ -66,13 +66,13 @@ namespace Assets.Scripts.Model
 		private CountResult CountAdjVertical(int direction, int x, int y, int groupId, bool checkBusy)
 		{
 			CountResult countResult = new CountResult(0);
-			while (y >= 0 && y < 8)
+			while (y >= 0 && y < Constants.GridHeight)
 			{
 				if (!this.MatchItem(x, y, groupId, checkBusy, true))
 				{
 					break;
 				}
-				ItemController itemController = this.Items[y * 8 + x];
+				ItemController itemController = this.Items[y * Constants.GridWidth + x];
 				countResult.HasSpecial |= (itemController.Effect != EffectType.None);
 				countResult.Count++;
 				if (countResult.MaxIndex < y || countResult.MaxIndex == -1)
@@ -109,25 +109,25 @@ namespace Assets.Scripts.Model
 			int swapY = -1;
 			for (int i = 0; i < pattern.Length; i++)
 			{
-				int num = x + pattern[i++];
-				int num2 = y + pattern[i];
-				if (num < 0 || num >= 8 || num2 < 0 || num2 >= 8)
+				int cellX = x + pattern[i++];
+				int cellY = y + pattern[i];
+				if (cellX < 0 || cellX >= Constants.GridWidth || cellY < 0 || cellY >= Constants.GridHeight)
 				{
 					return new PatternResult(false);
 				}
-				if (!this.MatchItem(num, num2, groupId, true, true))
+				if (!this.MatchItem(cellX, cellY, groupId, true, true))
 				{
 					return new PatternResult(false);
 				}
-				ItemController itemController = this.Items[num2 * 8 + num];
+				ItemController itemController = this.Items[cellY * Constants.GridWidth + cellX];
 				if (itemController.Effect != EffectType.None)
 				{
 					return new PatternResult(false);
 				}
 				if (itemController.IsSwapped)
 				{
-					swapX = num;
-					swapY = num2;
+					swapX = cellX;
+					swapY = cellY;
 				}
 			}
 			return new PatternResult(true, pattern, swapX, swapY);
@@ -135,7 +135,7 @@ namespace Assets.Scripts.Model
 
 		public PatternResult CheckPatterns(int x, int y)
 		{
-			ItemController itemController = this.Items[y * 8 + x];
+			ItemController itemController = this.Items[y * Constants.GridWidth + x];
 			if (itemController == null)
 			{
 				return new PatternResult(false);
@@ -161,29 +161,29 @@ namespace Assets.Scripts.Model
 
 		public bool CanInteract(int x, int y)
 		{
-			if (x < 0 || x >= 8 || y < 0 || y >= 8 || this.ItemSwapLocked)
+			if (x < 0 || x >= Constants.GridWidth || y < 0 || y >= Constants.GridHeight || this.ItemSwapLocked)
 			{
 				return false;
 			}
-			ItemController itemController = this.Items[y * 8 + x];
+			ItemController itemController = this.Items[y * Constants.GridWidth + x];
 			return itemController != null && !itemController.IsBusy && !this.IsMoveLocked(x, y);
 		}
 
 		public bool IsMoveLocked(int x, int y)
 		{
-			return x >= 0 && x < 8 && y >= 0 && y < 8 && this.FrontProps[y * 8 + x] != null && this.FrontProps[y * 8 + x].PropType == PropType.Lock;
+			return x >= 0 && x < Constants.GridWidth && y >= 0 && y < Constants.GridHeight && this.FrontProps[y * Constants.GridWidth + x] != null && this.FrontProps[y * Constants.GridWidth + x].PropType == PropType.Lock;
 		}
 
 		public bool CheckPropType(int x, int y, PropType propType)
 		{
-			return x >= 0 && x < 8 && y >= 0 && y < 8 && ((this.FrontProps[y * 8 + x] != null && this.FrontProps[y * 8 + x].PropType == propType) || (this.BackProps[y * 8 + x] != null && this.BackProps[y * 8 + x].PropType == propType) || (this.DynamicProps[y * 8 + x] != null && this.DynamicProps[y * 8 + x].PropType == propType));
+			return x >= 0 && x < Constants.GridWidth && y >= 0 && y < Constants.GridHeight && ((this.FrontProps[y * Constants.GridWidth + x] != null && this.FrontProps[y * Constants.GridWidth + x].PropType == propType) || (this.BackProps[y * Constants.GridWidth + x] != null && this.BackProps[y * Constants.GridWidth + x].PropType == propType) || (this.DynamicProps[y * Constants.GridWidth + x] != null && this.DynamicProps[y * Constants.GridWidth + x].PropType == propType));
 		}
 
 		public bool HasProps(PropType propType)
 		{
-			for (int i = 0; i < 8; i++)
+			for (int i = 0; i < Constants.GridHeight; i++)
 			{
-				for (int j = 0; j < 8; j++)
+				for (int j = 0; j < Constants.GridWidth; j++)
 				{
 					if (this.CheckPropType(j, i, propType))
 					{
@@ -201,20 +201,20 @@ namespace Assets.Scripts.Model
 
 		public static Vector2 WorldPos(int x, int y)
 		{
-			return new Vector2((float)(x - 4), (float)(-(float)y + 4)) * 0.6f + new Vector2(0.3f, -0.3f);
+			return new Vector2(x - 4, -y + 4) * Constants.ItemSize + new Vector2(0.3f, -0.3f);
 		}
 
 		public static Point GridPos(Vector2 world)
 		{
-			world = (world - new Vector2(0.3f, -0.3f)) * 1f / 0.6f;
+			world = (world - new Vector2(0.3f, -0.3f)) * 1f / Constants.ItemSize;
 			return new Point(world.x + 4.5f, 4.5f - world.y);
 		}
 
 		public bool IsRowReady(int y)
 		{
-			for (int i = 0; i < 8; i++)
+			for (int i = 0; i < Constants.GridWidth; i++)
 			{
-				ItemController itemController = this.Items[y * 8 + i];
+				ItemController itemController = this.Items[y * Constants.GridWidth + i];
 				if (itemController == null || itemController.IsBusy)
 				{
 					return false;
@@ -225,9 +225,9 @@ namespace Assets.Scripts.Model
 
 		public bool IsColReady(int x)
 		{
-			for (int i = 0; i < 8; i++)
+			for (int i = 0; i < Constants.GridHeight; i++)
 			{
-				ItemController itemController = this.Items[i * 8 + x];
+				ItemController itemController = this.Items[i * Constants.GridWidth + x];
 				if (itemController == null || itemController.IsBusy)
 				{
 					return false;
@@ -279,11 +279,11 @@ namespace Assets.Scripts.Model
 		{
 			get
 			{
-				return this.Items[p.Y * 8 + p.X];
+				return this.Items[p.Y * Constants.GridWidth + p.X];
 			}
 			set
 			{
-				this.Items[p.Y * 8 + p.X] = value;
+				this.Items[p.Y * Constants.GridWidth + p.X] = value;
 				if (value != null)
 				{
 					value.X = p.X;
@@ -296,11 +296,11 @@ namespace Assets.Scripts.Model
 		{
 			get
 			{
-				return this.Items[y * 8 + x];
+				return this.Items[y * Constants.GridWidth + x];
 			}
 			set
 			{
-				this.Items[y * 8 + x] = value;
+				this.Items[y * Constants.GridWidth + x] = value;
 				if (value != null)
 				{
 					value.X = x;
@@ -311,16 +311,16 @@ namespace Assets.Scripts.Model
 
 		public SerializedCell GetCell(int x, int y)
 		{
-			ItemController itemController = this.Items[y * 8 + x];
-			bool flag = itemController != null && itemController.IsSerializable;
-			StaticPropController staticPropController = this.BackProps[y * 8 + x];
-			StaticPropController staticPropController2 = this.FrontProps[y * 8 + x];
-			DynamicPropController dynamicPropController = this.DynamicProps[y * 8 + x];
-			PropType propType = (PropType)(((staticPropController == null) ? 0 : staticPropController.PropType) | ((staticPropController2 == null) ? 0 : staticPropController2.PropType) | ((dynamicPropController == null) ? PropType.None : dynamicPropController.PropType));
+			ItemController itemController = this.Items[y * Constants.GridWidth + x];
+			bool serializable = itemController != null && itemController.IsSerializable;
+			StaticPropController backProp = this.BackProps[y * Constants.GridWidth + x];
+			StaticPropController frontProp = this.FrontProps[y * Constants.GridWidth + x];
+			DynamicPropController dynamicProp = this.DynamicProps[y * Constants.GridWidth + x];
+			PropType propType = ((backProp == null) ? 0 : backProp.PropType) | ((frontProp == null) ? 0 : frontProp.PropType) | ((dynamicProp == null) ? PropType.None : dynamicProp.PropType);
 			return new SerializedCell
 			{
-				GroupId = (flag ? itemController.GroupId : -1),
-				EffectType = (flag ? itemController.Effect : EffectType.None),
+				GroupId = (serializable ? itemController.GroupId : -1),
+				EffectType = (serializable ? itemController.Effect : EffectType.None),
 				PropType = propType
 			};
 		}
@@ -329,7 +329,7 @@ namespace Assets.Scripts.Model
 		{
 			get
 			{
-				return 8;
+				return Constants.GridWidth;
 			}
 		}
 
@@ -337,33 +337,33 @@ namespace Assets.Scripts.Model
 		{
 			get
 			{
-				return 8;
+				return Constants.GridHeight;
 			}
 		}
 
 		public int CountBlockStats()
 		{
-			int num = 0;
-			for (int i = 0; i < 8; i++)
+			int count = 0;
+			for (int i = 0; i < Constants.GridHeight; i++)
 			{
-				for (int j = 0; j < 8; j++)
+				for (int j = 0; j < Constants.GridWidth; j++)
 				{
-					int num2 = i * 8 + j;
-					if (this.BackProps[num2] != null)
+					int index = i * Constants.GridWidth + j;
+					if (this.BackProps[index] != null)
 					{
-						num++;
+						count++;
 					}
-					if (this.FrontProps[num2] != null)
+					if (this.FrontProps[index] != null)
 					{
-						num++;
+						count++;
 					}
-					if (this.DynamicProps[num2] != null)
+					if (this.DynamicProps[index] != null)
 					{
-						num++;
+						count++;
 					}
 				}
 			}
-			return num;
+			return count;
 		}
 
 		public bool ItemSwapLocked;

@@ -34,10 +34,10 @@ namespace Assets.Scripts.Model
 		{
 			GameContext context = this.controller.Context;
 			Dictionary<int, int> collectedItems = context.Player.CurrentGame.CollectedItems;
-			int num;
-			if (collectedItems.TryGetValue(this.controller.GroupId, out num))
+			int count;
+			if (collectedItems.TryGetValue(this.controller.GroupId, out count))
 			{
-				collectedItems[this.controller.GroupId] = num + 1;
+				collectedItems[this.controller.GroupId] = count + 1;
 			}
 			else
 			{
@@ -62,9 +62,9 @@ namespace Assets.Scripts.Model
 			if (manaType == ManaType.Blue)
 			{
 				int blueMana = context.Player.CurrentGame.BlueMana;
-				bool flag = blueMana >= 100;
-				context.Player.CurrentGame.BlueMana = Mathf.Min(blueMana + 1, 100);
-				if (blueMana + 1 >= 100 && !flag)
+				bool wasFull = blueMana >= Constants.BlueGolemMana;
+				context.Player.CurrentGame.BlueMana = Mathf.Min(blueMana + 1, Constants.BlueGolemMana);
+				if (blueMana + 1 >= Constants.BlueGolemMana && !wasFull)
 				{
 					MainModel.Instance.Menu.GameMenu.BlueGolemHighlight.SetActive(true);
 				}
@@ -74,9 +74,9 @@ namespace Assets.Scripts.Model
 			if (manaType == ManaType.Gray)
 			{
 				int grayMana = context.Player.CurrentGame.GrayMana;
-				bool flag2 = grayMana >= 80;
-				context.Player.CurrentGame.GrayMana = Mathf.Min(grayMana + 1, 80);
-				if (grayMana + 1 >= 80 && !flag2)
+				bool wasFull = grayMana >= Constants.GrayGolemMana;
+				context.Player.CurrentGame.GrayMana = Mathf.Min(grayMana + 1, Constants.GrayGolemMana);
+				if (grayMana + 1 >= Constants.GrayGolemMana && !wasFull)
 				{
 					MainModel.Instance.Menu.GameMenu.GrayGolemHighlight.SetActive(true);
 				}
@@ -86,8 +86,8 @@ namespace Assets.Scripts.Model
 
 		public static void ConsumeByMagic(GameContext context, int x, int y)
 		{
-			int num = y * 8 + x;
-			StaticPropController staticPropController = context.Grid.FrontProps[num];
+			int index = y * Constants.GridWidth + x;
+			StaticPropController staticPropController = context.Grid.FrontProps[index];
 			if (staticPropController != null && staticPropController.PropType == PropType.Skull)
 			{
 				MainModel.Instance.MapPropPools[PropType.Skull].SafeActivate(MainModel.Instance.PlayField.transform.TransformPoint(GridModel.WorldPos(staticPropController.X, staticPropController.Y)), Color.white);
@@ -99,15 +99,15 @@ namespace Assets.Scripts.Model
 
 		private static void ConsumeByAny(GameContext context, int x, int y)
 		{
-			int num = y * 8 + x;
-			StaticPropController staticPropController = context.Grid.BackProps[num];
+			int index = y * Constants.GridWidth + x;
+			StaticPropController staticPropController = context.Grid.BackProps[index];
 			if (staticPropController != null && staticPropController.PropType == PropType.Block)
 			{
 				MainModel.Instance.MapPropPools[PropType.Block].SafeActivate(MainModel.Instance.PlayField.transform.TransformPoint(GridModel.WorldPos(staticPropController.X, staticPropController.Y)), Color.white);
 				Sounds.PlaySound("Ice Wipe");
 				staticPropController.Cleanup();
 			}
-			DynamicPropController dynamicPropController = context.Grid.DynamicProps[num];
+			DynamicPropController dynamicPropController = context.Grid.DynamicProps[index];
 			if (dynamicPropController != null && dynamicPropController.PropType == PropType.Spider)
 			{
 				dynamicPropController.Explode();
@@ -116,8 +116,8 @@ namespace Assets.Scripts.Model
 
 		private static void ConsumeByMatching(GameContext context, int x, int y)
 		{
-			int num = y * 8 + x;
-			StaticPropController staticPropController = context.Grid.FrontProps[num];
+			int index = y * Constants.GridWidth + x;
+			StaticPropController staticPropController = context.Grid.FrontProps[index];
 			if (staticPropController != null && staticPropController.PropType == PropType.Lock)
 			{
 				MainModel.Instance.MapPropPools[PropType.Lock].SafeActivate(MainModel.Instance.PlayField.transform.TransformPoint(GridModel.WorldPos(staticPropController.X, staticPropController.Y)), Color.white);
@@ -158,7 +158,7 @@ namespace Assets.Scripts.Model
 			{
 				return;
 			}
-			StaticPropController staticPropController = this.controller.Context.Grid.FrontProps[this.controller.Y * 8 + this.controller.X];
+			StaticPropController staticPropController = this.controller.Context.Grid.FrontProps[this.controller.Y * Constants.GridWidth + this.controller.X];
 			if (staticPropController != null && staticPropController.PropType == PropType.Skull)
 			{
 				Debug.LogWarning("item has been destroyed by magic, but skull is not consumed");

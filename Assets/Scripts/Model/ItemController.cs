@@ -64,8 +64,8 @@ namespace Assets.Scripts.Model
 			if (this.EffectView != null)
 			{
 				this.EffectView.Transform.localEulerAngles += new Vector3(0f, 0f, 100f * deltaTime);
-				float num = 0.9f + Mathf.PingPong(time / 5f, 0.1f);
-				this.EffectView.Transform.localScale = new Vector3(num, num, num);
+				float scale = 0.9f + Mathf.PingPong(time / 5f, 0.1f);
+				this.EffectView.Transform.localScale = new Vector3(scale, scale, scale);
 			}
 		}
 

@@ -33,11 +33,11 @@ namespace Assets.Scripts.Model
 			}
 			if (this.controller.Effect == EffectType.None)
 			{
-				this.controller.SetState(new ItemSimpleDestroyState(this.controller, 0.2f, this.byMagic, this.mana));
+				this.controller.SetState(new ItemSimpleDestroyState(this.controller, Constants.DestroyDelay, this.byMagic, this.mana));
 				return;
 			}
 			this.controller.Effect = EffectType.None;
-			this.controller.SetState(new ItemDelayedDestroyState(this.controller, 0.25f, this.byMagic, this.mana));
+			this.controller.SetState(new ItemDelayedDestroyState(this.controller, Constants.MagicDestroyDelay, this.byMagic, this.mana));
 			this.controller.Context.AddScore(GridModel.WorldPos(this.controller.X, this.controller.Y), this.DestroyedCount);
 		}
 
@@ -48,48 +48,48 @@ namespace Assets.Scripts.Model
 
 		public static int VerticalMagicEffect(GameContext context, int x, bool mana, bool sound)
 		{
-			float x2 = GridModel.WorldPos(x, 0).x;
+			float worldX = GridModel.WorldPos(x, 0).x;
 			GameObject playField = MainModel.Instance.PlayField;
-			MainModel.Instance.MapMagicPools[EffectType.Vertical].SafeActivate(playField.transform.TransformPoint(new Vector3(x2, 0f)), Color.white);
+			MainModel.Instance.MapMagicPools[EffectType.Vertical].SafeActivate(playField.transform.TransformPoint(new Vector3(worldX, 0f)), Color.white);
 			if (sound)
 			{
 				Sounds.PlaySound(context.GameStyle.VerticalEffectSound);
 			}
-			int num = 0;
-			for (int i = 0; i < 8; i++)
+			int count = 0;
+			for (int i = 0; i < Constants.GridHeight; i++)
 			{
 				ItemController itemController = context.Grid[x, i];
 				if (itemController != null && !itemController.IsBusy)
 				{
-					itemController.SetState(new ItemDelayedDestroyState(itemController, 0.25f, true, mana));
-					num++;
+					itemController.SetState(new ItemDelayedDestroyState(itemController, Constants.MagicDestroyDelay, true, mana));
+					count++;
 				}
 				ItemConsumingState.ConsumeByMagic(context, x, i);
 			}
-			return num;
+			return count;
 		}
 
 		public static int HorizontalMagicEffect(GameContext context, int y, bool mana, bool sound)
 		{
-			float y2 = GridModel.WorldPos(0, y).y;
+			float worldY = GridModel.WorldPos(0, y).y;
 			GameObject playField = MainModel.Instance.PlayField;
-			MainModel.Instance.MapMagicPools[EffectType.Horizontal].SafeActivate(playField.transform.TransformPoint(new Vector3(0f, y2)), Color.white);
+			MainModel.Instance.MapMagicPools[EffectType.Horizontal].SafeActivate(playField.transform.TransformPoint(new Vector3(0f, worldY)), Color.white);
 			if (sound)
 			{
 				Sounds.PlaySound(context.GameStyle.HorizontalEffectSound);
 			}
-			int num = 0;
-			for (int i = 0; i < 8; i++)
+			int count = 0;
+			for (int i = 0; i < Constants.GridWidth; i++)
 			{
 				ItemController itemController = context.Grid[i, y];
 				if (itemController != null && !itemController.IsBusy)
 				{
-					itemController.SetState(new ItemDelayedDestroyState(itemController, 0.25f, true, mana));
-					num++;
+					itemController.SetState(new ItemDelayedDestroyState(itemController, Constants.MagicDestroyDelay, true, mana));
+					count++;
 				}
 				ItemConsumingState.ConsumeByMagic(context, i, y);
 			}
-			return num;
+			return count;
 		}
 
 		public static int NineCellsMagicEffect(GameContext context, int x, int y, bool mana, bool sound)
@@ -100,7 +100,7 @@ namespace Assets.Scripts.Model
 			{
 				Sounds.PlaySound(context.GameStyle.NineCellsEffectSound);
 			}
-			int num = 0;
+			int count = 0;
 			for (int i = Mathf.Max(0, y - 1); i <= Mathf.Min(y + 1, 7); i++)
 			{
 				for (int j = Mathf.Max(0, x - 1); j <= Mathf.Min(x + 1, 7); j++)
@@ -108,13 +108,13 @@ namespace Assets.Scripts.Model
 					ItemController itemController = context.Grid[j, i];
 					if (itemController != null && !itemController.IsBusy)
 					{
-						itemController.SetState(new ItemDelayedDestroyState(itemController, 0.25f, true, mana));
-						num++;
+						itemController.SetState(new ItemDelayedDestroyState(itemController, Constants.MagicDestroyDelay, true, mana));
+						count++;
 					}
 					ItemConsumingState.ConsumeByMagic(context, j, i);
 				}
 			}
-			return num;
+			return count;
 		}
 
 		public override bool IsSerializable

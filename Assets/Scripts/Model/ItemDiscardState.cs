@@ -29,8 +29,8 @@ namespace Assets.Scripts.Model
 
 		public override void Update(float deltaTime)
 		{
-			float num = Vector2.Distance(this.controller.View.Transform.localPosition, this.target);
-			this.controller.View.MainSprite.color = Color.Lerp(Color.white, new Color(1f, 1f, 1f, 0f), 1f - num / this.fullDistance);
+			float distance = Vector2.Distance(this.controller.View.Transform.localPosition, this.target);
+			this.controller.View.MainSprite.color = Color.Lerp(Color.white, new Color(1f, 1f, 1f, 0f), 1f - distance / this.fullDistance);
 			if (this.controller.MoveTo(deltaTime, this.target, 10f))
 			{
 				this.Cleanup();

@@ -28,26 +28,26 @@ namespace Assets.Scripts.Model
 		{
 			GridModel grid = this.controller.Grid;
 			ItemController itemController = null;
-			for (int i = this.controller.Y + 1; i < 8; i++)
+			for (int i = this.controller.Y + 1; i < Constants.GridHeight; i++)
 			{
 				if ((itemController = grid[this.controller.X, i]) != null)
 				{
 					break;
 				}
 			}
-			Vector2 vector = GridModel.WorldPos(this.controller.X, this.controller.Y);
-			Vector2 vector2 = vector;
+			Vector2 cellPos = GridModel.WorldPos(this.controller.X, this.controller.Y);
+			Vector2 target = cellPos;
 			if (itemController != null)
 			{
-				vector2.y = Mathf.Max(itemController.Position.y + 0.6f, vector.y);
-				if (this.controller.Position.y < vector2.y)
+				target.y = Mathf.Max(itemController.Position.y + Constants.ItemSize, cellPos.y);
+				if (this.controller.Position.y < target.y)
 				{
 					return;
 				}
 			}
-			if (this.controller.MoveTo(deltaTime, vector2, 10f))
+			if (this.controller.MoveTo(deltaTime, target, Constants.ItemFallVelocity))
 			{
-				if (vector2 != vector)
+				if (target != cellPos)
 				{
 					return;
 				}
@@ -61,7 +61,7 @@ namespace Assets.Scripts.Model
 
 		private bool IsRowFallReady(int y)
 		{
-			for (int i = 0; i < 8; i++)
+			for (int i = 0; i < Constants.GridWidth; i++)
 			{
 				ItemController itemController = this.controller.Grid[i, y];
 				if (itemController != null)
@@ -77,19 +77,19 @@ namespace Assets.Scripts.Model
 
 		private bool IsColReadyBottom(int x)
 		{
-			bool flag = true;
-			for (int i = 0; i < 8; i++)
+			bool noItemAbove = true;
+			for (int i = 0; i < Constants.GridHeight; i++)
 			{
 				ItemController itemController = this.controller.Grid[x, i];
 				if (itemController != null)
 				{
-					flag = false;
+					noItemAbove = false;
 					if (itemController.IsBusy)
 					{
 						return false;
 					}
 				}
-				else if (!flag)
+				else if (!noItemAbove)
 				{
 					return false;
 				}

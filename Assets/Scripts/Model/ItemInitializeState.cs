@@ -18,7 +18,7 @@ namespace Assets.Scripts.Model
 		public override void PostInitialize()
 		{
 			this.controller.Position = GridModel.WorldPos(this.controller.X, -1);
-			this.delay = 0.1f;
+			this.delay = Constants.ItemFirstRespawnDelay;
 			this.controller.AttachView(MainModel.Instance.ItemPool.Pop());
 			if (this.controller.Effect != EffectType.None)
 			{
@@ -35,7 +35,7 @@ namespace Assets.Scripts.Model
 		{
 			GridModel grid = this.controller.Grid;
 			ItemController itemController = null;
-			for (int i = this.controller.Y + 1; i < 8; i++)
+			for (int i = this.controller.Y + 1; i < Constants.GridHeight; i++)
 			{
 				if ((itemController = grid[this.controller.X, i]) != null)
 				{

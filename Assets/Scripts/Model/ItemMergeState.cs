@@ -10,7 +10,7 @@ namespace Assets.Scripts.Model
 		public ItemMergeState(ItemController controller, Vector2 target) : base(controller)
 		{
 			this.target = target;
-			this.delay = 0.25f;
+			this.delay = Constants.MergeDelay;
 		}
 
 		public override void PostInitialize()
@@ -33,9 +33,9 @@ namespace Assets.Scripts.Model
 			}
 			if (!this.moveFinished)
 			{
-				float num = Vector2.Distance(this.controller.View.Transform.localPosition, this.target);
-				this.controller.View.MainSprite.color = Color.Lerp(Color.white, new Color(1f, 1f, 1f, 0f), 1f - num / this.fullDistance);
-				this.moveFinished = this.controller.MoveTo(deltaTime, this.target, 2.5f);
+				float distance = Vector2.Distance(this.controller.View.Transform.localPosition, this.target);
+				this.controller.View.MainSprite.color = Color.Lerp(Color.white, new Color(1f, 1f, 1f, 0f), 1f - distance / this.fullDistance);
+				this.moveFinished = this.controller.MoveTo(deltaTime, this.target, Constants.ItemMergeVelocity);
 			}
 			if (!this.moveFinished || !this.detached)
 			{

@@ -34,7 +34,7 @@ namespace Assets.Scripts.Model
 			grid = context.Grid;
 			HasMoves = true;
 			Hint = Point.Invalid;
-			detectionTime = 0.1f;
+			detectionTime = DetectionTime;
 			worldVersion = grid.WorldVersion;
 			hintConfigEnabled = Persistence.Database.Player.HintsOn;
 		}
@@ -44,7 +44,7 @@ namespace Assets.Scripts.Model
 			detectionTime -= deltaTime;
 			if (detectionTime <= 0f)
 			{
-				detectionTime = 0.1f;
+				detectionTime = DetectionTime;
 				DetectMoves();
 			}
 			if (worldVersion != grid.WorldVersion)
@@ -62,16 +62,15 @@ namespace Assets.Scripts.Model
 		{
 			HasMoves = true;
 			HolesDetected = false;
-			bool isValid = Hint.IsValid;
+			bool hadHint = Hint.IsValid;
 			if (grid.IsReady)
 			{
-				int num = CountMoves(true);
-				HasMoves = num > 0;
+				HasMoves = CountMoves(true) > 0;
 			}
 			if (Hint.IsValid)
 			{
 				MainModel.Instance.Hint.localPosition = GridModel.WorldPos(Hint);
-				if (!isValid)
+				if (!hadHint)
 				{
 					MainModel.Instance.Hint.gameObject.SetActive(true);
 				}
@@ -80,17 +79,17 @@ namespace Assets.Scripts.Model
 
 		public int CountMoves(bool update)
 		{
-			int num = 0;
-			bool flag = hintConfigEnabled && update && constantWorldTime > 10f && TutorialController.IsHintAllowed(context);
-			int num2 = -1;
-			int num3 = -1;
+			int moves = 0;
+			bool findHint = hintConfigEnabled && update && constantWorldTime > Constants.HintDelayTime && TutorialController.IsHintAllowed(context);
+			int hyperColorX = -1;
+			int hyperColorY = -1;
 			if (update)
 			{
 				Hint = Point.Invalid;
 			}
-			for (int i = 0; i < 8; i++)
+			for (int i = 0; i < Constants.GridHeight; i++)
 			{
-				for (int j = 0; j < 8; j++)
+				for (int j = 0; j < Constants.GridWidth; j++)
 				{
 					ItemController itemController = grid[j, i];
 					HolesDetected |= (itemController == null);
@@ -99,39 +98,39 @@ namespace Assets.Scripts.Model
 						int groupId = itemController.GroupId;
 						if (itemController.Effect == EffectType.HyperColor)
 						{
-							if (num2 == -1 && num3 == -1)
+							if (hyperColorX == -1 && hyperColorY == -1)
 							{
-								num2 = j;
-								num3 = i;
+								hyperColorX = j;
+								hyperColorY = i;
 							}
-							num++;
+							moves++;
 						}
 						else if (CheckNeighbors(j - 1, i, j, i, groupId) || CheckNeighbors(j + 1, i, j, i, groupId))
 						{
-							num++;
-							if (update && flag)
+							moves++;
+							if (update && findHint)
 							{
 								Hint = new Point(j, i);
-								flag = false;
+								findHint = false;
 							}
 						}
 						else if (CheckNeighbors(j, i - 1, j, i, groupId) || CheckNeighbors(j, i + 1, j, i, groupId))
 						{
-							num++;
-							if (update && flag)
+							moves++;
+							if (update && findHint)
 							{
 								Hint = new Point(j, i);
-								flag = false;
+								findHint = false;
 							}
 						}
 					}
 				}
 			}
-			if (update && flag && num > 0 && num2 != -1 && num3 != -1)
+			if (update && findHint && moves > 0 && hyperColorX != -1 && hyperColorY != -1)
 			{
-				Hint = new Point(num2, num3);
+				Hint = new Point(hyperColorX, hyperColorY);
 			}
-			return num;
+			return moves;
 		}
 
 		private bool CheckNeighbors(int x, int y, int originalX, int originalY, int groupId)
@@ -140,44 +139,44 @@ namespace Assets.Scripts.Model
 			{
 				return false;
 			}
-			int type = GetType(x - 2, y, originalX, originalY);
-			int type2 = GetType(x - 1, y, originalX, originalY);
-			int type3 = GetType(x + 1, y, originalX, originalY);
-			int type4 = GetType(x + 2, y, originalX, originalY);
-			if (type == groupId && type2 == groupId)
+			int left2 = GetGroupId(x - 2, y, originalX, originalY);
+			int left1 = GetGroupId(x - 1, y, originalX, originalY);
+			int right1 = GetGroupId(x + 1, y, originalX, originalY);
+			int right2 = GetGroupId(x + 2, y, originalX, originalY);
+			if (left2 == groupId && left1 == groupId)
 			{
 				return true;
 			}
-			if (type2 == groupId && type3 == groupId)
+			if (left1 == groupId && right1 == groupId)
 			{
 				return true;
 			}
-			if (type3 == groupId && type4 == groupId)
+			if (right1 == groupId && right2 == groupId)
 			{
 				return true;
 			}
-			int type5 = GetType(x, y - 2, originalX, originalY);
-			int type6 = GetType(x, y - 1, originalX, originalY);
-			int type7 = GetType(x, y + 1, originalX, originalY);
-			int type8 = GetType(x, y + 2, originalX, originalY);
-			if (type5 == groupId && type6 == groupId)
+			int up2 = GetGroupId(x, y - 2, originalX, originalY);
+			int up1 = GetGroupId(x, y - 1, originalX, originalY);
+			int down1 = GetGroupId(x, y + 1, originalX, originalY);
+			int down2 = GetGroupId(x, y + 2, originalX, originalY);
+			if (up2 == groupId && up1 == groupId)
 			{
 				return true;
 			}
-			if (type6 == groupId && type7 == groupId)
+			if (up1 == groupId && down1 == groupId)
 			{
 				return true;
 			}
-			if (type7 == groupId && type8 == groupId)
+			if (down1 == groupId && down2 == groupId)
 			{
 				return true;
 			}
 			return false;
 		}
 
-		private int GetType(int x, int y, int originalX, int originalY)
+		private int GetGroupId(int x, int y, int originalX, int originalY)
 		{
-			if (x < 0 || x >= 8 || y < 0 || y >= 8)
+			if (x < 0 || x >= Constants.GridWidth || y < 0 || y >= Constants.GridHeight)
 			{
 				return -1;
 			}

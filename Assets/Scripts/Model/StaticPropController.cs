@@ -21,7 +21,7 @@ namespace Assets.Scripts.Model
 
 		private class RespawnState : State
 		{
-			private float respawnTime = 0.5f;
+			private float respawnTime = Constants.PropRespawnTime;
 
 			private readonly Color startColor;
 
@@ -55,9 +55,9 @@ namespace Assets.Scripts.Model
 				respawnTime -= deltaTime;
 				if (controller.hasBackground)
 				{
-					controller.View.BackSprite.color = Color.Lerp(Color.white, startColor, respawnTime / 0.5f);
+					controller.View.BackSprite.color = Color.Lerp(Color.white, startColor, respawnTime / Constants.PropRespawnTime);
 				}
-				controller.View.FrontSprite.color = Color.Lerp(targetColor, startColor, respawnTime / 0.5f);
+				controller.View.FrontSprite.color = Color.Lerp(targetColor, startColor, respawnTime / Constants.PropRespawnTime);
 				if (respawnTime <= 0f)
 				{
 					if (controller.hasBackground)
@@ -129,13 +129,13 @@ namespace Assets.Scripts.Model
 				MainModel.Instance.StaticPropPool.Push(View);
 				View = null;
 			}
-			if (ReferenceEquals(Context.Grid.BackProps[Y * 8 + X], this))
+			if (ReferenceEquals(Context.Grid.BackProps[Y * Constants.GridWidth + X], this))
 			{
-				Context.Grid.BackProps[Y * 8 + X] = null;
+				Context.Grid.BackProps[Y * Constants.GridWidth + X] = null;
 			}
-			if (ReferenceEquals(Context.Grid.FrontProps[Y * 8 + X], this))
+			if (ReferenceEquals(Context.Grid.FrontProps[Y * Constants.GridWidth + X], this))
 			{
-				Context.Grid.FrontProps[Y * 8 + X] = null;
+				Context.Grid.FrontProps[Y * Constants.GridWidth + X] = null;
 			}
 			if (node != null)
 			{
