@@ -65,9 +65,9 @@ namespace Assets.Scripts.Runtime
 
 		private void SetupAndroidLanguage()
 		{
-			AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-			AndroidJavaObject androidJavaObject = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity");
-			androidJavaObject.Call("runOnUiThread", new AndroidJavaRunnable(SetupAndroidLanguageUiThread));
+			AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+			AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+			activity.Call("runOnUiThread", new AndroidJavaRunnable(SetupAndroidLanguageUiThread));
 			lock (Constants.Lock)
 			{
 				while (lang == null)
@@ -80,14 +80,14 @@ namespace Assets.Scripts.Runtime
 
 		private void SetupAndroidLanguageUiThread()
 		{
-			AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-			AndroidJavaObject androidJavaObject = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity");
-			AndroidJavaObject androidJavaObject2 = androidJavaObject.Call<AndroidJavaObject>("getResources", new object[0]);
-			AndroidJavaObject androidJavaObject3 = androidJavaObject2.Call<AndroidJavaObject>("getConfiguration", new object[0]);
-			AndroidJavaObject androidJavaObject4 = androidJavaObject3.Get<AndroidJavaObject>("locale");
+			AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+			AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+			AndroidJavaObject resources = activity.Call<AndroidJavaObject>("getResources", new object[0]);
+			AndroidJavaObject configuration = resources.Call<AndroidJavaObject>("getConfiguration", new object[0]);
+			AndroidJavaObject locale = configuration.Get<AndroidJavaObject>("locale");
 			lock (Constants.Lock)
 			{
-				lang = androidJavaObject4.Call<string>("getLanguage", new object[0]);
+				lang = locale.Call<string>("getLanguage", new object[0]);
 				Monitor.Pulse(Constants.Lock);
 			}
 		}

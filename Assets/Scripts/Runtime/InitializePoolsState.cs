@@ -22,13 +22,13 @@ namespace Assets.Scripts.Runtime
 		public override void PostInitialize()
 		{
 			MainModel instance = MainModel.Instance;
-			instance.ItemPool = new ArrayStack<ItemView>(192);
+			instance.ItemPool = new ArrayStack<ItemView>(Constants.ItemPoolSize);
 			instance.StartCoroutine(InitializeItemViewPool());
-			instance.EffectPool = new ArrayStack<ItemView>(64);
+			instance.EffectPool = new ArrayStack<ItemView>(Constants.EffectPoolSize);
 			instance.StartCoroutine(InitializeEffectViewPool());
-			instance.StaticPropPool = new ArrayStack<StaticPropView>(192);
+			instance.StaticPropPool = new ArrayStack<StaticPropView>(Constants.StaticPropPoolSize);
 			instance.StartCoroutine(InitializeStaticPropViewPool());
-			instance.DynamicPropPool = new ArrayStack<DynamicPropView>(128);
+			instance.DynamicPropPool = new ArrayStack<DynamicPropView>(Constants.DynamicPropPoolSize);
 			instance.StartCoroutine(InitializeDynamicPropViewPool());
 			instance.MapMagicPools = new Dictionary<EffectType, AnimatedSpritePool>();
 			instance.MapPropPools = new Dictionary<PropType, AnimatedSpritePool>();
@@ -42,14 +42,13 @@ namespace Assets.Scripts.Runtime
 		{
 			MainModel instance = MainModel.Instance;
 			animationPools = instance.GetComponentsInChildren<AnimatedSpritePool>();
-			AnimatedSpritePool[] array = animationPools;
-			foreach (AnimatedSpritePool animatedSpritePool in array)
+			foreach (AnimatedSpritePool animatedSpritePool in animationPools)
 			{
-				if (animatedSpritePool.EffectType != 0)
+				if (animatedSpritePool.EffectType != EffectType.None)
 				{
 					instance.MapMagicPools.Add(animatedSpritePool.EffectType, animatedSpritePool);
 				}
-				if (animatedSpritePool.PropType != 0)
+				if (animatedSpritePool.PropType != PropType.None)
 				{
 					instance.MapPropPools.Add(animatedSpritePool.PropType, animatedSpritePool);
 				}
@@ -61,7 +60,7 @@ namespace Assets.Scripts.Runtime
 		{
 			MainModel mainModel = MainModel.Instance;
 			int i = 0;
-			while (i < 192)
+			while (i < Constants.ItemPoolSize)
 			{
 				GameObject view = Object.Instantiate(mainModel.ItemSetup.ItemPrefab);
 				view.transform.parent = mainModel.PlayField.transform;
@@ -81,7 +80,7 @@ namespace Assets.Scripts.Runtime
 		{
 			MainModel mainModel = MainModel.Instance;
 			int i = 0;
-			while (i < 64)
+			while (i < Constants.EffectPoolSize)
 			{
 				GameObject view = Object.Instantiate(mainModel.ItemSetup.EffectPrefab);
 				view.transform.parent = mainModel.PlayField.transform;
@@ -101,7 +100,7 @@ namespace Assets.Scripts.Runtime
 		{
 			MainModel mainModel = MainModel.Instance;
 			int i = 0;
-			while (i < 192)
+			while (i < Constants.StaticPropPoolSize)
 			{
 				GameObject view = Object.Instantiate(mainModel.ItemSetup.StaticPropPrefab);
 				view.transform.parent = mainModel.PlayField.transform;
@@ -121,7 +120,7 @@ namespace Assets.Scripts.Runtime
 		{
 			MainModel mainModel = MainModel.Instance;
 			int i = 0;
-			while (i < 128)
+			while (i < Constants.DynamicPropPoolSize)
 			{
 				GameObject view = Object.Instantiate(mainModel.ItemSetup.DynamicPropPrefab);
 				view.transform.parent = mainModel.PlayField.transform;
@@ -143,8 +142,7 @@ namespace Assets.Scripts.Runtime
 			{
 				return;
 			}
-			AnimatedSpritePool[] array = animationPools;
-			foreach (AnimatedSpritePool animatedSpritePool in array)
+			foreach (AnimatedSpritePool animatedSpritePool in animationPools)
 			{
 				if (!animatedSpritePool.IsReady)
 				{

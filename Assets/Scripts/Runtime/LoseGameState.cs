@@ -29,10 +29,9 @@ namespace Assets.Scripts.Runtime
 			UIEventListener.Get(gameMenu.ButtonLoseRestart).onClick = OnRestartClicked;
 			UIEventListener.Get(gameMenu.ButtonLoseQuit).onClick = OnQuitClicked;
 			context.SaveGame();
-			string eventName = "Lose";
 			Dictionary<string, object> dictionary = new Dictionary<string, object>();
 			dictionary.Add("Level", context.LevelId);
-			Analytics.CustomEvent(eventName, dictionary);
+			Analytics.CustomEvent("Lose", dictionary);
 		}
 
 		public override void Update(float deltaTime)

@@ -55,11 +55,11 @@ namespace Assets.Scripts.Runtime
 			PanelLoading.SetActive(false);
 			Panel.SetActive(false);
 			PanelSocial.SetActive(false);
-			if ((bool)PanelTwitter)
+			if (PanelTwitter)
 			{
 				PanelTwitter.SetActive(false);
 			}
-			if ((bool)PanelBegRate)
+			if (PanelBegRate)
 			{
 				PanelBegRate.SetActive(false);
 			}

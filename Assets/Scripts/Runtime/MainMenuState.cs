@@ -1,6 +1,5 @@
 using Assets.Scripts.Common;
 using UnityEngine;
-using Music = Assets.Scripts.Common.Persistence;
 
 namespace Assets.Scripts.Runtime
 {
@@ -31,9 +30,9 @@ namespace Assets.Scripts.Runtime
 
 		private static void OnRateClicked(GameObject go)
 		{
-			Music.Database.Player.DisabledVote = true;
-			Music.Database.Player.CastedVote = true;
-			Music.SaveDatabase();
+			Persistence.Database.Player.DisabledVote = true;
+			Persistence.Database.Player.CastedVote = true;
+			Persistence.SaveDatabase();
 
 			RateHelper.Rate();
 		}
@@ -41,14 +40,14 @@ namespace Assets.Scripts.Runtime
 		private static void UpdateInterface()
 		{
 			var menu = MainModel.Instance.Menu.MainMenu;
-			menu.ButtonSound.spriteName = Music.Database.Player.SoundOn ? "ButtonSound" : "ButtonSoundOff";
-			menu.ButtonMusic.spriteName = Music.Database.Player.MusicOn ? "ButtonMusic" : "ButtonMusicOff";
-			bool hintsOn = Music.Database.Player.HintsOn;
+			menu.ButtonSound.spriteName = Persistence.Database.Player.SoundOn ? "ButtonSound" : "ButtonSoundOff";
+			menu.ButtonMusic.spriteName = Persistence.Database.Player.MusicOn ? "ButtonMusic" : "ButtonMusicOff";
+			bool hintsOn = Persistence.Database.Player.HintsOn;
 			menu.LabelHints.gradientTop = hintsOn ? new Color32(255, 190, 0, 255) : new Color32(204, 204, 204, 255);
 			menu.LabelHints.gradientBottom = hintsOn ? new Color32(255, 255, 0, 255) : new Color32(204, 204, 204, 255);
 			MainModel.Instance.Menu.MainMenu.LabelHints.color = hintsOn ? new Color32(255, 210, 0, 255) : new Color32(255, 255, 255, 255);
 			menu.LabelHints.text = Localization.Get(hintsOn ? "Hints On" : "Hints Off");
-			menu.LabelAds.text = Music.Database.InterstitialEnabled ? "ADS [ ]" : "ADS -";
+			menu.LabelAds.text = Persistence.Database.InterstitialEnabled ? "ADS [ ]" : "ADS -";
 		}
 
 		public override void Update(float deltaTime)
@@ -99,8 +98,8 @@ namespace Assets.Scripts.Runtime
 			}
 
 			PlayButtonSound();
-			Music.Database.Player.SoundOn = !Music.Database.Player.SoundOn;
-			Music.SaveDatabase();
+			Persistence.Database.Player.SoundOn = !Persistence.Database.Player.SoundOn;
+			Persistence.SaveDatabase();
 			UpdateInterface();
 		}
 
@@ -112,8 +111,8 @@ namespace Assets.Scripts.Runtime
 			}
 
 			PlayButtonSound();
-			Music.Database.Player.MusicOn = !Music.Database.Player.MusicOn;
-			Music.SaveDatabase();
+			Persistence.Database.Player.MusicOn = !Persistence.Database.Player.MusicOn;
+			Persistence.SaveDatabase();
 			UpdateInterface();
 		}
 
@@ -125,8 +124,8 @@ namespace Assets.Scripts.Runtime
 			}
 
 			PlayButtonSound();
-			Music.Database.Player.HintsOn = !Music.Database.Player.HintsOn;
-			Music.SaveDatabase();
+			Persistence.Database.Player.HintsOn = !Persistence.Database.Player.HintsOn;
+			Persistence.SaveDatabase();
 			UpdateInterface();
 		}
 
@@ -138,8 +137,8 @@ namespace Assets.Scripts.Runtime
 			}
 
 			PlayButtonSound();
-			Music.Database.InterstitialEnabled = !Music.Database.InterstitialEnabled;
-			Music.SaveDatabase();
+			Persistence.Database.InterstitialEnabled = !Persistence.Database.InterstitialEnabled;
+			Persistence.SaveDatabase();
 			UpdateInterface();
 		}
 

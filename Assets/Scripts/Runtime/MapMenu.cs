@@ -107,13 +107,13 @@ namespace Assets.Scripts.Runtime
 				return;
 			}
 
-			Buttons = new MapButtonBinding[30];
+			Buttons = new MapButtonBinding[Constants.LevelsPerChapter];
 			var y = this.ButtonLevelTop;
 			for (int v = 0; v < Buttons.Length; )
 			{
 				for (var h = 0; h < 3; h++)
 				{
-					var go = (GameObject)GameObject.Instantiate(this.ButtonLevelPrefab);
+					var go = GameObject.Instantiate(this.ButtonLevelPrefab);
 					go.transform.parent = this.ScrollView.transform;
 					go.transform.localScale = Vector3.one;
 					go.transform.localPosition = new Vector3((h - 1) * this.ButtonLevelOffset.x, y);

@@ -28,14 +28,14 @@ namespace Assets.Scripts.Runtime
 		{
 			this.selectionTransform = MainModel.Instance.Selection.transform;
 			input.SetInputState(new ResetInputState(input, context));
-			serializationTime = 15f;
+			serializationTime = Constants.SerializationTime;
 			var m = MainModel.Instance;
 			m.Menu.HideAll();
 			var menu = m.Menu.GameMenu;
 			menu.PanelGame.SetActive(true);
-			menu.BlueGolemHighlight.SetActive(context.Player.CurrentGame.BlueMana >= 100);
+			menu.BlueGolemHighlight.SetActive(context.Player.CurrentGame.BlueMana >= Constants.BlueGolemMana);
 			menu.LabelBlueMana.text = StringPool.GetSimpleNumber(context.Player.CurrentGame.BlueMana);
-			menu.GrayGolemHighlight.SetActive(context.Player.CurrentGame.GrayMana >= 80);
+			menu.GrayGolemHighlight.SetActive(context.Player.CurrentGame.GrayMana >= Constants.GrayGolemMana);
 			menu.LabelGrayMana.text = StringPool.GetSimpleNumber(context.Player.CurrentGame.GrayMana);
 			UIEventListener.Get(menu.ButtonPause).onClick = OnPauseClicked;
 			UIEventListener.Get(menu.ButtonBlueGolem).onClick = OnBlueGolemClicked;
@@ -73,8 +73,8 @@ namespace Assets.Scripts.Runtime
 			var time = Time.time;
 			context.Update(deltaTime, time);
 			selectionTransform.localEulerAngles += new Vector3(0f, 0f, -100f * deltaTime);
-			var delta = 0.9f + Mathf.PingPong(time / 5f, 0.1f);
-			selectionTransform.localScale = new Vector3(delta, delta, delta);
+			var scale = 0.9f + Mathf.PingPong(time / 5f, 0.1f);
+			selectionTransform.localScale = new Vector3(scale, scale, scale);
 			UpdateSerialization(deltaTime);
 			UpdateMovesProgress(false);
 
@@ -137,7 +137,7 @@ namespace Assets.Scripts.Runtime
 				return;
 			}
 
-			this.serializationTime = 15f;
+			this.serializationTime = Constants.SerializationTime;
 			context.SaveGame();
 
 			MainModel.Instance.AdSupport.TryLoadInterstitial();

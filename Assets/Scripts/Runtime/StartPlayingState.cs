@@ -57,8 +57,7 @@ namespace Assets.Scripts.Runtime
                 context.GenerateItems(EmptyEffects);
                 context.SaveGame();
 
-                const string evName = "Start";
-                Analytics.CustomEvent(evName, new Dictionary<string, object>
+                Analytics.CustomEvent("Start", new Dictionary<string, object>
                 {
                     {"Level", context.LevelId},
                 });

@@ -29,7 +29,7 @@ namespace Assets.Scripts.Runtime
         public override void PostInitialize()
         {
             worldPos = MainModel.Instance.MainCamera.ScreenToWorldPoint(touchPos);
-            var touched = (Point) GridModel.GridPos(worldPos);
+            var touched = GridModel.GridPos(worldPos);
             if (!context.Grid.CanInteract(touched.X, touched.Y))
             {
                 controller.SetInputState(new ResetInputState(controller, context));
@@ -60,7 +60,7 @@ namespace Assets.Scripts.Runtime
         void UpdateSelection(Point pos)
         {
             context.SetSelection(pos);
-            selectionTransform.localPosition = (Vector2) GridModel.WorldPos(context.Selection);
+            selectionTransform.localPosition = GridModel.WorldPos(context.Selection);
             var color = context.MapItemStyles[context.Grid[pos].GroupId].Color;
             color.a = 1f;
             MainModel.Instance.Selection.color = color;

@@ -89,14 +89,14 @@ namespace Assets.Scripts.Runtime
             }
             else if (levelIndex == 4 && !tutorials.ContainsKey(GameModel.TutorialType.GrayGolem))
             {
-                player.CurrentGame.GrayMana = 80;
+                player.CurrentGame.GrayMana = Constants.GrayGolemMana;
                 menu.TutorialMenu.GrayGolemTutorial.SetActive(true);
                 menu.GameMenu.GrayGolemHighlight.SetActive(true);
                 menu.GameMenu.LabelGrayMana.text = StringPool.GetSimpleNumber(player.CurrentGame.GrayMana);
             }
             else if (levelIndex == 5 && !tutorials.ContainsKey(GameModel.TutorialType.BlueGolem))
             {
-                player.CurrentGame.BlueMana = 100;
+                player.CurrentGame.BlueMana = Constants.BlueGolemMana;
                 menu.TutorialMenu.BlueGolemTutorial.SetActive(true);
                 menu.GameMenu.BlueGolemHighlight.SetActive(true);
                 menu.GameMenu.LabelBlueMana.text = StringPool.GetSimpleNumber(player.CurrentGame.BlueMana);
