@@ -32,14 +32,14 @@ namespace Tests
                 string fill = Fill(game, 77, 0, "click ButtonGrayGolem; wait 1.5; drag 5 2 5 3; wait 3; show; click ButtonPause");
                 int consumed = game.Load().Player.CurrentGame.ItemsConsumed;
                 string strike = game.Play(Resume + "click ButtonGrayGolem; show; wait 1.5; click ButtonPause");
-                GameData game2 = game.Load().Player.CurrentGame;
+                GameData saved = game.Load().Player.CurrentGame;
 
                 Assert.DoesNotContain("[sound] Blast", fill);
                 Assert.Contains("ButtonGrayGolem\n      GrayGolemHighlight\n      LabelGrayMana \"80\"", fill);
                 Assert.Contains("ButtonGrayGolem\n      LabelGrayMana \"0\"", strike);
                 Assert.Contains("[sound] Blast", strike);
-                Assert.InRange(game2.ItemsConsumed - consumed, 4, 9);
-                Assert.Equal(0, game2.GrayMana);
+                Assert.InRange(saved.ItemsConsumed - consumed, 4, 9);
+                Assert.Equal(0, saved.GrayMana);
             }
         }
 
@@ -52,13 +52,13 @@ namespace Tests
                 string fill = Fill(game, 0, 97, "drag 3 0 3 1; wait 3; show; click ButtonPause");
                 int consumed = game.Load().Player.CurrentGame.ItemsConsumed;
                 string strike = game.Play(Resume + "click ButtonBlueGolem; show; wait 1.5; click ButtonPause");
-                GameData game2 = game.Load().Player.CurrentGame;
+                GameData saved = game.Load().Player.CurrentGame;
 
                 Assert.Contains("ButtonBlueGolem\n      BlueGolemHighlight\n      LabelBlueMana \"100\"", fill);
                 Assert.Contains("ButtonBlueGolem\n      LabelBlueMana \"0\"", strike);
                 Assert.Contains("[sound] Line", strike);
-                Assert.Equal(15, game2.ItemsConsumed - consumed);
-                Assert.Equal(0, game2.BlueMana);
+                Assert.Equal(15, saved.ItemsConsumed - consumed);
+                Assert.Equal(0, saved.BlueMana);
             }
         }
     }

@@ -8,7 +8,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The save model (part 001) through the hand-written serializer (part 002), as the game calls it.
+    /// The save model through the hand-written serializer, as the game calls it.
     /// </summary>
     public class SaveModelTests
     {

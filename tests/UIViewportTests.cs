@@ -4,7 +4,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// UIViewport, a first-commit component, run by the engine stand-in.
+    /// UIViewport, run by the engine stand-in.
     /// </summary>
     public class UIViewportTests
     {
