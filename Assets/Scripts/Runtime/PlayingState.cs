@@ -194,7 +194,7 @@ namespace Assets.Scripts.Runtime
 		private void UpdateMovesProgress(bool forced)
 		{
 			var swapLimit = (float)context.Player.CurrentGame.SwapLimit;
-			var currentProgress = Mathf.Round((swapLimit * 100f / (float)context.SwapCount));
+			var currentProgress = Mathf.Round((swapLimit * 100f / context.SwapCount));
 			if (Mathf.Approximately(currentProgress, visibleMovesProgress) && !forced)
 			{
 				return;

@@ -110,8 +110,8 @@ namespace Assets.Scripts.Runtime
 
             var localPos = itemTransform.localPosition;
 
-            localPos.x = Mathf.Clamp(localPos.x, Mathf.Max(itemPos.x - 0.6f, TopLeft.x), Mathf.Min(itemPos.x + 0.6f, BotRight.x));
-            localPos.y = Mathf.Clamp(localPos.y, Mathf.Max(itemPos.y - 0.6f, BotRight.y), Mathf.Min(itemPos.y + 0.6f, TopLeft.y));
+            localPos.x = Mathf.Clamp(localPos.x, Mathf.Max(itemPos.x - Constants.ItemSize, TopLeft.x), Mathf.Min(itemPos.x + Constants.ItemSize, BotRight.x));
+            localPos.y = Mathf.Clamp(localPos.y, Mathf.Max(itemPos.y - Constants.ItemSize, BotRight.y), Mathf.Min(itemPos.y + Constants.ItemSize, TopLeft.y));
 
             item.SetViewPosition(localPos);
             selectionTransform.localPosition = localPos;
